@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DisableQuitToDesktopOnPS4 : MonoBehaviour
+{
+	void Start()
+	{
+
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class DriftTrack10DriftLevelInitializer : DriftLevelInitializer
+{
+  public DriftTrack10DriftLevelInitializer ()
+  {
+  }
+  
+  override public void Awake()
+  {
+    // Position 9 is zero-based. Drift leaderboards run from 14 for track 1 to 23.
+    LevelData.DriftTracksPosition = 9;
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 23);
+    
+    base.Awake();
+  }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class DriftTrack2DriftLevelInitializer : DriftLevelInitializer
+{
+  public DriftTrack2DriftLevelInitializer ()
+  {
+  }
+  
+  override public void Awake()
+  {
+    // Position 1 is zero-based. The leaderboard is drift track 2's, 15.
+    LevelData.DriftTracksPosition = 1;
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 15);
+
+    base.Awake();
+  }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class DriftTrack7DriftLevelInitializer : DriftLevelInitializer
+{
+  public DriftTrack7DriftLevelInitializer ()
+  {
+  }
+  
+  override public void Awake()
+  {
+    // Position 6 is zero-based. The leaderboard is 20, continuing the drift range.
+    LevelData.DriftTracksPosition = 6;
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 20);
+    
+    base.Awake();
+  }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class DriftTrack8DriftLevelInitializer : DriftLevelInitializer
+{
+  public DriftTrack8DriftLevelInitializer ()
+  {
+  }
+  
+  override public void Awake()
+  {
+    // Position 7 is zero-based. The leaderboard is 21, one before track 9's.
+    LevelData.DriftTracksPosition = 7;
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 21);
+    
+    base.Awake();
+  }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class DriftkhanaUnlocker : MonoBehaviour {
+	private Animator animator;
+	GameObject Collider;
+    private const int LOCKED = 0;
+    private const int UNLOCKED = 1;
+	 
+    void Start() {
+        animator = transform.GetComponentInChildren<Animator>();
+	 	// Any saved value other than LOCKED counts as completed.
+	 	if(SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_COMPLETED_DRIFTKHANA_TUTORIAL, LOCKED) == LOCKED) 
+        {
+         }
+	 	else 
+        {
+	 		PlayAnimation();
+	 		// Needs a child named "Collider"; if it is absent, .gameObject throws.
+	 		Collider = transform.Find("Collider").gameObject;
+			Collider.SetActive(false);
+	 	}
+	 }     
+	public void PlayAnimation() {
+		animator.SetTrigger("Go");
+	}
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class EffectsVolumeOption: Option
+{
+	private SetVolumeOnAwake UI_Audio;
+	
+	public override void Start()
+	{
+		index = SaveGame.GetInt(PlayerPrefsConstants.GAME_SETTINGS_EFFECTS_VOLUME, 10);
+		
+		stringList = new List<string>();
+		valueList = new List<string>();
+		delimeter = " - ";
+		
+		stringList.Add( "txt_effects1" );
+		valueList.Add( "0%" );
+		
+		stringList.Add( "txt_effects1" );
+		valueList.Add( "10%" );
+		
+		stringList.Add( "txt_effects1" );
+		valueList.Add( "20%" );
+		
+		stringList.Add( "txt_effects1" );
+		valueList.Add( "30%" );
+		
+		stringList.Add( "txt_effects1" );
+		valueList.Add( "40%" );
+		
+		stringList.Add( "txt_effects1" );
+		valueList.Add( "50%" );
+		
+		stringList.Add( "txt_effects1" );
+		valueList.Add( "60%" );
+		
+		stringList.Add( "txt_effects1" );
+		valueList.Add( "70%" );
+		
+		stringList.Add( "txt_effects1" );
+		valueList.Add( "80%" );
+		
+		stringList.Add( "txt_effects1" );
+		valueList.Add( "90%" );
+		
+		stringList.Add( "txt_effects1" );
+		valueList.Add( "100%" );
+		
+		optionListLength = stringList.Count - 1;
+
+		UI_Audio = GameObject.Find("AudioForUI").GetComponent<SetVolumeOnAwake>();
+		
+		base.Start();
+	}
+	
+	public override void Save()
+	{
+		SaveGame.SetInt( PlayerPrefsConstants.GAME_SETTINGS_EFFECTS_VOLUME, index );
+		SaveGame.Save();
+		AudioSingleton.instance.InitializeVolumes();
+		UI_Audio.LoadVolume();
+	}
+}

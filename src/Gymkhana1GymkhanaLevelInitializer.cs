@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Gymkhana1GymkhanaLevelInitializer : GymkhanaLevelInitializer
+{
+  public Gymkhana1GymkhanaLevelInitializer ()
+  {
+  }
+  
+  override public void Awake()
+  {
+    // Position 0 is the first driftkhana. Driftkhana leaderboards run from 5 to 13.
+    LevelData.GymkhanaTracksPosition = 0;
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 5);
+    
+    base.Awake();
+  }
+}

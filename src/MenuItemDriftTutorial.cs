@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class MenuItemDriftTutorial : LevelMenuItem
+{
+	public override void Start()
+	{
+		leaderboard = Leaderboard.Drift_Tutorial_1;
+		base.Start();
+	}
+
+	private void OnTriggerEnter(Collider hit)
+	{
+		if(hit.CompareTag("Car"))
+		{
+            // Tutorial slot, counted separately from the drift track positions.
+            LevelData.TutorialTracksPosition = 0;
+            // Tutorial triggers save game mode 3; the track triggers here save 0.
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 3);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0);
+            SaveGame.Save();
+            SavePlayerSpawn();
+			VibrationSingleton.instance.ClearVibration();
+            AutoFade.LoadLevel(7, 0.9f, 1f, Color.white);
+		}
+	}
+}

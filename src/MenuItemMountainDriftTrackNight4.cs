@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class MenuItemMountainDriftTrackNight4 : NightLevelMenuItem
+{
+	public override void Start()
+	{
+		leaderboard = Leaderboard.Night_Drift_Track_4;
+		// Zero-based world index, set before base.Start() runs: night track 4 is 3.
+		WorldNumber = 3;
+		base.Start();
+	}
+
+	private void OnTriggerEnter(Collider hit)
+	{
+		if(hit.CompareTag("Car"))
+		{
+            // Kept equal to WorldNumber.
+            LevelData.NightDriftTracksPosition = 3;
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 31);
+            SaveGame.Save();
+            SavePlayerSpawn();
+			VibrationSingleton.instance.ClearVibration();
+			AutoFade.LoadLevel(38, 0.9f, 1f, Color.white);
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class MtnDriftTrack1MtnDriftLevelInitializer : MtnDriftLevelInitializer
+{
+  public MtnDriftTrack1MtnDriftLevelInitializer ()
+  {
+  }
+
+  override public void Awake()
+  {
+    // Position 0 is the first mountain track. Mountain leaderboards run from 24 to 27.
+    LevelData.MtnDriftTracksPosition = 0;
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 24);
+
+    base.Awake();
+  }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class MtnDriftTrack4MtnDriftLevelInitializer : MtnDriftLevelInitializer
+{
+  public MtnDriftTrack4MtnDriftLevelInitializer ()
+  {
+  }
+  
+  override public void Awake()
+  {
+    // Position 3 is zero-based. Leaderboard 27 is the last mountain one.
+    LevelData.MtnDriftTracksPosition = 3;
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 27);
+    
+    base.Awake();
+  }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class StringsForGUI : MonoBehaviour {
+    public static string MODE = "Mode";
+}

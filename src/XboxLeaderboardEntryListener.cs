@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class XboxLeaderboardEntryListener : MonoBehaviour
+{
+    public int index = 0;
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+    }
+}
