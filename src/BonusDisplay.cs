@@ -75,7 +75,7 @@ public class BonusDisplay : MonoBehaviour
     /// </summary>
     /// <param name="bonus">The amount of bonus awarded to the player</param>
     /// <param name="time">The amount of time they were in the streak</param>
-    public static void AddBonus(int bonus, float time)
+    public static void AddBonus(int bonus, float time = 0f)
     {
         bonusAmount = "+" + bonus;
         bonusTextAlpha = 0f;
@@ -89,7 +89,7 @@ public class BonusDisplay : MonoBehaviour
     /// </summary>
     /// <param name="bonus">The text to display for the bonus</param>
     /// <param name="time">The amount of time they were in the streak</param>
-    public static void AddBonus(string bonus, float time)
+    public static void AddBonus(string bonus, float time = 0f)
     {
         bonusAmount = bonus;
         bonusTextAlpha = 0f;

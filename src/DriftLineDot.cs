@@ -42,7 +42,7 @@ public class DriftLineDot : MonoBehaviour {
         }
 		if(other.GetComponent<Collider>().CompareTag("Car") )
 		{
-		    if (DirectionChecker.state == DirectionChecker.State.forward)
+		    if (DirectionChecker.state == DirectionChecker.STATE.CORRECT_DIRECTION)
 		    {
 		        Vector3 localVelocity =
 		            GameEntryPoint.levelManager.playerManager.PlayerObject.transform.InverseTransformDirection(

@@ -7,7 +7,7 @@ public class FPSOption : Option {
 		
 	}
 
-	void Start() {
+	public override void Start() {
 		index = SaveGame.GetInt(PlayerPrefsConstants.GAME_SETTINGS_TARGET_FPS, 1);
 		stringList = new List<string>();
 		valueList = new List<string>();

@@ -14,7 +14,6 @@ public class LeaderboardScreenUpdater : MonoBehaviour
     static int[] m_KnownCountPerLeaderboard = new int[33];
     static int[] m_KnownBestScoresPerLeaderboard = new int[33];
 
-    LeaderboardManager manager;
     int NUM_ENTRIES = 8;
     private static LeaderboardEntryCache m_EntryCache;
 
@@ -588,7 +587,7 @@ public class LeaderboardScreenUpdater : MonoBehaviour
 
         if (forceDownload || m_KnownRankPerLeaderboard[boardIDX] == 0 || m_KnownCountPerLeaderboard[boardIDX] == 0)
         {
-            ((PlatformMobile)Platform.Get()).GetPlayerHighScore(forLeaderboard, onHighScore, onFailed);
+            Platform.Get().GetPlayerHighScore(forLeaderboard, onHighScore, onFailed);
         }
 
     }

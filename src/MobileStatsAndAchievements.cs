@@ -21,7 +21,7 @@ public class MobileStatsAndAchievements : StatsAndAchievements
     void SubmitUnlockedAchievements()
     {
         // unlock any achievements that are locally marked as achieved, but we haven't informed the server yet
-        foreach (StatsAndAchievements.Achievement_t ach in m_Achievements)
+        foreach (Achievement_t ach in m_Achievements)
         {
             if (ach.m_bAchieved)
             {

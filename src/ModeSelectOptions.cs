@@ -9,6 +9,7 @@ public class ModeSelectOptions : Option
         Driftkhana = 2,
         Mtn_Drift = 3,
         Night_Drift = 4;
+    public enum GameModes { Tutorial, Drift, Drifkhana, MtnDrift, NightDrift }
 
     private List<int> unlockedModes;
     private static bool checkedNightEventUnlock = false;

@@ -364,6 +364,20 @@ public class PlatformSteam : MonoBehaviour, IPlatform
 		GetLeaderboardEntries(boardID, LeaderboardTypes.LeaderboardFilter.OnlyMe, onFetchScoresSucceded, onFail);
 	}
 	
+	/// <summary>
+	/// Get the player's own best score on a leaderboard (0 if they have no entry yet)
+	/// </summary>
+	public void GetPlayerHighScore(Leaderboard boardID
+		, PlatformAPISuccessWithResult<int> onSuccess
+		, PlatformAPIFailed onFail)
+	{
+		LeaderboardEntriesFetched onFetchScoresSucceded = delegate (LeaderboardTypes.LeaderboardEntry[] entries, Leaderboard forLeaderboard, LeaderboardTypes.LeaderboardFilter forFilter)
+		{
+			onSuccess(entries.Length > 0 ? entries[0].score : 0);
+		};
+		GetLeaderboardEntries(boardID, LeaderboardTypes.LeaderboardFilter.OnlyMe, onFetchScoresSucceded, onFail);
+	}
+	
 	public void UploadScore(Leaderboard leaderboard
 		, int score
 		, int[] details

@@ -52,7 +52,7 @@ public abstract class PointsManager : Manager
 		currentBonus = 0;
 		multiplier = 1;
 
-		GameEntryPoint.levelManager.GameOver(gameWon: false);
+		GameEntryPoint.levelManager.GameOver(finishedEvent: false);
 	}
 
 	public virtual void AddPoints(int points)
@@ -235,8 +235,8 @@ public abstract class PointsManager : Manager
 
 	private static void OnScoreUploaded(bool newBestScore)
 	{
-		if (LeaderboardScreenUpdater.Instance(createIfNeeded: false))
-			LeaderboardScreenUpdater.Instance(createIfNeeded: true).OnScoreUploaded(newBestScore);
+		if (LeaderboardScreenUpdater.Instance(spawnIfNeeded: false))
+			LeaderboardScreenUpdater.Instance(spawnIfNeeded: true).OnScoreUploaded(newBestScore);
 	}
 
 	private static void ScoreUploadFailed(string error)
@@ -247,14 +247,14 @@ public abstract class PointsManager : Manager
 
 	private static void OnGhostUploaded()
 	{
-		if (LeaderboardScreenUpdater.Instance(createIfNeeded: false))
-			LeaderboardScreenUpdater.Instance(createIfNeeded: true).OnGhostUploaded();
+		if (LeaderboardScreenUpdater.Instance(spawnIfNeeded: false))
+			LeaderboardScreenUpdater.Instance(spawnIfNeeded: true).OnGhostUploaded();
 	}
 
 	private static void OnGhostUploadFailed(string error)
 	{
-		if (LeaderboardScreenUpdater.Instance(createIfNeeded: false))
-			LeaderboardScreenUpdater.Instance(createIfNeeded: true).OnGhostUploadFailed(error);
+		if (LeaderboardScreenUpdater.Instance(spawnIfNeeded: false))
+			LeaderboardScreenUpdater.Instance(spawnIfNeeded: true).OnGhostUploadFailed(error);
 	}
 
 	public void UpdateTimeSinceLastDrift(float deltaTime)
@@ -366,8 +366,8 @@ public abstract class PointsManager : Manager
     	int leaderboardBestScore = 0;
     	int currentScore = totalPoints;
 
-    	if(LeaderboardScreenUpdater.Instance(createIfNeeded: false))
-    	    leaderboardBestScore = LeaderboardScreenUpdater.Instance(createIfNeeded: true).GetBestScore(selectedLeaderboard);
+    	if(LeaderboardScreenUpdater.Instance(spawnIfNeeded: false))
+    	    leaderboardBestScore = LeaderboardScreenUpdater.Instance(spawnIfNeeded: true).GetBestScore(selectedLeaderboard);
         
         leaderboardBestScore = Mathf.Max(leaderboardBestScore, SaveGame.GetInt(personalBestConstant, 0));
 

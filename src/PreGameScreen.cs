@@ -382,7 +382,7 @@ public class PreGameScreen : MonoBehaviour
 
     public void Play()
     {
-        if ( (int)GameStates.currentState == (int)GameStates.CURRENT_STATE.BEFORE_START )
+        if ( (int)GameStates.currentState == (int)GameStates.CURRENT_STATE.PREGAME )
         {
             Time.timeScale = 1f;
 

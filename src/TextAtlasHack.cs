@@ -39,7 +39,6 @@ public class TextAtlasHack : MonoBehaviour {
 			yield return new WaitForSeconds(2);
 			
 			if( 
-				GameStates.currentState == GameStates.CURRENT_STATE.MENU ||
 				GameStates.currentState == GameStates.CURRENT_STATE.GAME_OVER) {
 				
 				

@@ -67,7 +67,7 @@ public class WrongDirectionTimer
 		if (currentCountdownTime <= 1.0f && GameStates.currentState == GameStates.CURRENT_STATE.RUNNING)
 		{
 			Debug.Log("---------------timer ran out: game over");
-			GameEntryPoint.levelManager.GameOver(gameWon: false);
+			GameEntryPoint.levelManager.GameOver(finishedEvent: false);
 			Hide ();
             WarningHud.SetActive(false);
         }

@@ -1,0 +1,4 @@
+/// <summary>
+/// Called when a platform request succeeds.
+/// </summary>
+public delegate void PlatformAPISuccess();
