@@ -127,10 +127,6 @@ public class PlatformSteam : MonoBehaviour, IPlatform
 		
 		// Run Steam client callbacks
 		SteamAPI.RunCallbacks();
-		
-		for (int i = 10000000; i > 0; i--)
-		{
-		}
 	}
 	
 	public void SignIn()
