@@ -43,6 +43,14 @@ public abstract class GameTest : IDisposable
         Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == (int)Platform.SceneIndex.FLAGS_INITIAL_STARTUP, 10f));
     }
 
+    // Stops the program and starts it again on the same data folder; Steam keeps what it holds.
+    protected void Restart()
+    {
+        EngineLoop.Reset();
+        RestoreStatics();
+        Boot();
+    }
+
     // The game keeps state in statics; each test starts from the values they had before the first test.
     static void RestoreStatics()
     {

@@ -13,8 +13,8 @@ namespace Steamworks
 
     public static class SteamAPI
     {
-        /// <summary>The user is signed in, so the client always starts.</summary>
-        public static bool Init() { return true; }
+        /// <summary>Starts when the client runs (SteamStandIn.ClientRunning; the user is signed in).</summary>
+        public static bool Init() { return SteamStandIn.ClientRunning; }
 
         /// <summary>The program already runs under this client: no restart through Steam is needed.</summary>
         public static bool RestartAppIfNecessary(AppId_t unOwnAppID) { return false; }

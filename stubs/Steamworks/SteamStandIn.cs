@@ -100,6 +100,9 @@ namespace Steamworks
         /// <summary>The signed-in user's persona name.</summary>
         public static string UserName = "Player";
 
+        /// <summary>Whether the Steam client runs, so that SteamAPI.Init succeeds.</summary>
+        public static bool ClientRunning = true;
+
         /// <summary>When set, the next asynchronous request does nothing and reports failure (an IO failure for a call result).</summary>
         public static bool FailNext;
 
@@ -123,6 +126,7 @@ namespace Steamworks
             statsLoaded = false;
             StoreStatsCount = 0;
             FailNext = false;
+            ClientRunning = true;
             UserName = "Player";
         }
 
