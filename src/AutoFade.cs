@@ -67,7 +67,7 @@ public class AutoFade : MonoBehaviour
     public static void LoadLevel(string sceneName, float aFadeOutTime, float aFadeInTime, Color aColor)
     {
         Instance.NavigateToSceneName = sceneName;
-        LoadLevel(-1, aFadeInTime, aFadeInTime, aColor);
+        LoadLevel(-1, aFadeOutTime, aFadeInTime, aColor);
     }
 
     public static void LoadLevel(int aLevelIndex, float aFadeOutTime, float aFadeInTime, Color aColor)
@@ -106,7 +106,7 @@ public class AutoFade : MonoBehaviour
 
 		isLoadingAScene = false;
 
-		yield return StartCoroutine(FadeOut(aFadeOutTime, aColor));		
+		yield return StartCoroutine(FadeOut(aFadeInTime, aColor));		
 		
 		m_Fading = false;		
 	}

@@ -14,9 +14,8 @@ public class BonusBlock : MonoBehaviour {
 		if (other.CompareTag("Car") && other.name != "ColliderWall" && isActive) {
 			// The display shows the multiplied value while AddPoints gets the base 100, e.g.
 			// multiplier 3 shows 300.
-			BonusDisplay.AddBonus(POINTS * GameEntryPoint.levelManager.pointsManager.GetMultiplier(), 0.0f);
-		
 			if(GameEntryPoint.levelManager!=null){
+				BonusDisplay.AddBonus(POINTS * GameEntryPoint.levelManager.pointsManager.GetMultiplier(), 0.0f);
                 GameEntryPoint.levelManager.pointsManager.AddPoints(POINTS);
 			}
 			

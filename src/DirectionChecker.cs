@@ -206,6 +206,8 @@ public class DirectionChecker : MonoBehaviour
 					waypoints[closestWaypointIndex].isPassed = true;
 					wrongDirectionTimer.Hide();
 				}
+				else if (closestWaypointIndex == 0 && areAllWaypointsPassed() && GameStates.currentState == GameStates.CURRENT_STATE.RUNNING)
+					LapCompleted();
 				else
 				    print("Warning: Passed an already passed waypoint");
 				break;
@@ -273,6 +275,23 @@ public class DirectionChecker : MonoBehaviour
         }
         return false;
     }
+
+	/// <summary>
+	/// Crossing the finish line after every waypoint: the last lap ends the event, any other starts the next.
+	/// </summary>
+	void LapCompleted()
+	{
+		LevelManager levelManager = GameEntryPoint.levelManager;
+		if (levelManager.currentLap >= levelManager.totalLaps)
+		{
+			levelManager.GameOver(true);
+		}
+		else
+		{
+			levelManager.currentLap++;
+			NewLap();
+		}
+	}
 
 	public void NewLap()
 	{

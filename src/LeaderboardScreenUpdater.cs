@@ -133,6 +133,7 @@ public class LeaderboardScreenUpdater : MonoBehaviour
             statusUIText = GameObject.Find("ErrorLabel/Text").GetComponent<Text>();
 
             SetStatusString(null);
+            initialized = true;
         }
     }
 
@@ -304,7 +305,7 @@ public class LeaderboardScreenUpdater : MonoBehaviour
 
                 RankTextSelected[i].text = "" + LimitTextLength(entry.rank.ToString("#,#"), 7);
                 NameTextSelected[i].text = "" + LimitTextLength(entry.platformUserName, 16);
-                CarTextSelected[i].text = "" + LimitTextLength(PlayerManager.GetCurrentCarString(entry.scoreDetails), 16);
+                CarTextSelected[i].text = "" + LimitTextLength(Localization.getString(PlayerManager.GetCurrentCarString(entry.scoreDetails)), 16);
                 if (entry.score == 0)
                 {
                     ScoreTextSelected[i].text = "0 pts";
@@ -316,7 +317,7 @@ public class LeaderboardScreenUpdater : MonoBehaviour
 
                 RankTextDeSelected[i].text = "" + LimitTextLength(entry.rank.ToString("#,#"), 7);
                 NameTextDeSelected[i].text = "" + LimitTextLength(entry.platformUserName, 16);
-                CarTextDeSelected[i].text = "" + LimitTextLength(PlayerManager.GetCurrentCarString(entry.scoreDetails), 16);
+                CarTextDeSelected[i].text = "" + LimitTextLength(Localization.getString(PlayerManager.GetCurrentCarString(entry.scoreDetails)), 16);
                 if (entry.score == 0)
                 {
                     ScoreTextDeSelected[i].text = "0 pts";

@@ -154,7 +154,7 @@ public class MenuItemDriftTrack2 : LevelMenuItem{
 	
 	void OnTriggerEnter(Collider hit){
 		if(hit.CompareTag("Car")){
-			LevelData.DriftTracksPosition = 0;
+			LevelData.DriftTracksPosition = 1;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);            
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 15);
             SaveGame.Save();
@@ -176,7 +176,7 @@ public class MenuItemDriftTrack3 : LevelMenuItem{
 	
 	void OnTriggerEnter(Collider hit){
 		if(hit.CompareTag("Car")){
-			LevelData.DriftTracksPosition = 0;
+			LevelData.DriftTracksPosition = 2;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);            
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 16);
             SaveGame.Save();
@@ -198,7 +198,7 @@ public class MenuItemDriftTrack4 : LevelMenuItem{
 	
 	void OnTriggerEnter(Collider hit){
 		if(hit.CompareTag("Car")){
-			LevelData.DriftTracksPosition = 0;
+			LevelData.DriftTracksPosition = 3;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);            
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 17);
             SaveGame.Save();
@@ -371,7 +371,7 @@ public class MenuItem_Gymkhana5 : LevelMenuItem{
 	
 	void OnTriggerEnter(Collider hit){
 		if(hit.CompareTag("Car")){
-			LevelData.GymkhanaTracksPosition = 0;
+			LevelData.GymkhanaTracksPosition = 4;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_GYMKHANA);                    
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 9);
             SaveGame.Save();

@@ -45,6 +45,7 @@ public class LoadCarColor: MonoBehaviour {
 		}
 		SaveGame.SetInt (PlayerPrefsConstants.SELECTED_COLOR, randomColor);
 		SaveGame.Save ();
+		Platform.Get ().IncrementStat (GameStatNames.PaintJobCount, 1);
 		Load ();
 	}
 	

@@ -30,6 +30,7 @@ public class MainMenuNavigation : MonoBehaviour {
 	public void GoToOverworld() {
 		print("LANSAZO - anything");
 		SignedInCheck ();
+		UIStateCache.ReturnToMainMenuLeaderboardsAfterReplay = false;
 		AutoFade.LoadLevel (6, 0.9f, 1, Color.white);
 	}
 	

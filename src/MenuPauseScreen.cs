@@ -55,6 +55,7 @@ public class MenuPauseScreen : MonoBehaviour
         bool isTV = false;
         AndroidJavaClass  jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
         AndroidJavaObject  obj_Activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        if (obj_Activity == null) return; // not on Android: no activity, so no TV
 
         AndroidJavaClass  uIModeManagerClass = new AndroidJavaClass ("android.content.Context");
         AndroidJavaObject currentActivity = uIModeManagerClass.GetStatic<AndroidJavaObject>("UI_MODE_SERVICE");
@@ -388,6 +389,8 @@ public class MenuPauseScreen : MonoBehaviour
 
     private IEnumerator Hide()
     {
+        Time.timeScale = 1f;
+
         // Audio is unmuted before the hide animation rather than after it.
         AudioSource[] playerAudiod = WorldManager.playerManager.PlayerObject.GetComponentsInChildren<AudioSource>();
         foreach (AudioSource audio in playerAudiod) 

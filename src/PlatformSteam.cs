@@ -263,6 +263,7 @@ public class PlatformSteam : MonoBehaviour, IPlatform
 				GetLeaderboardEntries(boardID, LeaderboardTypes.LeaderboardFilter.Global, onFetchScoresSucceded, onFail);
 				break;
 			case LeaderboardTypes.GhostCarFilterType.Friends:
+				GetLeaderboardEntries(boardID, LeaderboardTypes.LeaderboardFilter.Friends, onFetchScoresSucceded, onFail);
 				break;
 			case LeaderboardTypes.GhostCarFilterType.OnlyMe:
 				GetLeaderboardEntries(boardID, LeaderboardTypes.LeaderboardFilter.OnlyMe, onFetchScoresSucceded, onFail);

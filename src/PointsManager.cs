@@ -188,10 +188,6 @@ public abstract class PointsManager : Manager
 
             AudioSingleton.instance.PlaySoundEffect((int)Sound.MultiplierLost);
 		}
-		else
-		{
-			currentDriftPoints += currentPointsUpdate;
-		}
 	}
 
 	public virtual void onGameOver()

@@ -859,6 +859,11 @@ public class ReplayManager : MonoBehaviour
             // Change camera
             if (rewiredPlayer.GetButtonDown(INPUT_SWITCHCAMERA)|| TouchReplayControls.getChangeCamera())
             {
+                ReplayCamera replayCamera = Camera.main.GetComponent<ReplayCamera>();
+                if (replayCamera)
+                {
+                    replayCamera.SwitchView();
+                }
             }
 
             // Toggle HUD
@@ -875,6 +880,11 @@ public class ReplayManager : MonoBehaviour
 
             if (rewiredPlayer.GetAxis(INPUT_ZOOM) != 0)
             {
+                ReplayCamera replayCamera = Camera.main.GetComponent<ReplayCamera>();
+                if (replayCamera)
+                {
+                    replayCamera.Zoom(rewiredPlayer.GetAxis(INPUT_ZOOM) * Time.unscaledDeltaTime);
+                }
             }
         }
     }

@@ -41,7 +41,7 @@ public class ResetProgress : MonoBehaviour
 		int steering = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_STEERING_SENSITIVITY, 4 );
 		int transmission = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_AUTOMATIC_TRANSMISSION, 1 );
 		int difficulty = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_DIFFICULTY, 1 );
-		int assist = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_STEER_ASSIST, 0 );
+		int assist = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_STEER_ASSIST, 1 );
 		
 		int stability = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_STABILITY_ASSIST, 5 );
 		int controller = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_CONTROLLER_LAYOUT, 0 );

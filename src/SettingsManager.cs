@@ -56,10 +56,20 @@ public class SettingsManager : MonoBehaviour
 	
 	public static void SetFullscreen()
 	{
+		int width = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_RESOLUTION_WIDTH, 0 );
+		int height = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_RESOLUTION_HEIGHT, 0 );
+		if( width == 0 || height == 0 )
+		{
+			Resolution largest = Screen.resolutions[Screen.resolutions.Length - 1];
+			width = largest.width;
+			height = largest.height;
+		}
+		Screen.SetResolution( width, height, SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_FULLSCREEN, ON ) == ON );
 	}
 	
 	public void SetVsync()
 	{
+		QualitySettings.vSyncCount = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_VSYNC, OFF ) == ON ? 1 : 0;
 	}
 	
 	public static float GetMusicVolume()
@@ -74,6 +84,6 @@ public class SettingsManager : MonoBehaviour
 
 	public bool isSplashScreenEnabled()
 	{
-		return false;
+		return isSplashScreenOn;
 	}
 }

@@ -16,6 +16,8 @@ public class SettingsMenuNavigation : MonoBehaviour {
 
     public void Save()
     {
+        SaveGame.Save();
+        GameMessageDisplay.AddMessage("Saving Settings...");
         cameraMover.MoveToMainMenu();
     }
 
@@ -36,8 +38,6 @@ public class SettingsMenuNavigation : MonoBehaviour {
 
     public void Cancel()
     {
-        SaveGame.Save();
-        GameMessageDisplay.AddMessage("Saving Settings...");
         cameraMover.MoveToMainMenu();
     }
 

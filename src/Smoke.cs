@@ -52,9 +52,6 @@ public class Smoke : MonoBehaviour {
                 print("unknown quality setting");
                 break;
         }
-        smokeModule.rate = new ParticleSystem.MinMaxCurve(1);
-        smokeParticleSystem.maxParticles = 1;
-
 
 	}
 

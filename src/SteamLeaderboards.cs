@@ -164,9 +164,8 @@ public class SteamLeaderboards : MonoBehaviour
 				Debug.Log("Uploading score to leaderboard: " + m_LeaderboardHandles[(int)leaderboard].m_SteamLeaderboard);
 			}
 
-			// KeepBest makes Steam keep only the better score. details must have at least one
-			// element, because details[0] is sent as the detail count.
-			SteamAPICall_t m_SteamAPICall = SteamUserStats.UploadLeaderboardScore(m_LeaderboardHandles[(int)leaderboard], ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, score, details, details[0]);
+			// KeepBest makes Steam keep only the better score.
+			SteamAPICall_t m_SteamAPICall = SteamUserStats.UploadLeaderboardScore(m_LeaderboardHandles[(int)leaderboard], ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, score, details, details.Length);
 			m_callResultUploadScore.Set(m_SteamAPICall);
 			return true;
 		}

@@ -40,7 +40,7 @@ public class TheDarkKnightManager : MonoBehaviour {
     {
         foreach (Light light in PlayerHeadlights)
         {
-            light.enabled = true;
+            light.enabled = on;
         }
     }
 

@@ -12,5 +12,6 @@ public class TutorialObstacleDriftEvent3 : TutorialObstacle
 	protected override void UnlockThingsHere ()
 	{
 		SaveGame.SetInt(PlayerPrefsConstants.WORLD_1_IS_UNLOCKED, WorldUnlocker.UNLOCKED);
+		SaveGame.Save();
 	}
 }

@@ -1,0 +1,116 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// The least of an event scene that the obstacles reach: the score HUD texts, the player's car (built
+// from its prefab by PlayerManager) and a level manager holding the driftkhana points manager.
+public class ObstacleLevel : LevelManager
+{
+    public ObstacleLevel()
+    {
+        pointsManager = new GymkhanaPointsManager();
+    }
+}
+
+public static class ObstacleScene
+{
+    public static ObstacleLevel BuildLevel()
+    {
+        new GameObject("GUI_Points").AddComponent<Text>();
+        GameObject added = new GameObject("GUI_Points_Added");
+        added.AddComponent<Text>();
+        added.AddComponent<ShakeText>();
+        GameObject laps = new GameObject("TimeLaps");
+        Child(laps, "GUI_Laps_Time").AddComponent<Text>();
+        Child(laps, "label").AddComponent<Text>();
+        Child(Child(Child(new GameObject("InGameOverlay"), "Canvas"), "SafeRegionScale"), "GearDisplay");
+        new GameObject("PlayerPrefabPosition");
+
+        GameObject holder = new GameObject("Prefabs");
+        holder.SetActive(false);
+        GameObject car = Child(holder, "Player_AE86");
+        car.tag = "Car";
+        car.AddComponent<Rigidbody>();
+        car.AddComponent<Drivetrain>();
+        car.AddComponent<CarController>();
+        car.AddComponent<CarDynamics>();
+        car.AddComponent<Axles>();
+        GameObject body = Child(car, "Body");
+        GameObject mesh = Child(body, "Mesh");
+        Child(mesh, "Body").AddComponent<MeshRenderer>();
+        Child(mesh, "Misc").AddComponent<MeshRenderer>();
+        Child(body, "Liveries");
+        for (int i = 0; i < 4; i++)
+        {
+            Child(car, "Wheel" + i).AddComponent<Wheel>();
+        }
+        GameObject collider = Child(car, "Collider");
+        collider.tag = "Car";
+        collider.AddComponent<Collider>();
+        Resources.Register("Prefabs/Cars/Player_AE86", car);
+
+        ObstacleLevel level = new ObstacleLevel();
+        GameEntryPoint.levelManager = level;
+        return level;
+    }
+
+    public static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    public static Collider CarCollider()
+    {
+        return GameEntryPoint.levelManager.playerManager.PlayerObject.transform.Find("Collider").GetComponent<Collider>();
+    }
+
+    // The car's velocity in its own frame (x sideways, z forward).
+    public static void Slide(float sideways, float forward, float slip = 0f)
+    {
+        GameObject car = GameEntryPoint.levelManager.playerManager.PlayerObject;
+        car.GetComponent<Rigidbody>().velocity = car.transform.TransformDirection(new Vector3(sideways, 0f, forward));
+        foreach (Wheel wheel in car.GetComponentsInChildren<Wheel>())
+        {
+            wheel.slipVelo = slip;
+        }
+    }
+
+    // An obstacle under a parent holding the "ScoreDisplay" text and a "Target" mesh, as the prefabs are.
+    public static T Obstacle<T>(out GameObject root) where T : Component
+    {
+        root = new GameObject("ObstacleRoot");
+        GameObject score = Child(root, "ScoreDisplay");
+        score.AddComponent<MeshRenderer>();
+        score.AddComponent<TextMesh>();
+        GameObject target = Child(root, "Target");
+        target.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse")) { name = "Red" };
+        GameObject current = Child(root, "CurrentAngle");
+        GameObject trigger = Child(root, "Trigger");
+        trigger.AddComponent<Collider>().isTrigger = true;
+        T obstacle = trigger.AddComponent<T>();
+        if (obstacle is Donut donut)
+        {
+            donut.TargetGameObject = target;
+            donut.CurrentAngleGameObject = current;
+        }
+        if (obstacle is SpinZone zone)
+        {
+            zone.TargetGameObject = target;
+            zone.CurrentAngleGameObject = current;
+        }
+        return obstacle;
+    }
+
+    // Turns the car by `degrees` and delivers one OnTriggerStay, as one physics step inside the trigger.
+    public static void StayTurning(Component obstacle, float degrees)
+    {
+        GameObject car = GameEntryPoint.levelManager.playerManager.PlayerObject;
+        Rigidbody body = car.GetComponent<Rigidbody>();
+        Vector3 local = car.transform.InverseTransformDirection(body.velocity);
+        car.transform.rotation = car.transform.rotation * Quaternion.Euler(0f, degrees, 0f);
+        body.velocity = car.transform.TransformDirection(local);
+        obstacle.SendMessage("OnTriggerStay", CarCollider());
+        EngineLoop.Step(0.02f);
+    }
+}
