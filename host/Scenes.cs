@@ -39,7 +39,14 @@ public static class Scenes
         tmpFonts.en_us = tmpFonts.ru_ru = tmpFonts.de_de = tmpFonts.es_es = tmpFonts.fr_fr = tmpFonts.it_it = tmpFonts.pt_br = tmpFonts.ja_jp = tmpFonts.ko_kr = tmpFonts.zh_cn = tmpFonts.zh_tw = new TMPro.TMP_FontAsset();
         GameObject hints = Child(singletons, "HintManager");
         hints.AddComponent<HintManager>().hintCollection = hints.AddComponent<HintCollection>();
-        hints.GetComponent<HintCollection>().hints = new GameplayHint[0];
+        hints.GetComponent<HintCollection>().hints = new GameplayHint[]
+        {
+            new GameplayHint { text = "txt_hint_multiplier", specialType = HintManager.HintSpecialType.Undefined, priority = 0 },
+            new GameplayHint { text = "txt_hint_challenges", specialType = HintManager.HintSpecialType.Undefined, priority = 0 },
+            new GameplayHint { text = "txt_hint_bank", specialType = HintManager.HintSpecialType.Undefined, priority = 0 },
+            new GameplayHint { text = "txt_hint_night", specialType = HintManager.HintSpecialType.Undefined, priority = 0 },
+            new GameplayHint { text = "txt_hint_spinouts", specialType = HintManager.HintSpecialType.Spinnouts, priority = 1 },
+        };
         Child(singletons, "PlayerSpawnSingleton").AddComponent<PlayerSpawnSingleton>();
 
         new GameObject("EntryPoint").AddComponent<EntryPoint>().singletons = singletons;
