@@ -52,7 +52,7 @@ public class TutorialCutscene : MonoBehaviour {
 		Buddah.transform.position = BuddahInitialPosition;
 		Instruction1.GetComponent<Renderer> ().material.color = new Color(Instruction1.GetComponent<Renderer> ().material.color.r, Instruction1.GetComponent<Renderer> ().material.color.g, Instruction1.GetComponent<Renderer> ().material.color.b, 0);
 		Instruction2.GetComponent<Renderer> ().material.color = new Color(Instruction1.GetComponent<Renderer> ().material.color.r, Instruction1.GetComponent<Renderer> ().material.color.g, Instruction1.GetComponent<Renderer> ().material.color.b, 0);
-		Instruction1.color = new Color(Instruction1.GetComponent<Renderer> ().material.color.r, Instruction1.GetComponent<Renderer> ().material.color.g, Instruction1.GetComponent<Renderer> ().material.color.b, 0);
+		Instruction1.color = new Color(Instruction1.GetComponent<Renderer> ().material.color.r, Instruction1.GetComponent<Renderer> ().material.color.g, Instruction1.GetComponent<Renderer> ().material.color.b, 1);
 		isAnimating = true;
 		StartCoroutine(FSM());
     }

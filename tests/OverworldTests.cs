@@ -60,7 +60,7 @@ public class OverworldTests : GameTest
         return GameObject.Find("SpawnLocations/" + name).transform.position;
     }
 
-    [Fact(Skip = "LetterboxingAnimation.SetBars throws when the cutscene starts from WorldManager.Awake (a bar's RectTransform is null); not yet found")]
+    [Fact]
     public void FirstVisitPlaysTheIntroCutsceneAndLaterVisitsSkipIt()
     {
         GameObject car = Enter(introSeen: false);

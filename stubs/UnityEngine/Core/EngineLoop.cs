@@ -255,7 +255,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Sweep()
+        internal static void Sweep(Transform root = null)
         {
             if (suspend > 0)
             {
@@ -263,7 +263,11 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in behaviours.ToArray())
             {
-                Refresh(b);
+                // A change under one object wakes only that object's hierarchy.
+                if (root == null || b.m_GameObject.m_Transform.IsChildOf(root))
+                {
+                    Refresh(b);
+                }
             }
         }
 

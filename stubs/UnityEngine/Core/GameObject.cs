@@ -92,7 +92,7 @@ namespace UnityEngine
                 return;
             }
             m_ActiveSelf = value;
-            EngineLoop.Sweep();
+            EngineLoop.Sweep(m_Transform);
         }
 
         internal void SetPersistent(bool value)

@@ -100,7 +100,7 @@ namespace UnityEngine
                 Vector3 ps = p == null ? Vector3.one : p.lossyScale;
                 m_LocalScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             }
-            EngineLoop.Sweep();
+            EngineLoop.Sweep(this);
         }
 
         static float Div(float a, float b)
