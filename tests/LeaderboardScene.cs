@@ -223,20 +223,7 @@ public static class LeaderboardScene
     // Makes (or finds) the chain of objects named by a path under parent and returns the last.
     public static GameObject Child(GameObject parent, string path)
     {
-        Transform at = parent == null ? null : parent.transform;
-        foreach (string name in path.Split('/'))
-        {
-            Transform next = null;
-            if (at != null) next = at.Find(name);
-            else { GameObject root = GameObject.Find(name); next = root == null ? null : root.transform; }
-            if (next == null)
-            {
-                next = new GameObject(name).transform;
-                if (at != null) next.SetParent(at);
-            }
-            at = next;
-        }
-        return at.gameObject;
+        return EventScene.Child(parent, path);
     }
 }
 

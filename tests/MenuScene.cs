@@ -10,15 +10,7 @@ public static class MenuScene
 
     public static GameObject Child(GameObject parent, string path)
     {
-        GameObject current = parent;
-        foreach (string name in path.Split('/'))
-        {
-            Transform found = current == null ? null : current.transform.Find(name);
-            GameObject next = found != null ? found.gameObject : new GameObject(name);
-            if (current != null) next.transform.SetParent(current.transform);
-            current = next;
-        }
-        return current;
+        return EventScene.Child(parent, path);
     }
 
     public static SplashScreen_ Splash() => new SplashScreen_();

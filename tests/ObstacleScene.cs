@@ -55,9 +55,7 @@ public static class ObstacleScene
 
     public static GameObject Child(GameObject parent, string name)
     {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
+        return EventScene.Child(parent, name);
     }
 
     public static Collider CarCollider()

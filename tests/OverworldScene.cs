@@ -51,18 +51,7 @@ public static class OverworldScene
 
     public static GameObject Child(GameObject parent, string path)
     {
-        foreach (string name in path.Split('/'))
-        {
-            Transform found = parent.transform.Find(name);
-            if (found == null)
-            {
-                GameObject go = new GameObject(name);
-                go.transform.SetParent(parent.transform);
-                found = go.transform;
-            }
-            parent = found.gameObject;
-        }
-        return parent;
+        return EventScene.Child(parent, path);
     }
 
     static void Build()

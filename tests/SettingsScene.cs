@@ -7,9 +7,7 @@ public static class SettingsScene
 {
     public static GameObject Child(GameObject parent, string name)
     {
-        GameObject child = new GameObject(name);
-        if (parent != null) child.transform.SetParent(parent.transform);
-        return child;
+        return EventScene.Child(parent, name);
     }
 
     // A settings row: the row object (parentGameobject) with Selected|DeSelected/Label|LArrow|RArrow
