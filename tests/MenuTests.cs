@@ -366,6 +366,12 @@ public class MenuTests : GameTest
         EngineLoop.Step();
         Assert.Contains("Press PlayPause", Debug.Lines);
         tools.GetComponent<EventTester>().myEvent.Invoke();
+        tools.AddComponent<TestStats>();
+        Platform.Get().UnlockAchievement(GameAchievementNames.GoodSkills);
+        EngineLoop.Run(2f);
+        Assert.Contains("16.7 ms (60 fps)", GUI.Labels);
+        Assert.Contains(GUI.Labels, l => l.StartsWith(GameAchievementNames.GoodSkills + " - ") && l.EndsWith(" - True"));
+        Assert.Contains(GUI.Labels, l => l.StartsWith(GameAchievementNames.MadSkills + " - ") && l.EndsWith(" - False"));
 
         PressKey(KeyCode.Alpha2);
         Assert.Equal((int)Platform.SceneIndex.FLAGS_INITIAL_STARTUP, Active);

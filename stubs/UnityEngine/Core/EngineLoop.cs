@@ -42,6 +42,8 @@ namespace UnityEngine
             RunInvokes();
             ResumeCoroutines(Resume.AfterUpdate);
             CallAll(Msg.LateUpdate);
+            GUI.Labels.Clear();
+            CallAll(Msg.OnGUI);
             ResumeCoroutines(Resume.EndOfFrame);
             ProcessDestroys();
             ProcessLoads();
@@ -114,6 +116,7 @@ namespace UnityEngine
             OnDisable,
             OnDestroy,
             OnApplicationQuit,
+            OnGUI,
             Count
         }
 

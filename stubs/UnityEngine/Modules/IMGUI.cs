@@ -63,12 +63,17 @@ namespace UnityEngine
 
     public static class GUI
     {
+        /// <summary>Stand-in only: the label texts of this frame's OnGUI pass (nothing is drawn).</summary>
+        public static readonly System.Collections.Generic.List<string> Labels = new System.Collections.Generic.List<string>();
+
         public static void Label(Rect position, string text)
         {
+            Labels.Add(text);
         }
 
         public static void Label(Rect position, string text, GUIStyle style)
         {
+            Labels.Add(text);
         }
 
         public static void DrawTexture(Rect position, Texture image)
@@ -80,6 +85,7 @@ namespace UnityEngine
     {
         public static void Label(string text, params GUILayoutOption[] options)
         {
+            GUI.Labels.Add(text);
         }
     }
 }
