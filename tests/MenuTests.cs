@@ -174,6 +174,15 @@ public class MenuTests : GameTest
         menu.GoToCredits();
         EngineLoop.Run(0.3f);
         at("Credits");
+        CancelButton creditsBack = new GameObject("CreditsBack").AddComponent<CancelButton>();
+        creditsBack.onCancel.AddListener(Object.FindObjectOfType<CameraMover>().back);
+        EventSystem.current.SetSelectedGameObject(creditsBack.gameObject);
+        EventSystem.current.currentSelectedGameObject.GetComponent<ICancelHandler>().OnCancel(new BaseEventData(EventSystem.current));
+        EngineLoop.Run(0.3f);
+        at("MainMenu");
+        Assert.Contains("CANCEL PRESSED", Debug.Lines);
+        menu.GoToCredits();
+        EngineLoop.Run(0.3f);
         new GameObject("Credits").AddComponent<CreditsMenuNavigation>();
         EngineLoop.Step();
         Object.FindObjectOfType<CreditsMenuNavigation>().GoToMainMenu();
@@ -351,6 +360,8 @@ public class MenuTests : GameTest
         Text text = gameOverText.AddComponent<Text>();
         text.text = "GAME OVER";
         gameOverText.AddComponent<TextAtlasHack>();
+        TextProbe probe = gameOverText.AddComponent<TextProbe>();
+        GameStates.currentState = GameStates.CURRENT_STATE.GAME_OVER;
         EngineLoop.Step();
         Assert.False(hidden.activeSelf);
 
@@ -372,6 +383,8 @@ public class MenuTests : GameTest
         Assert.Contains("16.7 ms (60 fps)", GUI.Labels);
         Assert.Contains(GUI.Labels, l => l.StartsWith(GameAchievementNames.GoodSkills + " - ") && l.EndsWith(" - True"));
         Assert.Contains(GUI.Labels, l => l.StartsWith(GameAchievementNames.MadSkills + " - ") && l.EndsWith(" - False"));
+        Assert.Contains("GAME OVER ", probe.Seen);
+        Assert.Equal("GAME OVER", text.text);
 
         PressKey(KeyCode.Alpha2);
         Assert.Equal((int)Platform.SceneIndex.FLAGS_INITIAL_STARTUP, Active);
@@ -387,4 +400,11 @@ public class MenuTests : GameTest
         Assert.True(Application.QuitRequested);
         NoExceptions();
     }
+}
+
+class TextProbe : MonoBehaviour
+{
+    public readonly System.Collections.Generic.List<string> Seen = new System.Collections.Generic.List<string>();
+
+    void LateUpdate() => Seen.Add(GetComponent<Text>().text);
 }
