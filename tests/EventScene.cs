@@ -30,6 +30,8 @@ public static class EventScene
         {
             Resources.Register("Prefabs/Cars/" + car, Car(Child(holder, car)));
         }
+        Child(holder, "ScrapeSparks").AddComponent<ParticleSystem>();
+        Resources.Register("Prefabs/CarEffects/ScrapeSparks", Child(holder, "ScrapeSparks"));
     }
 
     static GameObject Car(GameObject car)
@@ -41,6 +43,8 @@ public static class EventScene
         car.AddComponent<Axles>();
         car.AddComponent<AxisCarController>();
         car.AddComponent<SphereCollider>();
+        Child(car, "Collider").AddComponent<SphereCollider>();
+        car.AddComponent<PlayerCollider>();
         Child(car, "Information");
         Child(car, "CameraTarget");
         Child(car, "Body/Mesh/Body").AddComponent<MeshRenderer>();
@@ -135,11 +139,13 @@ public static class EventScene
 
         GameObject pause = new GameObject("LevelPauseOverlay");
         Child(pause, "Canvas").AddComponent<Canvas>();
-        Child(pause, "Canvas/SafeRegionScale/Screens/Continue");
         Child(pause, "Canvas/SafeRegionScale/LevelInfo/GameModeLabel").AddComponent<Text>();
         Child(pause, "Canvas/SafeRegionScale/LevelInfo/LevelLabel").AddComponent<Text>();
         pause.AddComponent<PauseAnimation>();
-        pause.AddComponent<LevelPauseScreen>();
+        LevelPauseScreen pauseScreen = pause.AddComponent<LevelPauseScreen>();
+        Child(pause, "Canvas/SafeRegionScale/Screens/Continue").AddComponent<Button>().onClick.AddListener(pauseScreen.Continue);
+        Child(pause, "Canvas/SafeRegionScale/Screens/Restart").AddComponent<Button>().onClick.AddListener(pauseScreen.Restart);
+        Child(pause, "Canvas/SafeRegionScale/Screens/Finish").AddComponent<Button>().onClick.AddListener(pauseScreen.Finish);
         GameObject countdown = new GameObject("CountdownOverlay");
         countdown.SetActive(false);
         CountdownTimer timer = countdown.AddComponent<CountdownTimer>();

@@ -161,7 +161,11 @@ public class EventScoringTests : EventTest
         EngineLoop.Run(4f);
         Assert.Equal(2, points.GetMultiplier());
         int lost = EffectPlays((int)Sound.MultiplierLost);
-        points.Crash();
+        // Nose first into a wall, as the physics reports it to the car.
+        Collider wall = new GameObject("Wall").AddComponent<SphereCollider>();
+        Collider nose = Car.transform.Find("Collider").GetComponent<Collider>();
+        Car.SendMessage("OnCollisionEnter", new Collision { collider = wall, relativeVelocity = new Vector3(0f, 0f, 20f),
+            contacts = new[] { new ContactPoint(Car.transform.position, Vector3.back, nose, wall) } });
         Assert.Equal(1, points.GetMultiplier());
         Assert.Equal(0, (int)points.currentDriftPoints);
         Assert.Equal(lost + 1, EffectPlays((int)Sound.MultiplierLost));
@@ -334,6 +338,37 @@ public class EventPauseTests : EventTest
         Assert.False(canvas.activeSelf);
         Assert.False(cam.GetComponent<BlurOptimized>().enabled);
         Assert.False(cam.GetComponent<AudioHighPassFilter>().enabled);
+
+        Press("Start");
+        EngineLoop.Run(0.5f);
+        Click("LevelPauseOverlay/Canvas/SafeRegionScale/Screens/Continue");
+        EngineLoop.Run(0.5f);
+        Assert.Equal(GameStates.CURRENT_STATE.RUNNING, GameStates.currentState);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(canvas.activeSelf);
+        AssertNoExceptions();
+    }
+
+    [Fact]
+    public void PauseScreenRestartReloadsTheEventAndFinishEndsIt()
+    {
+        LoadEvent(typeof(DriftTrack1DriftLevelInitializer));
+        Race();
+        Press("Start");
+        EngineLoop.Run(0.5f);
+        Click("LevelPauseOverlay/Canvas/SafeRegionScale/Screens/Restart");
+        Reloaded();
+        Assert.Equal(GameStates.CURRENT_STATE.RUNNING, GameStates.currentState);
+        Assert.Equal(1f, Time.timeScale);
+
+        EngineLoop.Run(0.5f);
+        Press("Start");
+        EngineLoop.Run(0.5f);
+        Click("LevelPauseOverlay/Canvas/SafeRegionScale/Screens/Finish");
+        Assert.Equal(GameStates.CURRENT_STATE.GAME_OVER, GameStates.currentState);
+        Assert.False(GameObject.Find("LevelPauseOverlay").transform.Find("Canvas").gameObject.activeSelf);
+        WaitForPostGame();
+        Assert.Equal(1f, Time.timeScale);
         AssertNoExceptions();
     }
 
