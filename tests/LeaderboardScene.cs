@@ -24,7 +24,7 @@ public static class LeaderboardScene
         EngineLoop.RegisterScene(MAIN_MENU, "MainMenu", () =>
         {
             Camera();
-            new GameObject("EventSystem").AddComponent<EventSystem>();
+            MenuScene.MainMenu();
             Page(new GameObject("LeaderboardPage")); // the menu's LeaderboardScreenUpdater spawns itself
             Challenges("Challenges");
             GameObject events = new GameObject("EventList");

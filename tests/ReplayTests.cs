@@ -136,8 +136,7 @@ public class ReplayTests : LeaderboardEventTest
         SteamStandIn.AddLeaderboardEntry("Drift_Tutorial_1", SteamStandIn.AddUser("Bob", false), 7000, new[] { 1 });
         SceneManager.LoadScene(LeaderboardScene.MAIN_MENU);
         EngineLoop.Run(0.2f);
-        UIStateCache.ReturnToMainMenuLeaderboardsAfterReplay = true; // as the menu sets it on entering its leaderboard
-        LeaderboardScreenUpdater.Instance(false).OnEnterScreen();
+        Object.FindObjectOfType<MainMenuNavigation>().GoToLeaderboards();
         EngineLoop.Run(0.2f);
         Assert.Equal("No results to display.", LeaderboardScene.Status()); // the player has no entry to be around
         FilterOptions filter = Object.FindObjectOfType<FilterOptions>();
@@ -161,6 +160,14 @@ public class ReplayTests : LeaderboardEventTest
         Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().buildIndex == LeaderboardScene.MAIN_MENU, 15f));
         Assert.Equal(ReplayManager.ReplayState.Idle, ReplayManager.Instance().CurrentState);
         Assert.False(SteamStandIn.GetLeaderboardEntry("Drift_Tutorial_1", Me, out _, out _, out _));
+        // The menu opens again on its leaderboard; cancel leaves it for the event list.
+        EngineLoop.Run(0.5f);
+        Transform camera = GameObject.Find("Camera").transform;
+        Assert.Equal(100 * System.Array.IndexOf(MenuScene.Pages, "Leaderboard") - 20, camera.position.x);
+        Press("UICancel");
+        EngineLoop.Run(0.5f);
+        Assert.Equal(100 * System.Array.IndexOf(MenuScene.Pages, "SelectEvent") - 20, camera.position.x);
+        Assert.False(UIStateCache.ReturnToMainMenuLeaderboardsAfterReplay);
         AssertNoExceptions();
     }
 }
