@@ -125,6 +125,7 @@ public class DonutMissionChecker : MissionChecker
 				{
 					Debug.Log("error: curAngleY < 0.0f");
 				}
+				return; // keeps the 100% shown
 			}
         }
 

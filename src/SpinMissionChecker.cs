@@ -86,6 +86,7 @@ public void UpdateActive (Collider other)
 				{
 					Debug.Log("error: curAngleY < 0.0f");
 				}
+				return; // keeps the 100% shown
 			}
         }
 

@@ -37,6 +37,7 @@ public static class OverworldScene
         car.AddComponent<Rigidbody>();
         car.AddComponent<Drivetrain>();
         car.AddComponent<CarDynamics>();
+        car.AddComponent<Axles>();
         car.AddComponent<Arcader>();
         car.AddComponent<SphereCollider>();
         car.AddComponent<AirborneController>();

@@ -256,6 +256,70 @@ public class OverworldTests : GameTest
         NoExceptions();
     }
 
+    // Slides the car round inside a spin or donut zone, 2 degrees a physics step, 5 m/s forward and sideways as given.
+    static void Spin(Component zone, GameObject car, int steps, float sideways = 8f)
+    {
+        for (int i = 0; i < steps; i++)
+        {
+            car.transform.Rotate(0f, 2f, 0f);
+            car.GetComponent<Rigidbody>().velocity = car.transform.TransformDirection(new Vector3(sideways, 0f, 5f));
+            Hit(zone, car, "OnTriggerStay");
+        }
+    }
+
+    [Fact]
+    public void SpinAndDonutZonesCompleteAFullTurnAndSwagIsPickedUpOnce()
+    {
+        GameObject car = Enter(() =>
+        {
+            foreach (MissionChecker zone in new MissionChecker[] { OverworldScene.Zone<SpinMissionChecker>("Spin", Vector3.zero, "Text"),
+                OverworldScene.Zone<DonutMissionChecker>("Donut", Vector3.zero, "Text"), OverworldScene.Zone<SwagMissionChecker>("Swag", Vector3.zero) })
+            {
+                zone.WORLD_CONSTANT = 1;
+                zone.MISSION_CONSTANT = "WORLD_1_" + zone.transform.parent.name.ToUpper();
+            }
+            OverworldScene.Child(GameObject.Find("Swag"), "Trigger").AddComponent<HiddenSwagScript>();
+        });
+        SpinMissionChecker spin = UnityEngine.Object.FindObjectOfType<SpinMissionChecker>();
+        DonutMissionChecker donut = UnityEngine.Object.FindObjectOfType<DonutMissionChecker>();
+        spin.textDisplay = GameObject.Find("Spin/Text").GetComponent<TextMesh>();
+        donut.textDisplay = GameObject.Find("Donut/Text").GetComponent<TextMesh>();
+        car.GetComponentInChildren<Wheel>().slipVelo = 5f;
+        WorldMissionManager world1 = WorldManager.missionManager.world_1_MissionManager;
+
+        Hit(spin, car);
+        Spin(spin, car, 91); // the first step counts 1 degree
+        Assert.Equal("50%", spin.textDisplay.text);
+        Spin(spin, car, 90);
+        Assert.Equal("100%", spin.textDisplay.text);
+        Assert.True(world1.isSpinMissionUnlocked("WORLD_1_SPIN"));
+        Assert.Equal(1, Played(10));
+
+        Hit(donut, car);
+        Spin(donut, car, 90);
+        donut.SendMessage("OnCollisionEnter", new Collision { collider = car.GetComponent<Collider>(), relativeVelocity = new Vector3(8f, 0f, 0f) });
+        Spin(donut, car, 1);
+        Assert.Equal("0%", donut.textDisplay.text);
+        Spin(donut, car, 180, sideways: 5f);
+        Assert.Equal("0%", donut.textDisplay.text);
+        Spin(donut, car, 180);
+        Assert.Equal("100%", donut.textDisplay.text);
+        Assert.True(world1.isDonutMissionUnlocked("WORLD_1_DONUT"));
+        EngineLoop.Run(1.5f);
+        Assert.False(spin.gameObject.activeSelf);
+        Assert.False(donut.gameObject.activeSelf);
+
+        SwagMissionChecker swag = UnityEngine.Object.FindObjectOfType<SwagMissionChecker>();
+        Assert.InRange(swag.transform.eulerAngles.y, 140f, 160f);
+        Hit(swag, car);
+        Assert.False(swag.gameObject.activeSelf);
+        Assert.True(world1.isSwagMissionUnlocked("WORLD_1_SWAG"));
+        Assert.Equal(1, SaveGame.GetInt("WORLD_1_SWAG_SWAG_COUNT", 0));
+        Assert.Equal(1, Played(11));
+        Assert.NotNull(GameObject.Find("SwagSparks(Clone)"));
+        NoExceptions();
+    }
+
     [Fact]
     public void PauseShowsTheWorldsProgressContinuesResetsTheCarAndQuitsToTheMenu()
     {
