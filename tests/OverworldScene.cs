@@ -133,6 +133,11 @@ public static class OverworldScene
     // A zone object under a parent holding what its component looks up among its siblings.
     public static T Zone<T>(string parentName, Vector3 position, params string[] siblings) where T : Component
     {
+        return (T)Zone(typeof(T), parentName, position, siblings);
+    }
+
+    public static Component Zone(Type type, string parentName, Vector3 position, params string[] siblings)
+    {
         GameObject parent = new GameObject(parentName);
         foreach (string sibling in siblings)
         {
@@ -144,6 +149,6 @@ public static class OverworldScene
         GameObject zone = Child(parent, "Trigger");
         zone.AddComponent<SphereCollider>().isTrigger = true;
         parent.transform.position = position;
-        return zone.AddComponent<T>();
+        return zone.AddComponent(type);
     }
 }

@@ -164,25 +164,20 @@ public class OverworldTests : GameTest
     [Fact]
     public void GatesSaveModeBoardAndTrackRememberTheWayBackAndLoadTheEvent()
     {
-        LevelMenuItem[] gates = new LevelMenuItem[4];
+        LevelMenuItem[] gates = new LevelMenuItem[2];
         Action build = () =>
         {
             gates[0] = OverworldScene.Zone<MenuItemDriftTrack2>("Gate", new Vector3(10f, 0f, 0f), "Challengedisplay", "PlayerSpawnPosition");
-            gates[1] = OverworldScene.Zone<MenuItemDriftTrack3>("Gate", new Vector3(20f, 0f, 0f), "Challengedisplay", "PlayerSpawnPosition");
-            gates[2] = OverworldScene.Zone<MenuItemDriftTrack4>("Gate", new Vector3(30f, 0f, 0f), "Challengedisplay", "PlayerSpawnPosition");
-            gates[3] = OverworldScene.Zone<MenuItem_Gymkhana5>("Gate", new Vector3(40f, 0f, 0f), "Challengedisplay", "PlayerSpawnPosition");
+            gates[1] = OverworldScene.Zone<MenuItem_Gymkhana5>("Gate", new Vector3(40f, 0f, 0f), "Challengedisplay", "PlayerSpawnPosition");
         };
         GameObject car = Enter(build);
         SaveGame.SetInt(Leaderboard.Drift_Track_2 + "_CHALLENGE_1", 1);
         Assert.Equal("0|5", gates[0].challengeDisplay.text);
-        for (int i = 0; i < 3; i++)
-        {
-            Hit(gates[i], car);
-            Assert.Equal(i + 1, LevelData.DriftTracksPosition);
-            Assert.Equal(15 + i, SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0));
-            Assert.Equal((int)Event_Mode.EVENT_DRIFT, SaveGame.GetInt(PlayerPrefsConstants.GAME_MODE, -1));
-        }
-        Hit(gates[3], car);
+        Hit(gates[0], car);
+        Assert.Equal(1, LevelData.DriftTracksPosition);
+        Assert.Equal(15, SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0));
+        Assert.Equal((int)Event_Mode.EVENT_DRIFT, SaveGame.GetInt(PlayerPrefsConstants.GAME_MODE, -1));
+        Hit(gates[1], car);
         Assert.Equal(4, LevelData.GymkhanaTracksPosition);
         Assert.Equal((int)Leaderboard.Driftkhana_Track_5, SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0));
         Assert.Equal((int)Event_Mode.EVENT_GYMKHANA, SaveGame.GetInt(PlayerPrefsConstants.GAME_MODE, -1));
@@ -192,6 +187,31 @@ public class OverworldTests : GameTest
         car = Enter(build);
         Assert.Equal(new Vector3(40f, 0f, 0f), car.transform.position);
         Assert.Equal("1|5", gates[0].challengeDisplay.text);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void EveryGateSavesTheBoardTrackAndSceneOfItsOwnEvent()
+    {
+        Type[] gates = typeof(LevelMenuItem).Assembly.GetTypes()
+            .Where(t => !t.IsAbstract && t != typeof(NightLevelMenuItem) && (typeof(LevelMenuItem).IsAssignableFrom(t) || t.Name.StartsWith("TutorialMenuItem"))).ToArray();
+        Assert.Equal(35, gates.Length);
+        foreach (Type type in gates)
+        {
+            Component gate = null;
+            GameObject car = Enter(() => gate = OverworldScene.Zone(type, "Gate", Vector3.zero, "Challengedisplay", "PlayerSpawnPosition", "Unlocked", "Locked/ProgressDisplay", "Locked/Label"));
+            LevelData.DriftTracksPosition = LevelData.GymkhanaTracksPosition = LevelData.MtnDriftTracksPosition = LevelData.NightDriftTracksPosition = LevelData.TutorialTracksPosition = -1;
+            Hit(gate, car);
+            // Each event's scene is its board + 7; the track position is the board's place in its mode's list.
+            int board = SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, -1);
+            Assert.True(board + 7 == AutoFade.m_Instance.NavigateToScene, type.Name);
+            if (gate is LevelMenuItem item) Assert.True(board == (int)item.leaderboard, type.Name);
+            int[] firsts = { 0, 5, 14, 24, 28 };
+            int[] positions = { LevelData.TutorialTracksPosition, LevelData.GymkhanaTracksPosition, LevelData.DriftTracksPosition, LevelData.MtnDriftTracksPosition, LevelData.NightDriftTracksPosition };
+            int family = firsts.Count(first => board >= first) - 1;
+            Assert.True(board - firsts[family] == positions[family], type.Name);
+            EngineLoop.Run(2f);
+        }
         NoExceptions();
     }
 
