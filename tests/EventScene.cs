@@ -34,23 +34,30 @@ public static class EventScene
         Resources.Register("Prefabs/CarEffects/ScrapeSparks", Child(holder, "ScrapeSparks"));
     }
 
-    static GameObject Car(GameObject car)
+    // What every car prefab holds: the tag, the physics, the camera target, the body's meshes and the liveries' parent.
+    public static GameObject CarBase(GameObject car)
     {
         car.tag = "Car";
         car.AddComponent<Rigidbody>();
         car.AddComponent<Drivetrain>();
         car.AddComponent<CarDynamics>();
         car.AddComponent<Axles>();
+        Child(car, "CameraTarget");
+        Child(car, "Body/Mesh/Body").AddComponent<MeshRenderer>();
+        Child(car, "Body/Mesh/Misc").AddComponent<MeshRenderer>();
+        Child(car, "Body/Liveries");
+        return car;
+    }
+
+    static GameObject Car(GameObject car)
+    {
+        CarBase(car);
         car.AddComponent<AxisCarController>();
         car.AddComponent<SphereCollider>();
         Child(car, "Collider").AddComponent<SphereCollider>();
         car.AddComponent<PlayerCollider>();
         Child(car, "Information");
-        Child(car, "CameraTarget");
-        Child(car, "Body/Mesh/Body").AddComponent<MeshRenderer>();
         Child(car, "Body/Mesh/Body").AddComponent<LoadCarColor>();
-        Child(car, "Body/Mesh/Misc").AddComponent<MeshRenderer>();
-        Child(car, "Body/Liveries");
         foreach (string wheel in new[] { "WheelFL", "WheelFR", "WheelRL", "WheelRR" })
         {
             Child(car, "Body/Wheels/" + wheel).AddComponent<Wheel>();
@@ -75,13 +82,7 @@ public static class EventScene
         cam.AddComponent<Camera>();
         new GameObject("EventSystem").AddComponent<EventSystem>();
         new GameObject("PlayerSpawnPositionNew").transform.position = new Vector3(0f, 0f, -1f);
-        Child(null, "InGameOverlay/Canvas/SafeRegionScale/GearDisplay/label").AddComponent<Text>();
-        new GameObject("GUI_Points").AddComponent<Text>();
-        GameObject added = new GameObject("GUI_Points_Added");
-        added.AddComponent<Text>();
-        added.AddComponent<ShakeText>();
-        Child(null, "TimeLaps/GUI_Laps_Time").AddComponent<Text>();
-        Child(null, "TimeLaps/label").AddComponent<Text>();
+        Hud();
         Child(null, "WarningGameOverlay");
         Child(null, "WarningGameHUD/Warning/WrongDirection/timer").AddComponent<Text>();
         if (waypoints)
@@ -111,50 +112,12 @@ public static class EventScene
         }
 
         GameObject board = new GameObject("LeaderboardManager");
-        for (int i = 1; i <= 8; i++)
-        {
-            foreach (string state in new[] { "Selected", "DeSelected" })
-            {
-                foreach (string column in new[] { "Rank", "Name", "Car", "Score" })
-                {
-                    Child(board, "Row" + i + "/" + state + "/" + column).AddComponent<Text>();
-                }
-                Child(board, "Row" + i + "/" + state + "/ReplayEnabled").AddComponent<Image>();
-                Child(board, "Row" + i + "/" + state + "/ReplayDisabled").AddComponent<Image>();
-            }
-        }
-        Child(board, "StatusPanel/ErrorLabel/Text").AddComponent<Text>();
-        board.AddComponent<WatchReplayFromLeaderboard>();
+        LeaderboardScene.Page(board);
         board.AddComponent<LeaderboardScreenUpdater>();
-        foreach (string list in new[] { "Challenges", "ChallengesPauseScreen" })
-        {
-            for (int i = 1; i <= 5; i++)
-            {
-                GameObject label = Child(null, list + "/Challenge" + i + "/Label");
-                if (list == "Challenges") label.AddComponent<TextMeshPro>(); else label.AddComponent<TextMeshProUGUI>();
-                Child(label.transform.parent.gameObject, "Complete");
-                Child(label.transform.parent.gameObject, "InComplete");
-            }
-        }
+        LeaderboardScene.Challenges("Challenges");
+        LeaderboardScene.Challenges("ChallengesPauseScreen");
 
-        GameObject pause = new GameObject("LevelPauseOverlay");
-        Child(pause, "Canvas").AddComponent<Canvas>();
-        Child(pause, "Canvas/SafeRegionScale/LevelInfo/GameModeLabel").AddComponent<Text>();
-        Child(pause, "Canvas/SafeRegionScale/LevelInfo/LevelLabel").AddComponent<Text>();
-        pause.AddComponent<PauseAnimation>();
-        LevelPauseScreen pauseScreen = pause.AddComponent<LevelPauseScreen>();
-        Child(pause, "Canvas/SafeRegionScale/Screens/Continue").AddComponent<Button>().onClick.AddListener(pauseScreen.Continue);
-        Child(pause, "Canvas/SafeRegionScale/Screens/Restart").AddComponent<Button>().onClick.AddListener(pauseScreen.Restart);
-        Child(pause, "Canvas/SafeRegionScale/Screens/Finish").AddComponent<Button>().onClick.AddListener(pauseScreen.Finish);
-        GameObject countdown = new GameObject("CountdownOverlay");
-        countdown.SetActive(false);
-        CountdownTimer timer = countdown.AddComponent<CountdownTimer>();
-        timer.timerDisplay = Child(countdown, "Timer").AddComponent<Text>();
-        timer.TheGameObject = Child(countdown, "Banner");
-        countdown.SetActive(true);
-        GameObject gameOver = Child(null, "GameOverOverlay/Canvas");
-        Child(gameOver, "Banner");
-        gameOver.AddComponent<GameOverOverlay>();
+        Overlays();
         GameObject replay = new GameObject("ReplayOverlay");
         Child(replay, "Canvas").AddComponent<Canvas>();
 
@@ -183,6 +146,41 @@ public static class EventScene
         Child(pre, "PostGameNavigation/Retry").GetComponent<Button>().onClick.AddListener(screen.Play);
         Child(pre, "PostGameNavigation/Exit").GetComponent<Button>().onClick.AddListener(() => guiCam.GetComponent<PreGameNavigation>().GoToOverworld());
         pre.SetActive(true);
+    }
+
+    // The in-game HUD the level manager and the points managers find.
+    public static void Hud()
+    {
+        Child(null, "InGameOverlay/Canvas/SafeRegionScale/GearDisplay/label").AddComponent<Text>();
+        new GameObject("GUI_Points").AddComponent<Text>();
+        GameObject added = new GameObject("GUI_Points_Added");
+        added.AddComponent<Text>();
+        added.AddComponent<ShakeText>();
+        Child(null, "TimeLaps/GUI_Laps_Time").AddComponent<Text>();
+        Child(null, "TimeLaps/label").AddComponent<Text>();
+    }
+
+    // The pause screen with its buttons, the countdown and the game-over banner.
+    public static void Overlays()
+    {
+        GameObject pause = new GameObject("LevelPauseOverlay");
+        Child(pause, "Canvas").AddComponent<Canvas>();
+        Child(pause, "Canvas/SafeRegionScale/LevelInfo/GameModeLabel").AddComponent<Text>();
+        Child(pause, "Canvas/SafeRegionScale/LevelInfo/LevelLabel").AddComponent<Text>();
+        pause.AddComponent<PauseAnimation>();
+        LevelPauseScreen pauseScreen = pause.AddComponent<LevelPauseScreen>();
+        Child(pause, "Canvas/SafeRegionScale/Screens/Continue").AddComponent<Button>().onClick.AddListener(pauseScreen.Continue);
+        Child(pause, "Canvas/SafeRegionScale/Screens/Restart").AddComponent<Button>().onClick.AddListener(pauseScreen.Restart);
+        Child(pause, "Canvas/SafeRegionScale/Screens/Finish").AddComponent<Button>().onClick.AddListener(pauseScreen.Finish);
+        GameObject countdown = new GameObject("CountdownOverlay");
+        countdown.SetActive(false);
+        CountdownTimer timer = countdown.AddComponent<CountdownTimer>();
+        timer.timerDisplay = Child(countdown, "Timer").AddComponent<Text>();
+        timer.TheGameObject = Child(countdown, "Banner");
+        countdown.SetActive(true);
+        GameObject gameOver = Child(null, "GameOverOverlay/Canvas");
+        Child(gameOver, "Banner");
+        gameOver.AddComponent<GameOverOverlay>();
     }
 
     // The track: four waypoints round a square, WP0 at the finish line.

@@ -51,20 +51,13 @@ public static class LeaderboardScene
 
     static GameObject Car(GameObject car)
     {
-        car.tag = "Car";
-        car.AddComponent<Rigidbody>();
-        car.AddComponent<Drivetrain>();
-        car.AddComponent<CarDynamics>();
+        EventScene.CarBase(car);
         car.AddComponent<AxisCarController>();
         car.AddComponent<SoundController>();
         car.AddComponent<Setup>();
         car.AddComponent<Arcader>();
         car.AddComponent<Smoke>();
         Child(car, "Information");
-        Child(car, "CameraTarget");
-        Child(car, "Body/Mesh/Body").AddComponent<MeshRenderer>();
-        Child(car, "Body/Mesh/Misc").AddComponent<MeshRenderer>();
-        Child(car, "Body/Liveries");
         return car;
     }
 
@@ -123,32 +116,13 @@ public static class LeaderboardScene
         Camera();
         new GameObject("EventSystem").AddComponent<EventSystem>();
         new GameObject("PlayerSpawnPositionNew").transform.position = new Vector3(10f, 0f, 5f);
-        Child(null, "InGameOverlay/Canvas/SafeRegionScale/GearDisplay/label").AddComponent<Text>();
-        new GameObject("GUI_Points").AddComponent<Text>();
-        GameObject added = new GameObject("GUI_Points_Added");
-        added.AddComponent<Text>();
-        added.AddComponent<ShakeText>();
-        Child(null, "TimeLaps/GUI_Laps_Time").AddComponent<Text>();
-        Child(GameObject.Find("TimeLaps"), "label").AddComponent<Text>();
+        EventScene.Hud();
         Child(null, "PreGameScreens/Camera");
         Page(new GameObject("LeaderboardManager"));
         GameObject.Find("LeaderboardManager").AddComponent<LeaderboardScreenUpdater>();
         Challenges("Challenges");
         Challenges("ChallengesPauseScreen");
-        GameObject pause = new GameObject("LevelPauseOverlay");
-        Child(pause, "Canvas").AddComponent<Canvas>();
-        Child(pause, "Canvas/SafeRegionScale/Screens/Continue");
-        Child(pause, "Canvas/SafeRegionScale/LevelInfo/GameModeLabel").AddComponent<Text>();
-        Child(pause, "Canvas/SafeRegionScale/LevelInfo/LevelLabel").AddComponent<Text>();
-        pause.AddComponent<PauseAnimation>();
-        pause.AddComponent<LevelPauseScreen>();
-        GameObject countdown = new GameObject("CountdownOverlay");
-        countdown.SetActive(false);
-        CountdownTimer timer = countdown.AddComponent<CountdownTimer>();
-        timer.timerDisplay = Child(countdown, "Timer").AddComponent<Text>();
-        timer.TheGameObject = Child(countdown, "Banner");
-        countdown.SetActive(true);
-        Child(null, "GameOverOverlay/Canvas").AddComponent<GameOverOverlay>();
+        EventScene.Overlays();
         GameObject replay = new GameObject("ReplayOverlay");
         Child(replay, "Canvas").AddComponent<Canvas>();
         replay.AddComponent<ReplayControlsOverlay>();
@@ -188,7 +162,7 @@ public static class LeaderboardScene
         pre.SetActive(true);
     }
 
-    static void Challenges(string screen)
+    public static void Challenges(string screen)
     {
         for (int i = 1; i <= 5; i++)
         {

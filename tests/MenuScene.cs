@@ -38,25 +38,6 @@ public static class MenuScene
         hint.AddComponent<GUI_LoadingScreenHint>();
     }
 
-    // An option widget: parent with Selected|DeSelected/LArrow|RArrow|Label, the option with Prev and Next.
-    public static T Option<T>(GameObject parent, string name, bool meshLabels) where T : Option
-    {
-        GameObject holder = Child(parent, name);
-        foreach (string state in new[] { "Selected", "DeSelected" })
-        {
-            Child(holder, state + "/LArrow");
-            Child(holder, state + "/RArrow");
-            GameObject label = Child(holder, state + "/Label");
-            if (meshLabels) label.AddComponent<TMPro.TextMeshPro>(); else label.AddComponent<Text>();
-        }
-        GameObject go = Child(holder, "Option");
-        Child(go, "Prev");
-        Child(go, "Next");
-        go.SetActive(false);
-        T option = go.AddComponent<T>();
-        option.parentGameobject = holder;
-        return option;
-    }
 
     public static string Label(Option option)
     {
@@ -96,25 +77,8 @@ public static class MenuScene
     // The leaderboard panel LeaderboardScreenUpdater fills, and the event's challenge list.
     public static void LeaderboardAndChallenges()
     {
-        GameObject entries = new GameObject("Entries");
-        entries.AddComponent<WatchReplayFromLeaderboard>();
-        for (int i = 1; i <= 8; i++)
-        {
-            foreach (string state in new[] { "Selected", "DeSelected" })
-            {
-                foreach (string column in new[] { "Rank", "Name", "Car", "Score" }) Child(entries, "Row" + i + "/" + state + "/" + column).AddComponent<Text>();
-                foreach (string image in new[] { "ReplayEnabled", "ReplayDisabled" }) Child(entries, "Row" + i + "/" + state + "/" + image).AddComponent<Image>();
-            }
-        }
-        new GameObject("StatusPanel");
-        Child(null, "ErrorLabel/Text").AddComponent<Text>();
-        GameObject challenges = new GameObject("Challenges");
-        for (int i = 1; i <= 5; i++)
-        {
-            Child(challenges, "Challenge" + i + "/Label").AddComponent<TMPro.TextMeshPro>();
-            Child(challenges, "Challenge" + i + "/Complete");
-            Child(challenges, "Challenge" + i + "/InComplete");
-        }
+        LeaderboardScene.Page(new GameObject("LeaderboardPage"));
+        LeaderboardScene.Challenges("Challenges");
     }
 
     public static LeaderboardSelectOptions EventSelection()
@@ -122,15 +86,15 @@ public static class MenuScene
         MainMenu();
         LeaderboardAndChallenges();
         GameObject page = new GameObject("SelectEventPage");
-        ModeSelectOptions mode = Option<ModeSelectOptions>(page, "Mode", true);
-        LeaderboardSelectOptions events = Option<LeaderboardSelectOptions>(page, "Event", true);
+        page.SetActive(false);
+        ModeSelectOptions mode = LeaderboardScene.Option<ModeSelectOptions>(page, "Mode", true);
+        LeaderboardSelectOptions events = LeaderboardScene.Option<LeaderboardSelectOptions>(page, "Event", true);
         mode.levelSelectOption = events;
         events.modeSelectOption = mode;
         events.trackImage = new GameObject("TrackImage").AddComponent<Image>();
         LeaderboardMenuNavigation navigation = new GameObject("LeaderboardMenuNavigation").AddComponent<LeaderboardMenuNavigation>();
         navigation.lso = events;
-        mode.gameObject.SetActive(true);
-        events.gameObject.SetActive(true);
+        page.SetActive(true);
         return events;
     }
 
@@ -145,7 +109,7 @@ public static class MenuScene
         GameObject body = new GameObject("Body");
         body.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
         body.AddComponent<LoadCarColor>();
-        LiverySelectOptions livery = Option<LiverySelectOptions>(new GameObject("LiveryPage"), "Livery", true);
+        LiverySelectOptions livery = LeaderboardScene.Option<LiverySelectOptions>(new GameObject("LiveryPage"), "Livery", true);
         livery.gameObject.SetActive(true);
         return livery;
     }

@@ -15,30 +15,13 @@ public static class ObstacleScene
 {
     public static ObstacleLevel BuildLevel()
     {
-        new GameObject("GUI_Points").AddComponent<Text>();
-        GameObject added = new GameObject("GUI_Points_Added");
-        added.AddComponent<Text>();
-        added.AddComponent<ShakeText>();
-        GameObject laps = new GameObject("TimeLaps");
-        Child(laps, "GUI_Laps_Time").AddComponent<Text>();
-        Child(laps, "label").AddComponent<Text>();
-        Child(Child(Child(new GameObject("InGameOverlay"), "Canvas"), "SafeRegionScale"), "GearDisplay");
+        EventScene.Hud();
         new GameObject("PlayerPrefabPosition");
 
         GameObject holder = new GameObject("Prefabs");
         holder.SetActive(false);
-        GameObject car = Child(holder, "Player_AE86");
-        car.tag = "Car";
-        car.AddComponent<Rigidbody>();
-        car.AddComponent<Drivetrain>();
+        GameObject car = EventScene.CarBase(Child(holder, "Player_AE86"));
         car.AddComponent<CarController>();
-        car.AddComponent<CarDynamics>();
-        car.AddComponent<Axles>();
-        GameObject body = Child(car, "Body");
-        GameObject mesh = Child(body, "Mesh");
-        Child(mesh, "Body").AddComponent<MeshRenderer>();
-        Child(mesh, "Misc").AddComponent<MeshRenderer>();
-        Child(body, "Liveries");
         for (int i = 0; i < 4; i++)
         {
             Child(car, "Wheel" + i).AddComponent<Wheel>();

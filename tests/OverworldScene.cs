@@ -32,19 +32,10 @@ public static class OverworldScene
 
     static GameObject Car(string name)
     {
-        GameObject car = Child(Holder(), name);
-        car.tag = "Car";
-        car.AddComponent<Rigidbody>();
-        car.AddComponent<Drivetrain>();
-        car.AddComponent<CarDynamics>();
-        car.AddComponent<Axles>();
+        GameObject car = EventScene.CarBase(Child(Holder(), name));
         car.AddComponent<Arcader>();
         car.AddComponent<SphereCollider>();
         car.AddComponent<AirborneController>();
-        Child(car, "CameraTarget");
-        Child(Child(car, "Body"), "Mesh/Body").AddComponent<MeshRenderer>();
-        Child(car, "Body/Mesh/Misc").AddComponent<MeshRenderer>();
-        Child(car, "Body/Liveries");
         Child(car, "WheelFL").AddComponent<Wheel>();
         Child(car, "Engine").AddComponent<AudioSource>();
         return car;
