@@ -130,7 +130,7 @@ public class DonutMissionChecker : MissionChecker
         }
 
         // The percentage is truncated: 90 degrees shows 25% and 359 degrees shows 99%. It is
-        // rewritten on every ACTIVE step, even when no degrees were added.
+        // rewritten on every ACTIVE step but the finishing one, even when no degrees were added.
         string textProgress = "" + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
 		textDisplay.text = textProgress;
 	}

@@ -90,7 +90,7 @@ public void UpdateActive (Collider other)
 			}
         }
 
-        // The truncated percentage is rewritten every ACTIVE step: 180 degrees shows 50%.
+        // The truncated percentage is rewritten every ACTIVE step but the finishing one: 180 degrees shows 50%.
         string textProgress = "" + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
         textDisplay.text = textProgress;
     }
