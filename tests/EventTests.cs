@@ -76,10 +76,21 @@ public class EventRaceTests : EventTest
 public class EventPreGameTests : EventTest
 {
     [Fact]
-    public void CancelOnThePreGameScreenLeavesForTheOverworld()
+    public void CancelOnThePreGameScreenLeavesItsLeaderboardThenTheEventForTheOverworld()
     {
         LoadEvent(typeof(Gymkhana1GymkhanaLevelInitializer), waypoints: false);
-        Assert.Equal(new Vector3(2f, 0f, 4f), GameObject.Find("PreGameScreens/Camera").transform.position);
+        Transform camera = GameObject.Find("PreGameScreens/Camera").transform;
+        Assert.Equal(new Vector3(2f, 0f, 4f), camera.position);
+        // The leaderboard button, as the scene wires it.
+        camera.GetComponent<PreGameCameraMover>().MoveToLeaderboard();
+        LeaderboardScreenUpdater.Instance().OnEnterScreen();
+        EngineLoop.Run(0.5f);
+        Assert.Equal(new Vector3(-28f, 0f, -6f), camera.position);
+        Press("UICancel");
+        EngineLoop.Run(0.5f);
+        Assert.False(LeaderboardScreenUpdater.LeaderboardScreenIsActive);
+        Assert.Equal(new Vector3(2f, 0f, 4f), camera.position);
+        Assert.Equal(EventScene.EVENT, SceneManager.GetActiveScene().buildIndex);
         Press("UICancel");
         Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().buildIndex == EventScene.OVERWORLD, 10f));
         AssertNoExceptions();
