@@ -70,14 +70,5 @@ public static class LeaderboardTypes
     /// <summary>
     /// Leaderboard ids on Android.
     /// </summary>
-    public static readonly string[] k_AndroidIds = new string[]
-    {
-        "drift_tutorial_1", "drift_tutorial_2", "drift_tutorial_3", "driftkhana_tutorial_1", "driftkhana_tutorial_2",
-        "driftkhana_track_1", "driftkhana_track_2", "driftkhana_track_3", "driftkhana_track_4", "driftkhana_track_5",
-        "driftkhana_track_6", "driftkhana_track_7", "driftkhana_track_8", "driftkhana_track_9",
-        "drift_track_1", "drift_track_2", "drift_track_3", "drift_track_4", "drift_track_5",
-        "drift_track_6", "drift_track_7", "drift_track_8", "drift_track_9", "drift_track_10",
-        "mountain_drift_track_1", "mountain_drift_track_2", "mountain_drift_track_3", "mountain_drift_track_4",
-        "night_drift_track_1", "night_drift_track_2", "night_drift_track_3", "night_drift_track_4", "night_drift_track_5"
-    };
+    public static readonly string[] k_AndroidIds = System.Array.ConvertAll(k_LeaderboardNames, name => name.ToLowerInvariant());
 }

@@ -143,10 +143,16 @@ namespace UnityEngine
 
         public static Object[] FindObjectsOfType(Type type)
         {
+            return FindSceneObjects(type, false);
+        }
+
+        // Every scene object (a GameObject or a component) of that type, inactive ones only when asked.
+        internal static Object[] FindSceneObjects(Type type, bool includeInactive)
+        {
             List<Object> found = new List<Object>();
             foreach (GameObject go in EngineLoop.objects)
             {
-                if (!go.activeInHierarchy)
+                if (!includeInactive && !go.activeInHierarchy)
                 {
                     continue;
                 }

@@ -156,22 +156,7 @@ namespace UnityEngine
         // Every scene object of that type, inactive ones included.
         public static Object[] FindObjectsOfTypeAll(Type type)
         {
-            List<Object> found = new List<Object>();
-            foreach (GameObject go in EngineLoop.objects)
-            {
-                if (type.IsInstanceOfType(go))
-                {
-                    found.Add(go);
-                }
-                foreach (Component c in go.m_Components)
-                {
-                    if (type.IsInstanceOfType(c))
-                    {
-                        found.Add(c);
-                    }
-                }
-            }
-            return found.ToArray();
+            return Object.FindSceneObjects(type, true);
         }
 
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
