@@ -86,12 +86,17 @@ public static class ObstacleScene
     // Turns the car by `degrees` and delivers one OnTriggerStay, as one physics step inside the trigger.
     public static void StayTurning(Component obstacle, float degrees)
     {
-        GameObject car = GameEntryPoint.levelManager.playerManager.PlayerObject;
+        StayTurning(obstacle, degrees, GameEntryPoint.levelManager.playerManager.PlayerObject, CarCollider());
+    }
+
+    // The same for a given car, reported by the given collider; the car keeps its velocity in its own frame.
+    public static void StayTurning(Component obstacle, float degrees, GameObject car, Collider collider)
+    {
         Rigidbody body = car.GetComponent<Rigidbody>();
         Vector3 local = car.transform.InverseTransformDirection(body.velocity);
         car.transform.rotation = car.transform.rotation * Quaternion.Euler(0f, degrees, 0f);
         body.velocity = car.transform.TransformDirection(local);
-        obstacle.SendMessage("OnTriggerStay", CarCollider());
+        obstacle.SendMessage("OnTriggerStay", collider);
         EngineLoop.Step(0.02f);
     }
 }

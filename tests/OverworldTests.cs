@@ -279,11 +279,10 @@ public class OverworldTests : GameTest
     // Slides the car round inside a spin or donut zone, 2 degrees a physics step, 5 m/s forward and sideways as given.
     static void Spin(Component zone, GameObject car, int steps, float sideways = 8f)
     {
+        car.GetComponent<Rigidbody>().velocity = car.transform.TransformDirection(new Vector3(sideways, 0f, 5f));
         for (int i = 0; i < steps; i++)
         {
-            car.transform.Rotate(0f, 2f, 0f);
-            car.GetComponent<Rigidbody>().velocity = car.transform.TransformDirection(new Vector3(sideways, 0f, 5f));
-            Hit(zone, car, "OnTriggerStay");
+            ObstacleScene.StayTurning(zone, 2f, car, car.GetComponent<Collider>());
         }
     }
 
@@ -325,12 +324,13 @@ public class OverworldTests : GameTest
         Spin(donut, car, 180);
         Assert.Equal("100%", donut.textDisplay.text);
         Assert.True(world1.isDonutMissionUnlocked("WORLD_1_DONUT"));
+        SwagMissionChecker swag = UnityEngine.Object.FindObjectOfType<SwagMissionChecker>();
+        float swagAngle = swag.transform.eulerAngles.y;
         EngineLoop.Run(1.5f);
         Assert.False(spin.gameObject.activeSelf);
         Assert.False(donut.gameObject.activeSelf);
 
-        SwagMissionChecker swag = UnityEngine.Object.FindObjectOfType<SwagMissionChecker>();
-        Assert.InRange(swag.transform.eulerAngles.y, 140f, 160f);
+        Assert.InRange(Mathf.DeltaAngle(swagAngle, swag.transform.eulerAngles.y), 140f, 160f);
         Hit(swag, car);
         Assert.False(swag.gameObject.activeSelf);
         Assert.True(world1.isSwagMissionUnlocked("WORLD_1_SWAG"));
