@@ -24,6 +24,11 @@ public abstract class WorldUnlocker : MonoBehaviour {
 	 	if(SaveGame.GetInt(UNLOCK_WORLD_CONSTANT, LOCKED) == LOCKED && SaveGame.GetInt (HAS_ANIMATION_PLAYED_CONSTANT, NOT_PLAYED) == NOT_PLAYED) 
         {
 	 		print ("world "+ UNLOCK_WORLD_CONSTANT +" is LOCKED");
+	 		// World N+1 opens once every event challenge of world N is done (0-based index N - 1).
+	 		int world = int.Parse(WORLD_STRING.Substring("World".Length));
+	 		if (world > 1 && EventChallengeProgress.isAllEventChallengesComplete(world - 2)) {
+	 			Unlock();
+	 		}
          }
 	 	else 
         {
@@ -36,6 +41,24 @@ public abstract class WorldUnlocker : MonoBehaviour {
 		// The blocking collider is turned off at once, while the bridge is still animating.
 		Collider = transform.Find("Collider").gameObject;
 		Collider.SetActive(false);
+	}
+	
+	/// <summary>
+	/// Saves the world as unlocked, then plays the bridge cinematic where this object has one, or
+	/// lowers the bridge at once.
+	/// </summary>
+	private void Unlock() {
+		SaveGame.SetInt(UNLOCK_WORLD_CONSTANT, UNLOCKED);
+		if (HAS_ANIMATION_PLAYED_CONSTANT != null) {
+			SaveGame.SetInt(HAS_ANIMATION_PLAYED_CONSTANT, HAS_PLAYED);
+		}
+		SaveGame.Save();
+		WorldUnlockingAnimation cinematic = GetComponent<WorldUnlockingAnimation>();
+		if (cinematic != null) {
+			cinematic.Begin();
+		} else {
+			PlayAnimation();
+		}
 	}
 	
 	private void SkipToEndOfAnimation() {

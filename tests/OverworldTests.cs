@@ -382,32 +382,59 @@ public class OverworldTests : GameTest
         NoExceptions();
     }
 
-    [Fact]
-    public void UnlockingAWorldPlaysTheBridgeCinematicAndLaterVisitsShowItDown()
+    static void CompleteChallenges(int world, int leaveUndone = 0)
     {
-        Action bridge = () =>
+        foreach (Leaderboard board in EventChallengeManager.GetDayEventsInWorld(world))
         {
-            GameObject go = new GameObject("World2Bridge");
-            go.SetActive(false);
-            OverworldScene.Child(go, "CameraTarget").transform.position = new Vector3(0f, 0f, 300f);
-            OverworldScene.Child(go, "Collider");
-            OverworldScene.Child(go, "Model").AddComponent<Animator>();
-            go.AddComponent<World_2_Unlocker>();
-            go.AddComponent<WorldUnlockingAnimation>();
-            go.SetActive(true);
+            for (int i = 0; i < EventChallengeManager.Instance().GetNumChallenges(board); i++)
+            {
+                SaveGame.SetInt(board + "_CHALLENGE_" + i, leaveUndone-- > 0 ? 0 : 1);
+            }
+        }
+    }
+
+    [Fact]
+    public void AWorldsChallengesUnlockTheNextWorldWithItsBridgeCinematicOnce()
+    {
+        World2Boundary boundary = null;
+        Action bridges = () =>
+        {
+            foreach (Type type in new[] { typeof(World_2_Unlocker), typeof(World_3_Unlocker) })
+            {
+                GameObject go = new GameObject(type.Name);
+                go.SetActive(false);
+                OverworldScene.Child(go, "CameraTarget").transform.position = new Vector3(0f, 0f, 300f);
+                OverworldScene.Child(go, "Collider");
+                OverworldScene.Child(go, "Model").AddComponent<Animator>();
+                go.AddComponent(type);
+                if (type == typeof(World_2_Unlocker)) go.AddComponent<WorldUnlockingAnimation>();
+                go.SetActive(true);
+            }
+            boundary = OverworldScene.Zone<World2Boundary>("Boundary2", Vector3.zero);
             DriftkhanaUnlocker dk = OverworldScene.Zone<DriftkhanaUnlocker>("DK", Vector3.zero, "Trigger/Collider", "Trigger/Model");
             dk.transform.Find("Model").gameObject.AddComponent<Animator>();
         };
         SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_COMPLETED_DRIFTKHANA_TUTORIAL, 1);
-        Enter(bridge);
-        GameObject world2 = GameObject.Find("World2Bridge");
+        CompleteChallenges(0, 1);
+        GameObject car = Enter(bridges);
+        GameObject world2 = GameObject.Find("World_2_Unlocker");
         Animator animator = world2.GetComponentInChildren<Animator>();
-        Assert.True(world2.transform.Find("Collider").gameObject.activeSelf);
         Assert.Contains("Go", UnityEngine.Object.FindObjectOfType<DriftkhanaUnlocker>().GetComponentInChildren<Animator>().triggerLog);
         Assert.False(UnityEngine.Object.FindObjectOfType<DriftkhanaUnlocker>().transform.Find("Collider").gameObject.activeSelf);
+        EngineLoop.Run(5f);
+        Assert.Empty(animator.triggerLog);
+        Assert.True(world2.transform.Find("Collider").gameObject.activeSelf);
+        Assert.Equal(0, Played(SoundTypes.BridgeUnlock));
+        Assert.False(WorldManager.isAnimationOrCutsceneRunning);
+        Hit(boundary, car);
+        Assert.Contains("INVALID: Entered World 2", Debug.Lines);
 
-        SaveGame.SetInt(PlayerPrefsConstants.WORLD_2_IS_UNLOCKED, 1);
-        world2.GetComponent<WorldUnlockingAnimation>().Begin();
+        CompleteChallenges(0);
+        Enter(bridges);
+        world2 = GameObject.Find("World_2_Unlocker");
+        animator = world2.GetComponentInChildren<Animator>();
+        Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.WORLD_2_IS_UNLOCKED));
+        Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.WORLD_2_HAS_UNLOCKED_ANIMATION_PLAYED));
         EngineLoop.Run(1f);
         Assert.True(WorldManager.isAnimationOrCutsceneRunning);
         Assert.True(GameObject.Find("CameraAnimationOverlay").transform.Find("TopBar").gameObject.activeSelf);
@@ -421,13 +448,25 @@ public class OverworldTests : GameTest
         Assert.Contains("EventNotification: " + Localization.getString("txt_new"), Debug.Lines);
         EngineLoop.Run(1f);
         Assert.False(GameObject.Find("CameraAnimationOverlay").transform.Find("TopBar").gameObject.activeSelf);
+        Assert.Empty(GameObject.Find("World_3_Unlocker").GetComponentInChildren<Animator>().triggerLog);
 
-        Enter(bridge);
-        world2 = GameObject.Find("World2Bridge");
+        CompleteChallenges(1);
+        car = Enter(bridges);
+        world2 = GameObject.Find("World_2_Unlocker");
         animator = world2.GetComponentInChildren<Animator>();
         Assert.Equal(Animator.StringToHash("BridgeDown"), animator.currentStateHash);
         Assert.Equal(1f, animator.currentStateNormalizedTime);
+        Assert.Empty(animator.triggerLog);
         Assert.False(world2.transform.Find("Collider").gameObject.activeSelf);
+        GameObject world3 = GameObject.Find("World_3_Unlocker");
+        Assert.Contains("Go", world3.GetComponentInChildren<Animator>().triggerLog);
+        Assert.False(world3.transform.Find("Collider").gameObject.activeSelf);
+        Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.WORLD_3_IS_UNLOCKED));
+        Assert.False(WorldManager.isAnimationOrCutsceneRunning);
+        Assert.Equal(1, Played(SoundTypes.BridgeUnlock));
+        Hit(boundary, car);
+        Assert.Contains("VALID: Entered World 2", Debug.Lines);
+        Assert.Equal(1, SaveGame.GetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_WORLD_INDEX));
         NoExceptions();
     }
 
