@@ -61,5 +61,20 @@ public class StatsTests : GameTest
 
         Assert.Equal(5, SteamStandIn.GetStatInt(GameStatNames.FellIntoWaterCount));
         Assert.True(SteamStandIn.IsAchievementUnlocked(GameAchievementNames.SakeBombs));
+
+        // The Steam client starts again too: what it held in memory is gone, the data folder stays.
+        Platform.Get().IncrementStat(GameStatNames.TimeAirborneInFreeRoam, 1.5f);
+        EngineLoop.Run(0.1f);
+        SteamStandIn.Reset();
+        Restart();
+        EngineLoop.Step();
+        Assert.Equal(5, SteamStandIn.GetStatInt(GameStatNames.FellIntoWaterCount));
+        Assert.True(SteamStandIn.IsAchievementUnlocked(GameAchievementNames.SakeBombs));
+
+        Platform.Get().IncrementStat(GameStatNames.FellIntoWaterCount, 1);
+        Platform.Get().IncrementStat(GameStatNames.TimeAirborneInFreeRoam, 1f);
+        EngineLoop.Run(0.1f);
+        Assert.Equal(6, SteamStandIn.GetStatInt(GameStatNames.FellIntoWaterCount));
+        Assert.Equal(2.5f, SteamStandIn.GetStatFloat(GameStatNames.TimeAirborneInFreeRoam));
     }
 }

@@ -1,13 +1,16 @@
 // Stand-in for the Steam client's own state (one signed-in user, in memory), with the controls tests and the host use.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 
 namespace Steamworks
 {
     /// <summary>
     /// Holds what the Steam client and its servers would hold: users, leaderboards, stats, achievements,
-    /// shared files (UGC) and the results waiting for SteamAPI.RunCallbacks. Cloud files live on disk.
+    /// shared files (UGC) and the results waiting for SteamAPI.RunCallbacks. Cloud files, and the user's
+    /// stored stats and achievements, live on disk.
     /// </summary>
     public static class SteamStandIn
     {
@@ -109,7 +112,7 @@ namespace Steamworks
         /// <summary>Number of successful SteamUserStats.StoreStats calls.</summary>
         public static int StoreStatsCount { get; internal set; }
 
-        /// <summary>Forgets everything held in memory; cloud files on disk stay.</summary>
+        /// <summary>Forgets everything held in memory; cloud files and stored stats on disk stay.</summary>
         public static void Reset()
         {
             pending.Clear();
@@ -192,6 +195,39 @@ namespace Steamworks
         public static IEnumerable<string> UnlockedAchievements
         {
             get { return storedAchievements.ToArray(); }
+        }
+
+        static string StatsFile
+        {
+            get { return Path.Combine(UnityEngine.Application.persistentDataPath, "SteamUserStats.txt"); }
+        }
+
+        /// <summary>Writes the stored stats ("i"/"f", name, value) and achievements ("a", name), a line each.</summary>
+        internal static void SaveStoredStats()
+        {
+            File.WriteAllLines(StatsFile, storedStats.Select(s => (s.Value is int ? "i\t" : "f\t") + s.Key + "\t" + Convert.ToString(s.Value, CultureInfo.InvariantCulture))
+                .Concat(storedAchievements.Select(a => "a\t" + a)));
+        }
+
+        internal static void LoadStoredStats()
+        {
+            if (!File.Exists(StatsFile))
+            {
+                return;
+            }
+            storedStats = new Dictionary<string, object>();
+            storedAchievements = new HashSet<string>();
+            foreach (string[] cells in File.ReadAllLines(StatsFile).Select(line => line.Split('\t')))
+            {
+                if (cells[0] == "a")
+                {
+                    storedAchievements.Add(cells[1]);
+                }
+                else
+                {
+                    storedStats[cells[1]] = cells[0] == "i" ? (object)int.Parse(cells[2], CultureInfo.InvariantCulture) : float.Parse(cells[2], CultureInfo.InvariantCulture);
+                }
+            }
         }
 
         internal static ulong NewId()

@@ -1,4 +1,5 @@
-// Stand-in for Steamworks.NET's SteamUserStats: leaderboards, stats and achievements of the signed-in user, kept in memory.
+// Stand-in for Steamworks.NET's SteamUserStats: leaderboards, stats and achievements of the signed-in user, kept in memory;
+// the stored stats and achievements are also kept in a file under the data folder.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -179,6 +180,7 @@ namespace Steamworks
             EResult result = EResult.k_EResultFail;
             if (!SteamStandIn.TakeFailure())
             {
+                SteamStandIn.LoadStoredStats();
                 SteamStandIn.localStats = new Dictionary<string, object>(SteamStandIn.storedStats);
                 SteamStandIn.localAchievements = new HashSet<string>(SteamStandIn.storedAchievements);
                 SteamStandIn.statsLoaded = true;
@@ -277,6 +279,7 @@ namespace Steamworks
             {
                 SteamStandIn.storedStats = new Dictionary<string, object>(SteamStandIn.localStats);
                 SteamStandIn.storedAchievements = new HashSet<string>(SteamStandIn.localAchievements);
+                SteamStandIn.SaveStoredStats();
                 SteamStandIn.StoreStatsCount++;
                 result = EResult.k_EResultOK;
             }
