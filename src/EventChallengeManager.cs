@@ -5,7 +5,8 @@ using System.Collections.Generic;
 /// live progress of the event being played, and their completion, saved through SaveGame under
 /// "&lt;Leaderboard name&gt;_CHALLENGE_&lt;index&gt;" (1 = done). An event's challenges are measured from
 /// NotifyEventStarted on and completed at NotifyEventEnded: counts and score whenever the event ends,
-/// "without crashing" / "without falling into the water" only when it was finished (the timed events).
+/// "without crashing" / "without falling into the water" only when it was finished (time run out, or
+/// the last lap driven).
 /// </summary>
 public class EventChallengeManager
 {
@@ -32,7 +33,8 @@ public class EventChallengeManager
     }
 
     // One row per Leaderboard value. Tutorials 1-3 (bonus blocks, clipping points) give no drift points;
-    // drift, mountain and night events (14-32) end without "finished", so they hold counts and scores only.
+    // drift, mountain and night events (14-32) end "finished" on their last lap (DirectionChecker), yet they
+    // hold counts and scores only.
     private static readonly Challenge[][] Table =
     {
         new[] { C(Kind.Score, 10000), C(Kind.Score, 25000), C(Kind.Score, 50000), C(Kind.NoCrash), C(Kind.NoWater) },

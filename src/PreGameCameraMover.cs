@@ -36,6 +36,7 @@ public class PreGameCameraMover : MonoBehaviour
             eventSystem.SetSelectedGameObject(LeaderboardFirstSelected, null);
             StartCoroutine(MoveCamera(LeaderboardTarget.position));
             currentTarget = Target.Leaderboard;
+            LeaderboardScreenUpdater.Instance(true).OnEnterScreen();
         }
     }
 

@@ -9,12 +9,12 @@ using Xunit;
 public class EventBootTests : EventTest
 {
     [Theory]
-    [InlineData(typeof(DriftTrack1DriftLevelInitializer), 0, 14, typeof(DriftLevelManager), 3, "DriftTracksPlayed")]
-    [InlineData(typeof(Gymkhana1GymkhanaLevelInitializer), 1, 5, typeof(GymkhanaLevelManager), 0, "DriftkhanasPlayed")]
-    [InlineData(typeof(MtnDriftTrack1MtnDriftLevelInitializer), 2, 24, typeof(DriftLevelManager), 1, "MtnLevelsPlayed")]
-    [InlineData(typeof(NightDriftTrack1LevelInitializer), 5, 28, typeof(DriftLevelManager), 1, null)]
-    [InlineData(typeof(Tutorial2LevelInitializer), 4, 1, typeof(GymkhanaLevelManager), 0, null)]
-    public void InitializerModeMakesItsLevelManagerAndCountsThePlay(Type initializer, int mode, int board, Type manager, int laps, string stat)
+    [InlineData(typeof(DriftTrack1DriftLevelInitializer), 0, 14, typeof(DriftLevelManager), 3, "DriftTracksPlayed", "Hamamatsu")]
+    [InlineData(typeof(Gymkhana1GymkhanaLevelInitializer), 1, 5, typeof(GymkhanaLevelManager), 0, "DriftkhanasPlayed", "Nagano")]
+    [InlineData(typeof(MtnDriftTrack1MtnDriftLevelInitializer), 2, 24, typeof(DriftLevelManager), 1, "MtnLevelsPlayed", "Mount Hotaka")]
+    [InlineData(typeof(NightDriftTrack1LevelInitializer), 5, 28, typeof(DriftLevelManager), 1, null, "Mount Kzumo")]
+    [InlineData(typeof(Tutorial2LevelInitializer), 4, 1, typeof(GymkhanaLevelManager), 0, null, "Bonus")]
+    public void InitializerModeMakesItsLevelManagerAndCountsThePlay(Type initializer, int mode, int board, Type manager, int laps, string stat, string track)
     {
         Boot();
         SaveGame.SetInt(PlayerPrefsConstants.SELECTED_CAR, PlayerManager.BMW_E30);
@@ -27,6 +27,7 @@ public class EventBootTests : EventTest
         Assert.IsType(manager, Level);
         Assert.Equal(laps, (int)Level.totalLaps);
         Assert.Equal(mode == 4, Level.ignoreDriftPoints);
+        Assert.Equal(track, GameObject.Find("PreGame/LevelInfo/TrackName").GetComponent<Text>().text);
         string lapsOrTime = GameObject.Find("TimeLaps/GUI_Laps_Time").GetComponent<Text>().text;
         Assert.Equal(laps > 0 ? "1|" + laps : mode == 1 ? "2:00" : "1:00", lapsOrTime);
         EngineLoop.Step();
@@ -83,8 +84,8 @@ public class EventPreGameTests : EventTest
         Assert.Equal(new Vector3(2f, 0f, 4f), camera.position);
         // The leaderboard button, as the scene wires it.
         camera.GetComponent<PreGameCameraMover>().MoveToLeaderboard();
-        LeaderboardScreenUpdater.Instance().OnEnterScreen();
         EngineLoop.Run(0.5f);
+        Assert.True(LeaderboardScreenUpdater.LeaderboardScreenIsActive);
         Assert.Equal(new Vector3(-28f, 0f, -6f), camera.position);
         Press("UICancel");
         EngineLoop.Run(0.5f);

@@ -117,7 +117,9 @@ public static class LeaderboardScene
         new GameObject("EventSystem").AddComponent<EventSystem>();
         new GameObject("PlayerSpawnPositionNew").transform.position = new Vector3(10f, 0f, 5f);
         EventScene.Hud();
-        Child(null, "PreGameScreens/Camera");
+        GameObject screens = Child(null, "PreGameScreens/Camera");
+        screens.AddComponent<Camera>();
+        Child(null, "PreGameScreens/Canvas/Leaderboard/CameraTarget");
         Page(new GameObject("LeaderboardManager"));
         GameObject.Find("LeaderboardManager").AddComponent<LeaderboardScreenUpdater>();
         Challenges("Challenges");
@@ -136,8 +138,9 @@ public static class LeaderboardScene
         touch.rewind = touch.gameObject.AddComponent<Rewired.ComponentControls.TouchButton>();
         touch.show = touch.gameObject.AddComponent<Rewired.ComponentControls.TouchRegion>();
 
-        GameObject pre = new GameObject("PreGame");
+        GameObject pre = Child(null, "PreGameScreens/Canvas/PreGame");
         pre.SetActive(false);
+        Child(pre, "CameraTarget");
         Child(pre, "Navigation/Play");
         pre.transform.Find("Navigation").gameObject.AddComponent<PreGameNavigation>();
         Child(pre, "PostGameNavigation/Retry");
@@ -160,6 +163,7 @@ public static class LeaderboardScene
         pre.AddComponent<PreGameScreen>();
         Option<GhostFilterOptions>(pre, "GhostFilter");
         pre.SetActive(true);
+        screens.AddComponent<PreGameCameraMover>();
     }
 
     public static void Challenges(string screen)

@@ -225,7 +225,7 @@ public class OverworldTests : GameTest
         Assert.False(night.Find("Unlocked").gameObject.activeSelf);
         Assert.True(night.Find("Locked").gameObject.activeSelf);
         Assert.Equal("" + EventChallengeProgress.World_1_Num_Event_Challenges, night.Find("Locked/ProgressDisplay").GetComponent<TextMesh>().text);
-        Assert.Equal(Localization.getString("txt_event"), night.Find("Locked/Label").GetComponent<TMPro.TextMeshPro>().text);
+        Assert.Equal("Events", night.Find("Locked/Label").GetComponent<TMPro.TextMeshPro>().text);
 
         foreach (Leaderboard board in EventChallengeManager.GetDayEventsInWorld(0))
             for (int i = 0; i < 5; i++) SaveGame.SetInt(board + "_CHALLENGE_" + i, 1);
@@ -356,8 +356,8 @@ public class OverworldTests : GameTest
         Assert.Equal(0.001f, Time.timeScale);
         Assert.True(car.GetComponentInChildren<AudioSource>().mute);
         Assert.Equal(Localization.getString("txt_World") + " 1", GameObject.Find("WorldInfo/WorldLabel").GetComponent<Text>().text);
-        Assert.Equal("1 | 7" + Localization.getString("txt_missions1"), GameObject.Find("WorldInfo/MissionsComplete").GetComponent<Text>().text);
-        Assert.Equal("0 | " + EventChallengeProgress.World_1_Num_Event_Challenges + Localization.getString("txt_event2"),
+        Assert.Equal("1 | 7 Missions", GameObject.Find("WorldInfo/MissionsComplete").GetComponent<Text>().text);
+        Assert.Equal("0 | " + EventChallengeProgress.World_1_Num_Event_Challenges + " Event",
             GameObject.Find("WorldInfo/EventChallengesComplete").GetComponent<Text>().text);
 
         pause.Continue();

@@ -129,9 +129,25 @@ public class ReplayTests : LeaderboardEventTest
     }
 
     [Fact]
-    public void ReplayWatchedFromLeaderboardPlaysThatEntryAndReturnsToMenu()
+    public void ReplayWatchedFromTheEventsOrTheMenusLeaderboardPlaysThatEntryAndReturnsThere()
     {
-        BootForEvent(); // the menu's list opens on the first tutorial
+        BootForEvent();
+        // The event's own leaderboard, reached from its pre-game screen.
+        SteamStandIn.AddLeaderboardEntry(BOARD, SteamStandIn.AddUser("Cid", false), 8000, new[] { 2 }, Replay(2));
+        LoadEvent();
+        Object.FindObjectOfType<PreGameCameraMover>().MoveToLeaderboard();
+        FilterOptions filter = Object.FindObjectOfType<FilterOptions>();
+        filter.Next();
+        filter.Next(); // Top 8
+        EngineLoop.Run(0.3f);
+        Object.FindObjectOfType<WatchReplayFromLeaderboard>().WatchReplay(0);
+        Assert.True(EngineLoop.RunUntil(() => ReplayManager.Instance().CurrentState == ReplayManager.ReplayState.Playback && ReplayManager.Instance().CurrentReplayProgressPCT() > 0.2f, 10f));
+        Press("Exit");
+        Assert.True(EngineLoop.RunUntil(() => GameObject.Find("PreGame/Navigation") != null && !AutoFade.Fading, 10f));
+        Assert.Equal(LeaderboardScene.EVENT, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(ReplayManager.ReplayState.Idle, ReplayManager.Instance().CurrentState);
+
+        // The main menu's leaderboard; its list opens on the first tutorial.
         SteamStandIn.AddLeaderboardEntry("Drift_Tutorial_1", SteamStandIn.AddUser("Ann", false), 9000, new[] { 2 }, Replay(2));
         SteamStandIn.AddLeaderboardEntry("Drift_Tutorial_1", SteamStandIn.AddUser("Bob", false), 7000, new[] { 1 });
         SceneManager.LoadScene(LeaderboardScene.MAIN_MENU);
@@ -139,7 +155,7 @@ public class ReplayTests : LeaderboardEventTest
         Object.FindObjectOfType<MainMenuNavigation>().GoToLeaderboards();
         EngineLoop.Run(0.2f);
         Assert.Equal("No results to display.", LeaderboardScene.Status()); // the player has no entry to be around
-        FilterOptions filter = Object.FindObjectOfType<FilterOptions>();
+        filter = Object.FindObjectOfType<FilterOptions>();
         filter.Next();
         filter.Next(); // Top 8
         EngineLoop.Run(0.3f);
@@ -168,6 +184,7 @@ public class ReplayTests : LeaderboardEventTest
         EngineLoop.Run(0.5f);
         Assert.Equal(100 * System.Array.IndexOf(MenuScene.Pages, "SelectEvent") - 20, camera.position.x);
         Assert.False(UIStateCache.ReturnToMainMenuLeaderboardsAfterReplay);
+
         AssertNoExceptions();
     }
 }
