@@ -1,7 +1,6 @@
 // Stand-in for the Steam client's own state (one signed-in user, in memory), with the controls tests and the host use.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -202,11 +201,13 @@ namespace Steamworks
             get { return Path.Combine(UnityEngine.Application.persistentDataPath, "SteamUserStats.txt"); }
         }
 
-        /// <summary>Writes the stored stats ("i"/"f", name, value) and achievements ("a", name), a line each.</summary>
+        // Steam's API names hold no spaces, so this prefix keeps achievements apart from stats in the file.
+        const string AchievementKey = "achievement ";
+
+        /// <summary>Writes the stored stats and achievements in the PlayerPrefs stand-in's file form.</summary>
         internal static void SaveStoredStats()
         {
-            File.WriteAllLines(StatsFile, storedStats.Select(s => (s.Value is int ? "i\t" : "f\t") + s.Key + "\t" + Convert.ToString(s.Value, CultureInfo.InvariantCulture))
-                .Concat(storedAchievements.Select(a => "a\t" + a)));
+            UnityEngine.PlayerPrefs.Write(StatsFile, storedStats.Concat(storedAchievements.Select(a => new KeyValuePair<string, object>(AchievementKey + a, 1))));
         }
 
         internal static void LoadStoredStats()
@@ -217,15 +218,15 @@ namespace Steamworks
             }
             storedStats = new Dictionary<string, object>();
             storedAchievements = new HashSet<string>();
-            foreach (string[] cells in File.ReadAllLines(StatsFile).Select(line => line.Split('\t')))
+            foreach (KeyValuePair<string, object> value in UnityEngine.PlayerPrefs.Read(StatsFile))
             {
-                if (cells[0] == "a")
+                if (value.Key.StartsWith(AchievementKey))
                 {
-                    storedAchievements.Add(cells[1]);
+                    storedAchievements.Add(value.Key.Substring(AchievementKey.Length));
                 }
                 else
                 {
-                    storedStats[cells[1]] = cells[0] == "i" ? (object)int.Parse(cells[2], CultureInfo.InvariantCulture) : float.Parse(cells[2], CultureInfo.InvariantCulture);
+                    storedStats[value.Key] = value.Value;
                 }
             }
         }

@@ -32,10 +32,19 @@ namespace UnityEngine
         static void Load(string file)
         {
             s_File = file;
-            s_Values = new Dictionary<string, object>();
+            s_Values = Read(file);
+        }
+
+        /// <summary>
+        /// Reads a file of typed values, one a line: kind (i, f or s), key and text, tab-separated and
+        /// escaped. No file reads as no values. Also the Steam stand-in's stored stats file.
+        /// </summary>
+        internal static Dictionary<string, object> Read(string file)
+        {
+            Dictionary<string, object> values = new Dictionary<string, object>();
             if (!File.Exists(file))
             {
-                return;
+                return values;
             }
             foreach (string line in File.ReadAllLines(file))
             {
@@ -49,29 +58,37 @@ namespace UnityEngine
                 float f;
                 if (cells[0] == "i" && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
                 {
-                    s_Values[key] = i;
+                    values[key] = i;
                 }
                 else if (cells[0] == "f" && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f))
                 {
-                    s_Values[key] = f;
+                    values[key] = f;
                 }
                 else if (cells[0] == "s")
                 {
-                    s_Values[key] = text;
+                    values[key] = text;
                 }
             }
+            return values;
         }
 
         public static void Save()
         {
+            Dictionary<string, object> values = Values;
+            Write(s_File, values);
+        }
+
+        /// <summary>Writes values (int, float or string) in the form Read reads.</summary>
+        internal static void Write(string file, IEnumerable<KeyValuePair<string, object>> values)
+        {
             StringBuilder sb = new StringBuilder();
-            foreach (KeyValuePair<string, object> kv in Values)
+            foreach (KeyValuePair<string, object> kv in values)
             {
                 string kind = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
                 string text = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 sb.Append(kind).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(text)).Append('\n');
             }
-            File.WriteAllText(s_File, sb.ToString());
+            File.WriteAllText(file, sb.ToString());
         }
 
         static string Escape(string s)
