@@ -117,8 +117,8 @@ public static class LeaderboardScene
         new GameObject("EventSystem").AddComponent<EventSystem>();
         new GameObject("PlayerSpawnPositionNew").transform.position = new Vector3(10f, 0f, 5f);
         EventScene.Hud();
-        GameObject screens = Child(null, "PreGameScreens/Camera");
-        screens.AddComponent<Camera>();
+        GameObject guiCam = Child(null, "PreGameScreens/Camera");
+        guiCam.AddComponent<Camera>();
         Child(null, "PreGameScreens/Canvas/Leaderboard/CameraTarget");
         Page(new GameObject("LeaderboardManager"));
         GameObject.Find("LeaderboardManager").AddComponent<LeaderboardScreenUpdater>();
@@ -163,7 +163,7 @@ public static class LeaderboardScene
         pre.AddComponent<PreGameScreen>();
         Option<GhostFilterOptions>(pre, "GhostFilter");
         pre.SetActive(true);
-        screens.AddComponent<PreGameCameraMover>();
+        guiCam.AddComponent<PreGameCameraMover>();
     }
 
     public static void Challenges(string screen)

@@ -49,6 +49,17 @@ public class OverworldTests : GameTest
         EngineLoop.Step();
     }
 
+    static void CompleteChallenges(int world, int leaveUndone = 0)
+    {
+        foreach (Leaderboard board in EventChallengeManager.GetDayEventsInWorld(world))
+        {
+            for (int i = 0; i < EventChallengeManager.Instance().GetNumChallenges(board); i++)
+            {
+                SaveGame.SetInt(board + "_CHALLENGE_" + i, leaveUndone-- > 0 ? 0 : 1);
+            }
+        }
+    }
+
     static void NoExceptions()
     {
         string found = string.Join("\n", Debug.Lines.Where(l => l.Contains("Exception")));
@@ -227,8 +238,7 @@ public class OverworldTests : GameTest
         Assert.Equal("" + EventChallengeProgress.World_1_Num_Event_Challenges, night.Find("Locked/ProgressDisplay").GetComponent<TextMesh>().text);
         Assert.Equal("Events", night.Find("Locked/Label").GetComponent<TMPro.TextMeshPro>().text);
 
-        foreach (Leaderboard board in EventChallengeManager.GetDayEventsInWorld(0))
-            for (int i = 0; i < 5; i++) SaveGame.SetInt(board + "_CHALLENGE_" + i, 1);
+        CompleteChallenges(0);
         EventChallengeProgress.CheckAllNightEventUnlocks();
         Enter(gate);
         night = UnityEngine.Object.FindObjectOfType<MenuItemMountainDriftTrackNight1>().transform.parent;
@@ -380,17 +390,6 @@ public class OverworldTests : GameTest
         Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().buildIndex == 3, 2f));
         Assert.Equal(40, AutoFade.m_Instance.NavigateToScene);
         NoExceptions();
-    }
-
-    static void CompleteChallenges(int world, int leaveUndone = 0)
-    {
-        foreach (Leaderboard board in EventChallengeManager.GetDayEventsInWorld(world))
-        {
-            for (int i = 0; i < EventChallengeManager.Instance().GetNumChallenges(board); i++)
-            {
-                SaveGame.SetInt(board + "_CHALLENGE_" + i, leaveUndone-- > 0 ? 0 : 1);
-            }
-        }
     }
 
     [Fact]
