@@ -78,15 +78,15 @@ public class ChallengeManager
         // GameObject.Find only returns active objects, so World1 has to be active when this runs.
         GameObject challenge1 = GameObject.Find("World1").gameObject.transform.Find("Levels").gameObject.transform.Find("MenuItemChallenge1").gameObject;
         challengeGameObjects.Add(challenge1);
-        challengeGameObjects[1].SetActive(isChallengeUnlocked(1));
+        challengeGameObjects[0].SetActive(isChallengeUnlocked(1));
 
         GameObject challenge2 = GameObject.Find("World2").gameObject.transform.Find("Levels").gameObject.transform.Find("MenuItemChallenge1").gameObject;
         challengeGameObjects.Add(challenge2);
-        challengeGameObjects[2].SetActive(isChallengeUnlocked(2));
+        challengeGameObjects[1].SetActive(isChallengeUnlocked(2));
 
         GameObject challenge3 = GameObject.Find("World3").gameObject.transform.Find("Levels").gameObject.transform.Find("MenuItemChallenge1").gameObject;
         challengeGameObjects.Add(challenge3);
-        challengeGameObjects[3].SetActive(isChallengeUnlocked(3));
+        challengeGameObjects[2].SetActive(isChallengeUnlocked(3));
     }
 
 	

@@ -100,7 +100,8 @@ public class ControlSchemeSelector : MonoBehaviour {
 	}
 	
 	public void handleDifferentScreens() {
-		bool noResize = false;
+		// A device that does not know its density reports 0 dpi, so its size is unknown.
+		bool noResize = Screen.dpi == 0;
 		
 		if(!noResize) {
 			if (DeviceDiagonalSizeInInches() > 12) {

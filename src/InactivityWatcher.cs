@@ -59,6 +59,7 @@ public class InactivityWatcher : MonoBehaviour
                 SaveGame.Save();
                 PreGameScreen.NotifyExitingEvent();
                 AutoFade.LoadLevel(2, 0.9f, 1f, Color.white);
+                elapsedTime = 0;
             }
         }
     }

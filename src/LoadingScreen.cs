@@ -27,8 +27,9 @@ public class LoadingScreen : MonoBehaviour
 		// Switch to loaded scene after loading time if showing hints is enabled or when async load is finished
 		if (async != null) {
 			loadTime += Time.deltaTime;
-			// While activation is held, progress stops at 0.9, so this means fully loaded.
-			if (async.progress >= 0.9f) {
+			// While activation is held, progress stops at 0.9, so this means fully loaded; once activated,
+			// isLoading is false and the scene is not activated again while it switches.
+			if (async.progress >= 0.9f && isLoading) {
 				// With hints on, a load ready after 2 s still waits until 4.5 s.
 				if(!GUI_LoadingScreenHint.showHintOnLoad || loadTime > LOAD_TIME_MIN_FOR_HINT) {
 					ActivateScene();

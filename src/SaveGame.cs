@@ -130,7 +130,7 @@ public class SaveGame : MonoBehaviour
 		XmlSerializer xSer = new XmlSerializer(typeof(KeyValuePairSerializeable[]));
 		xSer.Serialize(w, serializedDict);
 
-		return mem.GetBuffer();
+		return mem.ToArray();
 	}
 
 	public static Dictionary<string, object> ConvertByteArrayToDictionary(byte[] bytes)

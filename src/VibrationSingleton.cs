@@ -55,8 +55,8 @@ public class VibrationSingleton : MonoBehaviour
                     continue;
 
                 stick.SetVibration(this.LeftMotorStrength * VibrationStrength, this.RightMotorStrength * VibrationStrength);
-                this.ResetMotorValues();
             }
+            this.ResetMotorValues();
         }
         else {
             foreach (Joystick stick in ReInput.players.GetPlayer(0).controllers.Joysticks)

@@ -13,7 +13,9 @@ public class SaveGameTests : GameTest
         SaveGame.SetInt(PlayerPrefsConstants.SELECTED_CAR, 3);
         SaveGame.SetFloat("float key", 2.5f);
         SaveGame.SetString("string key", "text");
+        for (int i = 0; i < 100; i++) SaveGame.SetInt("key " + i, i);
         SaveGame.Save();
+        Assert.Equal((byte)'>', File.ReadAllBytes(SaveFile)[^1]);
 
         Restart();
 

@@ -264,11 +264,13 @@ public class SettingsTests : GameTest
         selector.buttons = Objects("Left", "Right");
         selector.accelerometer = Objects();
         selector.accelerometer2 = Objects("Tilt");
-        selector.controlButtons = Objects();
+        selector.controlButtons = Objects("Brake");
         selector.startButtons = Objects();
         hud.AddComponent<TouchControlToggler>();
+        Screen.dpi = 0f;
         hud.SetActive(true);
         Frame();
+        Assert.Equal(Vector3.one, selector.controlButtons[0].transform.localScale);
         Assert.True(selector.joystick[0].activeSelf);
         Assert.False(selector.buttons[0].activeSelf);
 
@@ -303,7 +305,7 @@ public class SettingsTests : GameTest
     public void VibrationOptionPreviewsItsStrengthOnThePad()
     {
         Menu();
-        Joystick pad = ReInput.AddJoystick("Pad", true);
+        Joystick pad = ReInput.AddJoystick("Pad", true), secondPad = ReInput.AddJoystick("Pad 2", true);
         VibrationOption option = Row<VibrationOption>();
         Frame();
         option.Previous();
@@ -312,6 +314,7 @@ public class SettingsTests : GameTest
         Assert.Equal("Vibration - 90%", Label(option));
         Assert.Equal(0.9f, VibrationSingleton.instance.VibrationStrength);
         Assert.Equal(0.81f, pad.vibrationLeftMotor, 4);
+        Assert.Equal(0.81f, secondPad.vibrationLeftMotor, 4);
         EngineLoop.Run(1f);
         Assert.Equal(0f, pad.vibrationLeftMotor);
         NoExceptions();

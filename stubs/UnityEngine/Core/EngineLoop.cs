@@ -95,6 +95,7 @@ namespace UnityEngine
             quitSent = false;
             Time.Reset();
             Input.Reset();
+            Screen.dpi = 96f;
             Debug.Lines.Clear();
             Resources.Reset();
             Application.QuitRequested = false;

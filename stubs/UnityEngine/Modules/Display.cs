@@ -20,7 +20,8 @@ namespace UnityEngine
 
         public static int width { get { return w; } }
         public static int height { get { return h; } }
-        public static float dpi { get { return 96f; } }
+        // 96 on the desktop; a test may set what a device reports (0 when it does not know).
+        public static float dpi { get; set; } = 96f;
         public static bool fullScreen { get; set; } = true;
 
         public static Resolution currentResolution
