@@ -43,7 +43,7 @@ public class DonutChallenge : MonoBehaviour {
 	
 	void Update () {
 
-        // Only COMPLETE does work here; ACTIVE progress is driven from OnTriggerStay.
+        // ACTIVE progress is driven from OnTriggerStay; FADING drains it here.
         switch (currentState)
         {
             case CURRENT_STATE.IDLE:
@@ -52,6 +52,7 @@ public class DonutChallenge : MonoBehaviour {
             case CURRENT_STATE.ACTIVE:
                 break;
             case CURRENT_STATE.FADING:
+                UpdateFading();
                 break;
             case CURRENT_STATE.COMPLETE:
                 UpdateComplete();
@@ -100,6 +101,11 @@ public class DonutChallenge : MonoBehaviour {
                 }
             }
         }
+        else
+        {
+            // A turn made too slowly is not counted later.
+            lastFwd = other.transform.forward;
+        }
 
         angleVisualizer.Update(curAngleY);
         // The cast truncates, so 359.9 shows as 359°.
@@ -135,12 +141,16 @@ public class DonutChallenge : MonoBehaviour {
     public void UpdateComplete()
     {
         StartCoroutine(Wait(3.0f));
-        SetState(CURRENT_STATE.IDLE);
     }
 
     IEnumerator Wait(float duration)
     {
         yield return new WaitForSeconds(duration);
+        // A car that entered again or left meanwhile keeps its new state.
+        if (currentState == CURRENT_STATE.COMPLETE)
+        {
+            SetState(CURRENT_STATE.IDLE);
+        }
     }
 
     #endregion

@@ -21,8 +21,11 @@ public class FadeObject : MonoBehaviour {
 	bool shouldWait;
 
 	void Start() {
-		startColor = gameObject.GetComponent<Renderer>().material.color;
-		endColor = new Color(startColor.r, startColor.g, startColor.b, 0f);
+		// A child without a Renderer, such as an empty grouping transform, only passes the fade on.
+		if (gameObject.GetComponent<Renderer>() != null) {
+			startColor = gameObject.GetComponent<Renderer>().material.color;
+			endColor = new Color(startColor.r, startColor.g, startColor.b, 0f);
+		}
 
 		for (int i = 0; i < gameObject.transform.childCount; i++) {
 			Transform child = gameObject.transform.GetChild(i);
@@ -40,7 +43,7 @@ public class FadeObject : MonoBehaviour {
 
 		if (shouldWait) {
 			currentWaitTime += Time.deltaTime;
-			if (currentWaitTime > waitTime) {
+			if (currentWaitTime > waitTime && GetComponent<Renderer>() != null) {
 				GetComponent<Renderer>().material.shader = Shader.Find("Transparent/Diffuse");
 				shouldFade = true;
 			}

@@ -268,7 +268,7 @@ public class PlayerManager : Manager
         else
         {
             Debug.Log("Player is null in SpawnInOverworld()");
-            InitializePlayer();        
+            RefreshPlayer();
         }
     }
 

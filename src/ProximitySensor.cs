@@ -33,6 +33,7 @@ public class ProximitySensor : MonoBehaviour
 			{
 				isInProximity = true;
 				invalidProximityBonus = false;
+				StopAllCoroutines();
 				StartCoroutine(SlowTimeScale());
 			}
 		}
@@ -44,6 +45,7 @@ public class ProximitySensor : MonoBehaviour
 		{
 			if(Mathf.Abs(GameEntryPoint.levelManager.playerManager.playerRigidBody.velocity.x) < minimumXVelocity || GameEntryPoint.levelManager.playerManager.playerRigidBody.velocity.magnitude < 30.0f)
 			{
+				StopAllCoroutines();
 				StartCoroutine(IncreaseTimeScale());
 				invalidProximityBonus = true;
 				Debug.Log("invalid proximity bonus");
@@ -55,6 +57,7 @@ public class ProximitySensor : MonoBehaviour
 	{
 		if(other.CompareTag("SolidObject") && isInProximity && !invalidProximityBonus)
 		{
+			StopAllCoroutines();
 			StartCoroutine(IncreaseTimeScale());
 		}
 	}

@@ -202,13 +202,17 @@ public class ObstacleTests : GameTest
         ObstacleScene.Slide(15f, 0f);
         for (int i = 0; i < 10; i++) ObstacleScene.StayTurning(donut, 10f);
         Assert.Equal("0°", donut.textDisplay.text);
-        ObstacleScene.Slide(17f, 0f);       // the turn made too slowly counts at the first step fast enough
-        for (int i = 0; i < 25; i++) ObstacleScene.StayTurning(donut, 10f);
+        ObstacleScene.Slide(17f, 0f);       // the turn made too slowly is not counted
+        for (int i = 0; i < 35; i++) ObstacleScene.StayTurning(donut, 10f);
         Assert.Equal(0, Points);
         for (int i = 0; i < 2; i++) ObstacleScene.StayTurning(donut, 10f);
 
         Assert.Equal(100, Points);
         Assert.Equal("+100", BonusDisplay.bonusAmount);
+        EngineLoop.Run(1f);
+        Assert.Equal(DonutChallenge.CURRENT_STATE.COMPLETE, donut.currentState);
+        EngineLoop.Run(2.5f);
+        Assert.Equal(DonutChallenge.CURRENT_STATE.IDLE, donut.currentState);
         NoExceptions();
     }
 
@@ -335,6 +339,24 @@ public class ObstacleTests : GameTest
         Assert.True(Time.timeScale < 0.2f);
 
         sensor.SendMessage("OnTriggerExit", solid);
+        EngineLoop.Run(1f);
+        Assert.False(ProximitySensor.isInProximity);
+        Assert.Equal(1f, Time.timeScale);
+
+        sensor.SendMessage("OnTriggerEnter", solid);
+        EngineLoop.Run(0.5f);
+        sensor.SendMessage("OnTriggerExit", solid);
+        EngineLoop.Run(0.1f);
+        sensor.SendMessage("OnTriggerEnter", solid);    // the next wall while time speeds up keeps it slow
+        EngineLoop.Run(1f);
+        Assert.True(ProximitySensor.isInProximity);
+        Assert.True(Time.timeScale < 0.2f);
+
+        sensor.SendMessage("OnTriggerExit", solid);
+        sensor.SendMessage("OnTriggerEnter", solid);
+        EngineLoop.Run(0.05f);
+        level.playerManager.playerRigidBody.velocity = new Vector3(20f, 0f, 0f);
+        sensor.SendMessage("OnTriggerStay", solid);     // too slow while time still slows down
         EngineLoop.Run(1f);
         Assert.False(ProximitySensor.isInProximity);
         Assert.Equal(1f, Time.timeScale);
