@@ -20,6 +20,7 @@ public class DonutChallenge : MonoBehaviour {
     private const float ONE_SPIN = 360.0f;
     private Vector3 lastFwd;
     private float curAngleY;
+    private bool waiting;
     #endregion
 
     #region public members
@@ -140,12 +141,18 @@ public class DonutChallenge : MonoBehaviour {
 
     public void UpdateComplete()
     {
-        StartCoroutine(Wait(3.0f));
+        // Called every frame while COMPLETE, so only the first call starts the wait.
+        if (!waiting)
+        {
+            StartCoroutine(Wait(3.0f));
+        }
     }
 
     IEnumerator Wait(float duration)
     {
+        waiting = true;
         yield return new WaitForSeconds(duration);
+        waiting = false;
         // A car that entered again or left meanwhile keeps its new state.
         if (currentState == CURRENT_STATE.COMPLETE)
         {
