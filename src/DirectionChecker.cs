@@ -191,7 +191,10 @@ public class DirectionChecker : MonoBehaviour
 			case STATE.CORRECT_DIRECTION:
 				if(isBehindFinishLine()) {
 					lastCorrectWaypoint = previousClosestWaypointIndex;
-				    wrongDirectionTimer.Show();
+					if (!isDirectionCheckerDisabledInReplay)
+					{
+						wrongDirectionTimer.Show();
+					}
 					state = STATE.BEHIND_FINISH_LINE;
 				}
 				else if (isGoingBackwards()) {

@@ -88,7 +88,9 @@ public class GameEntryPoint : MonoBehaviour
 
   private void Update()
   {
-    levelManager.Update();
+    // Mode -1 and an unmatched mode leave no level manager to update.
+    if (levelManager != null)
+      levelManager.Update();
   }
 
   private void OnDestroy()

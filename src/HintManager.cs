@@ -109,8 +109,8 @@ public class HintManager : MonoBehaviour {
             int iHint = validHintHelper[i];
 			bool doesNotHaveHighestPriority = hints[iHint].priority < currentMaxPriority;
 			bool hintRecentlyUsed = recentHints.Contains(iHint);
-			// A recently used hint is removed only while more than one candidate is left.
-			if (doesNotHaveHighestPriority || (hintRecentlyUsed && validHintHelper.Count > 1)) {
+			// A recently used hint is removed only while another highest-priority candidate is left.
+			if (doesNotHaveHighestPriority || (hintRecentlyUsed && validHintHelper.Exists(h => h != iHint && hints[h].priority == currentMaxPriority))) {
 				validHintHelper.RemoveAt(i);
 			}
 		}

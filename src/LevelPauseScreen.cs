@@ -112,7 +112,9 @@ public class LevelPauseScreen : MonoBehaviour
 
 	public void Toggle()
 	{
-		StopAllCoroutines();
+		// Within the time-out the running show or hide is left to finish, as the new one would not start.
+		if (timeOut > TIME_OUT_TIME)
+			StopAllCoroutines();
 		if (isActive)
 		{
 			StartCoroutine(Hide());

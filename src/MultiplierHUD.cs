@@ -112,6 +112,10 @@ public class MultiplierHUD
     {
         if (isBlackInFront)
         {
+            // With black in front the white fill is drawn first so the black one covers it.
+            GUI.DrawTexture(new Rect(pointsFillCircleWhite.x - pointsFillCircleWhite.currentRadius / 2,
+                pointsFillCircleWhite.y - pointsFillCircleWhite.currentRadius / 2, pointsFillCircleWhite.currentRadius, pointsFillCircleWhite.currentRadius), pointsFillCircleWhite.texture);
+
 			GUI.DrawTexture(new Rect(pointsFillCircleBlack.x - pointsFillCircleBlack.currentRadius / 2,
 				pointsFillCircleBlack.y - pointsFillCircleBlack.currentRadius / 2, pointsFillCircleBlack.currentRadius, pointsFillCircleBlack.currentRadius), pointsFillCircleBlack.texture);
 

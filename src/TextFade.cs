@@ -26,6 +26,11 @@ public class TextFade : MonoBehaviour {
         this.textMesh.text = stringToDisplay;
         this.textMesh.GetComponent<Renderer>().material.color = new Color(this.textMesh.GetComponent<Renderer>().material.color.r, this.textMesh.GetComponent<Renderer>().material.color.g, this.textMesh.GetComponent<Renderer>().material.color.b, alpha);
 
+        // The alpha is shared, so only the first instance to update in a frame advances it.
+        if (fadeFrame == Time.frameCount)
+            return;
+        fadeFrame = Time.frameCount;
+
         if (isFadingIn)
         {
             FadeIn();
@@ -40,6 +45,7 @@ public class TextFade : MonoBehaviour {
     private const float FADE_IN_TIME = 1.0f;
     private const float FADE_OUT_TIME = 6.0f;
     private static float alpha;
+    private static int fadeFrame = -1;
     #endregion
 
     #region Static_API

@@ -16,7 +16,7 @@ public static class EventScene
     // Registers the event scene (index 21) with the given initializer; night adds the night lights.
     public static void Register(Type initializer, bool waypoints = true, bool night = false)
     {
-        EngineLoop.RegisterScene(LOADING, "Loading", () => new GameObject("LoadingScreen").AddComponent<LoadingScreen>());
+        EngineLoop.RegisterScene(LOADING, "Loading", MenuScene.Loading);
         EngineLoop.RegisterScene(OVERWORLD, "Overworld", () => { });
         EngineLoop.RegisterScene(MAIN_MENU, "MainMenu", () => { });
         EngineLoop.RegisterScene(EVENT, "Event", () => Build(initializer, waypoints, night));

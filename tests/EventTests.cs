@@ -40,6 +40,18 @@ public class EventBootTests : EventTest
         Assert.True(Level.playerManager.gearDisplayGameObject.activeSelf);
         AssertNoExceptions();
     }
+
+    [Fact]
+    public void SavedModeMinusOneSetsTheTutorialStateWithoutALevelManager()
+    {
+        Boot();
+        SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, -1);
+        new GameObject("GameEntryPoint").AddComponent<GameEntryPoint>();
+        EngineLoop.Run(0.1f);
+        Assert.Equal(LevelTypeStates.CURRENT_STATE.TUTORIAL, LevelTypeStates.currentState);
+        Assert.Null(Level);
+        AssertNoExceptions();
+    }
 }
 
 public class EventRaceTests : EventTest
@@ -358,6 +370,19 @@ public class EventPauseTests : EventTest
         Assert.Equal(GameStates.CURRENT_STATE.RUNNING, GameStates.currentState);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(canvas.activeSelf);
+
+        // A second press during the show or hide animation is ignored; the first one completes.
+        Press("Start");
+        Press("Start");
+        EngineLoop.Run(0.5f);
+        Assert.Equal(GameStates.CURRENT_STATE.PAUSED, GameStates.currentState);
+        Assert.Equal(0.001f, Time.timeScale);
+        Press("Start");
+        Press("Start");
+        EngineLoop.Run(0.5f);
+        Assert.Equal(GameStates.CURRENT_STATE.RUNNING, GameStates.currentState);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(canvas.activeSelf);
         AssertNoExceptions();
     }
 
@@ -440,6 +465,31 @@ public class EventGameOverTests : EventTest
         Click("PreGame/PostGameNavigation/Exit");
         Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().buildIndex == scene, 10f));
         Assert.False(PreGameScreen.IsInPostGame());
+        AssertNoExceptions();
+    }
+
+    [Fact]
+    public void SpinningOutShowsTheSpinOutHintOnEveryOverworldLoad()
+    {
+        for (int run = 0; run < 2; run++)
+        {
+            LoadEvent(typeof(DriftTrack1DriftLevelInitializer));
+            Race();
+            for (int i = 0; i < 5; i++)
+            {
+                Car.GetComponent<Rigidbody>().velocity = Vector3.back * 10f;
+                EngineLoop.Step();
+                Car.GetComponent<Rigidbody>().velocity = Vector3.zero;
+                EngineLoop.Step();
+            }
+            Level.GameOver(true);
+            WaitForPostGame();
+            Click("PreGame/PostGameNavigation/Exit");
+            Assert.True(EngineLoop.RunUntil(() => GameObject.Find("Hint") != null, 10f));
+            EngineLoop.Step();
+            Assert.Equal(Localization.getString("txt_hint_spinouts"), GameObject.Find("Hint").GetComponent<Text>().text);
+            Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().buildIndex == EventScene.OVERWORLD, 10f));
+        }
         AssertNoExceptions();
     }
 }
