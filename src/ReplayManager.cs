@@ -671,6 +671,7 @@ public class ReplayManager : MonoBehaviour
         key.frame = currentRecording.currentFrame;
         key.position = new Vector3Serializer(RB.position);
         key.rotation = new RotationApproximate(RB.rotation);
+        key.velocity = new Vector3Serializer(RB.velocity);
         key.throttleInput = NormalizedFloatToSByte(Throttle);
         key.brakeInput = NormalizedFloatToSByte(Brake);
         key.steeringInput = NormalizedFloatToSByte(Steering);

@@ -217,15 +217,18 @@ public class SteamLeaderboards : MonoBehaviour
 
 	void OnFindLeaderboard(LeaderboardFindResult_t pFindLeaderboardResult, bool bIOFailure)
 	{
-		// These early returns leave the board's loading flag set and its handle at 0.
+		// On a failure the boards still without a handle are requested again; their loading flags
+		// stay set until a found result arrives.
 		if (bIOFailure)
 		{
 			Debug.LogWarning("IO failure when downloading leaderboard handle.");
+			FindLeaderboards();
 			return;
 		}
 		if (pFindLeaderboardResult.m_bLeaderboardFound == 0)
 		{
 			Debug.LogWarning("Could not find Leaderboard, was it named correctly?");
+			FindLeaderboards();
 			return;
 		}
 		string boardname = SteamUserStats.GetLeaderboardName(pFindLeaderboardResult.m_hSteamLeaderboard);
@@ -310,6 +313,10 @@ public class SteamLeaderboards : MonoBehaviour
 					if (!write)
 					{
 						Debug.Log("Failed to write replay file to disk before uploading...");
+						if (m_ScoreUploadedGhostFailed != null)
+						{
+							m_ScoreUploadedGhostFailed("Couldn't write replay file.");
+						}
 					}
 					else
 					{
@@ -327,8 +334,8 @@ public class SteamLeaderboards : MonoBehaviour
 			{
 				Debug.Log("Score uploaded, not new highscore.");
 			}
-			// Fires whether or not a replay upload started. The replay outcome arrives later
-			// through the ghost callbacks.
+			// Fires whether or not a replay upload started. The replay outcome arrives through the
+			// ghost callbacks: above if the file could not be written, otherwise later.
 			if (m_ScoreUploadedCallback != null)
 			{
 				m_ScoreUploadedCallback(newHigh);
@@ -376,6 +383,10 @@ public class SteamLeaderboards : MonoBehaviour
 		else
 		{
 			Debug.LogError("Failed to attached replay to highscore. Error:" + pCallback.m_eResult.ToString());
+			if (m_ScoreUploadedGhostFailed != null)
+			{
+				m_ScoreUploadedGhostFailed(pCallback.m_eResult.ToString());
+			}
 		}
 	}
 };

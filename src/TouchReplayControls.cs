@@ -52,6 +52,7 @@ public class TouchReplayControls : MonoBehaviour {
 	}
 	
 	private void UpdatePlayPause() {
+		if(playPause == null) return;
 		// Holding the button keeps the state Pressed but the previous state matches it, so a held
 		// press reports true only once.
 		if(playPause.interactionState == TouchInteractable.InteractionState.Pressed && playPausePrevState != TouchInteractable.InteractionState.Pressed) { // we just transitioned to the pressed state
@@ -63,6 +64,7 @@ public class TouchReplayControls : MonoBehaviour {
 	}
 
 	private void UpdateChangeCamera() {
+		if(changeCamera == null) return;
 		if(changeCamera.interactionState == TouchInteractable.InteractionState.Pressed && changeCameraPrevState != TouchInteractable.InteractionState.Pressed) { // we just transitioned to the pressed state
 			changeCameraPressed = true;
 		} else {
@@ -72,6 +74,7 @@ public class TouchReplayControls : MonoBehaviour {
 	}
 
 	private void UpdateBack() {
+		if(back == null) return;
 		if(back.interactionState == TouchInteractable.InteractionState.Pressed && backPrevState != TouchInteractable.InteractionState.Pressed) { // we just transitioned to the pressed state
 			backPressed = true;
 		} else {
@@ -81,11 +84,12 @@ public class TouchReplayControls : MonoBehaviour {
 	}
 
 	private void UpdateHide() {
+		if(hide == null) return;
 		if(hide.interactionState == TouchInteractable.InteractionState.Pressed && hidePrevState != TouchInteractable.InteractionState.Pressed) { // we just transitioned to the pressed state
 			hidePressed = true;
 			// Hiding the overlay brings up the show region, which the next step turns off again
 			// when it is pressed.
-			show.gameObject.SetActive(true);
+			if(show != null) show.gameObject.SetActive(true);
 		} else {
 			hidePressed = false;
 		}
@@ -93,6 +97,7 @@ public class TouchReplayControls : MonoBehaviour {
 	}
 	
 	private void UpdateShow() {
+		if(show == null) return;
 		if(show.interactionState == TouchInteractable.InteractionState.Pressed
 			&& showPrevState != TouchInteractable.InteractionState.Pressed) {
 			showPressed = true;

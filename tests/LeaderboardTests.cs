@@ -56,6 +56,7 @@ public class LeaderboardTests : LeaderboardEventTest
     [Fact]
     public void LeaderboardScreenFillsRowsPerFilterAndShowsLoadingAndErrors()
     {
+        SteamStandIn.FailLookupOf = BOARD; // the board's first handle lookup fails
         BootForEvent();
         ulong ann = SteamStandIn.AddUser("Ann", true);
         SteamStandIn.AddLeaderboardEntry(BOARD, ann, 9000, new[] { 2 }, Replay(2));
@@ -123,6 +124,12 @@ public class LeaderboardTests : LeaderboardEventTest
         Assert.False(ghost.transform.Find("Information").gameObject.activeSelf);
         Assert.InRange(ghost.transform.position.x, 14f, 30f); // keys run along +x from 10, one a tenth of a second
         Assert.Equal(ReplayManager.ReplayState.Recording, ReplayManager.Instance().CurrentState);
+        GameEntryPoint.levelManager.pointsManager.totalPoints = 5000; // a new best, whose replay fails to attach
+        ((GymkhanaLevelManager)GameEntryPoint.levelManager).currentLevelDuration = 200f;
+        Assert.True(EngineLoop.RunUntil(() => SteamRemoteStorage.FileExists("replays/replay.bin"), 5f));
+        SteamStandIn.FailNext = true;
+        EngineLoop.Run(0.5f);
+        Assert.Contains("Ghost upload failed:k_EResultNone", Debug.Lines);
         AssertNoExceptions();
     }
 
@@ -147,6 +154,11 @@ public class LeaderboardTests : LeaderboardEventTest
         Assert.True(EngineLoop.RunUntil(() => GameStates.currentState == GameStates.CURRENT_STATE.RUNNING, 10f));
         EngineLoop.Run(0.5f);
         Assert.Null(Ghost());
+        Directory.CreateDirectory(Path.Combine(dataPath, "SteamCloud/replays/replay.bin")); // the replay file can't be written
+        GameEntryPoint.levelManager.pointsManager.totalPoints = 5000;
+        ((GymkhanaLevelManager)GameEntryPoint.levelManager).currentLevelDuration = 200f;
+        EngineLoop.Run(1f);
+        Assert.Contains("Ghost upload failed:Couldn't write replay file.", Debug.Lines);
         AssertNoExceptions();
     }
 

@@ -46,6 +46,9 @@ public class ReplayTests : LeaderboardEventTest
         Assert.True(EngineLoop.RunUntil(() => ReplayManager.Instance().CurrentState == ReplayManager.ReplayState.Playback && GameEntryPoint.levelManager != null, 10f));
         Assert.NotNull(Camera.main.GetComponent<ReplayCamera>());
         Assert.True(OverlayShown());
+        TouchReplayControls touch = Object.FindObjectOfType<TouchReplayControls>();
+        touch.playPause = null; // left unassigned: the other touch controls still work
+        touch.show = null;
         Vector3 camera = Camera.main.transform.position;
         EngineLoop.Run(0.5f);
         Assert.True(Camera.main.transform.position.z > camera.z); // follows the car

@@ -108,6 +108,9 @@ namespace Steamworks
         /// <summary>When set, the next asynchronous request does nothing and reports failure (an IO failure for a call result).</summary>
         public static bool FailNext;
 
+        /// <summary>When set to a leaderboard's name, that board's next lookup reports an IO failure.</summary>
+        public static string FailLookupOf;
+
         /// <summary>Number of successful SteamUserStats.StoreStats calls.</summary>
         public static int StoreStatsCount { get; internal set; }
 
@@ -128,6 +131,7 @@ namespace Steamworks
             statsLoaded = false;
             StoreStatsCount = 0;
             FailNext = false;
+            FailLookupOf = null;
             ClientRunning = true;
             UserName = "Player";
         }

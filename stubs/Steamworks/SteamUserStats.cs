@@ -11,6 +11,11 @@ namespace Steamworks
 
         public static SteamAPICall_t FindOrCreateLeaderboard(string pchLeaderboardName, ELeaderboardSortMethod eLeaderboardSortMethod, ELeaderboardDisplayType eLeaderboardDisplayType)
         {
+            if (pchLeaderboardName != null && pchLeaderboardName == SteamStandIn.FailLookupOf)
+            {
+                SteamStandIn.FailLookupOf = null;
+                SteamStandIn.FailNext = true;
+            }
             return SteamStandIn.Call(() =>
             {
                 SteamStandIn.Board b = SteamStandIn.FindBoard(pchLeaderboardName);
