@@ -28,6 +28,7 @@ public class CameraFollowIsometric : MonoBehaviour {
 		GetComponent<Camera>().fieldOfView = 2* (25 + quality);
         defaultFOV = GetComponent<Camera>().fieldOfView;
         Initialize();
+        if (currentTransform == null) return; // no player yet: LateUpdate keeps looking for one
         // Starts up to 500 units off in x and z, so the first frames swoop in toward the car.
         transform.position = new Vector3(currentTransform.position.x + Random.Range(-500.0f, 500.0f), currentTransform.position.y + distance, currentTransform.position.z + Random.Range(-500.0f, 500.0f));
     }
@@ -62,6 +63,7 @@ public class CameraFollowIsometric : MonoBehaviour {
         if (cameraTarget == null)
         {
             Initialize();
+            if (cameraTarget == null) return;
         }
         float deltaTime = Time.deltaTime;
         // During replay playback the follow rate ignores Time.timeScale.

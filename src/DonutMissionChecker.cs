@@ -231,11 +231,12 @@ public class DonutMissionChecker : MissionChecker
 	}
 
 	/// <summary>
-	/// Any car exit moves to FADING and restarts the 5-second wait before progress drains.
+	/// A car exit, not its ColliderWall's, moves to FADING and restarts the 5-second wait before
+	/// progress drains.
 	/// </summary>
 	void OnTriggerExit(Collider other)
 	{
-		if (other.CompareTag("Car"))
+		if (other.CompareTag("Car") && other.name != "ColliderWall")
         {
             SetState(CURRENT_STATE.FADING);
             fadeWaitTime = 0.0f;

@@ -42,7 +42,7 @@ public class GateAnimationController : MonoBehaviour
         {
             UpAnimation();
         }
-        else
+        else if (hit.CompareTag("Car") && !isUp)
         {
             lazyUp = true;
         }
@@ -54,7 +54,7 @@ public class GateAnimationController : MonoBehaviour
         {
             DownAnimation();
         }
-        else
+        else if (hit.CompareTag("Car") && (isUp || lazyUp))
         {
             lazyDown = true;
         }

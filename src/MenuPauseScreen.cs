@@ -55,6 +55,7 @@ public class MenuPauseScreen : MonoBehaviour
         bool isTV = false;
         AndroidJavaClass  jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
         AndroidJavaObject  obj_Activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+        jc.Dispose();
         if (obj_Activity == null) return; // not on Android: no activity, so no TV
 
         AndroidJavaClass  uIModeManagerClass = new AndroidJavaClass ("android.content.Context");
@@ -64,6 +65,11 @@ public class MenuPauseScreen : MonoBehaviour
         
         AndroidJavaClass  configurationClass = new AndroidJavaClass ("android.content.res.Configuration");
         int UI_MODE_TYPE_TELEVISION = configurationClass.GetStatic<int>("UI_MODE_TYPE_TELEVISION");
+        configurationClass.Dispose();
+        uiModeManager.Dispose();
+        currentActivity.Dispose();
+        uIModeManagerClass.Dispose();
+        obj_Activity.Dispose();
 
         if(UI_MODE_TYPE_TELEVISION == car_mode)
         {
@@ -118,6 +124,8 @@ public class MenuPauseScreen : MonoBehaviour
                     ResetTimeOutTime();
                     isActive = false;
                     StartCoroutine(Hide());
+
+                    VibrationSingleton.instance.UnPause();
                 }
                 else if(!isActive && timeOut > TIME_OUT_TIME)
                 {
@@ -441,7 +449,7 @@ public class MenuPauseScreen : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses the same guards as the key toggle, and also resumes vibration.
+    /// Uses the same guards as the key toggle and, like it, resumes vibration.
     /// </summary>
     public void Continue()
     {

@@ -119,9 +119,10 @@ public abstract class MissionChecker : MonoBehaviour
                 {
                     foreach (Material material in mesh.materials)
                     {
-                        // At a given index, the colour is blended from red toward white by 1 −
+                        // At a given index, each red material is blended toward white by 1 −
                         // index, so the meshes reach white as the text becomes transparent.
-                        material.color = Color.Lerp(redMaterial.color, Color.white, 1f - index);
+                        if (material.name == "Red (Instance)")
+                            material.color = Color.Lerp(redMaterial.color, Color.white, 1f - index);
                     }
                 }
 
@@ -151,6 +152,7 @@ public abstract class MissionChecker : MonoBehaviour
 
             while (elapsedTime < time)
             {
+                elapsedTime += Time.deltaTime;
                 foreach (var mesh in containerMeshes)
                 {
                     foreach (Material material in mesh.materials)
@@ -159,7 +161,6 @@ public abstract class MissionChecker : MonoBehaviour
                     }
                 }
 
-                elapsedTime += Time.deltaTime;
                 yield return null;
             }
         }

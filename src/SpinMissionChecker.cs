@@ -3,8 +3,8 @@
  * is reached. OnTriggerEnter arms the zone, and OnTriggerStay feeds UpdateActive while ACTIVE.
  * Each step with wheel slip adds 1 to 2 degrees and writes a percentage to textDisplay. At 360 the
  * spin is recorded with the world's mission manager and the inherited fade starts. The next
- * OnTriggerStay then calls UpdateComplete, which returns the zone to IDLE. Leaving the trigger
- * sets FADING, where UpdateFading drains progress.
+ * OnTriggerStay then calls UpdateComplete, which returns the zone to IDLE 3 s later. Leaving the
+ * trigger sets FADING, where UpdateFading drains progress.
  */
 using UnityEngine;
 using System.Collections;
@@ -123,12 +123,12 @@ public void UpdateActive (Collider other)
 	}
 
 	/// <summary>
-	/// Moves the zone from COMPLETE back to IDLE on the first OnTriggerStay after a finished spin.
+	/// Moves the zone from COMPLETE back to IDLE 3 s after the first OnTriggerStay after a finished
+	/// spin.
 	/// </summary>
 	public void UpdateComplete()
 	{
 		StartCoroutine(Wait(3.0f));
-		SetState(CURRENT_STATE.IDLE);
 		Debug.Log("updating complete");
 	}
 
@@ -151,6 +151,11 @@ public void UpdateActive (Collider other)
 	IEnumerator Wait(float duration)
 	{
 		yield return new WaitForSeconds(duration);
+		// A car that entered again or left meanwhile keeps its new state.
+		if (currentState == CURRENT_STATE.COMPLETE)
+		{
+			SetState(CURRENT_STATE.IDLE);
+		}
 	}
 
 	/// <summary>
@@ -181,12 +186,12 @@ public void UpdateActive (Collider other)
 	}
 
 	/// <summary>
-	/// A car exit starts FADING and restarts the wait before draining; any other collider only
-	/// logs.
+	/// A car exit starts FADING and restarts the wait before draining; any other collider, the
+	/// car's ColliderWall too, only logs.
 	/// </summary>
 	void OnTriggerExit(Collider other)
 	{
-        if (other.CompareTag("Car"))
+        if (other.CompareTag("Car") && other.name != "ColliderWall")
         {
             SetState(CURRENT_STATE.FADING);
             fadeWaitTime = 0.0f;

@@ -51,7 +51,7 @@ public class TutorialCutscene : MonoBehaviour {
 		BuddahInitialPosition = new Vector3(BuddahTargetPosition.x, BuddahTargetPosition.y - 30, BuddahTargetPosition.z);
 		Buddah.transform.position = BuddahInitialPosition;
 		Instruction1.GetComponent<Renderer> ().material.color = new Color(Instruction1.GetComponent<Renderer> ().material.color.r, Instruction1.GetComponent<Renderer> ().material.color.g, Instruction1.GetComponent<Renderer> ().material.color.b, 0);
-		Instruction2.GetComponent<Renderer> ().material.color = new Color(Instruction1.GetComponent<Renderer> ().material.color.r, Instruction1.GetComponent<Renderer> ().material.color.g, Instruction1.GetComponent<Renderer> ().material.color.b, 0);
+		Instruction2.GetComponent<Renderer> ().material.color = new Color(Instruction2.GetComponent<Renderer> ().material.color.r, Instruction2.GetComponent<Renderer> ().material.color.g, Instruction2.GetComponent<Renderer> ().material.color.b, 0);
 		Instruction1.color = new Color(Instruction1.GetComponent<Renderer> ().material.color.r, Instruction1.GetComponent<Renderer> ().material.color.g, Instruction1.GetComponent<Renderer> ().material.color.b, 1);
 		isAnimating = true;
 		StartCoroutine(FSM());

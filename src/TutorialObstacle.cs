@@ -39,11 +39,6 @@ public abstract class TutorialObstacle : MonoBehaviour
 		{
 			StartCoroutine(PlayAnimation(true));
 
-
-			// save animation played
-			SaveGame.SetInt(saveConstant, 1);
-			SaveGame.Save();
-
 		}
 		else if (hasAnimationPlayed)
 		{
@@ -75,6 +70,10 @@ public abstract class TutorialObstacle : MonoBehaviour
 		}
 
 		UnlockThingsHere();
+
+		// save animation played, once what it unlocks is saved
+		SaveGame.SetInt(saveConstant, 1);
+		SaveGame.Save();
 	}
 
 	protected virtual void UnlockThingsHere()

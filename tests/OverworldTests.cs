@@ -74,7 +74,7 @@ public class OverworldTests : GameTest
     [Fact]
     public void FirstVisitPlaysTheIntroCutsceneAndLaterVisitsSkipIt()
     {
-        GameObject car = Enter(introSeen: false);
+        GameObject car = Enter(() => GameObject.Find("TutorialManager/Instruction2").GetComponent<Renderer>().material.color = Color.red, false);
         TutorialCutscene cutscene = UnityEngine.Object.FindObjectOfType<TutorialCutscene>();
         Assert.Equal(Spawn("Tutorial1Spawn"), car.transform.position);
         Assert.True(cutscene.isAnimating);
@@ -94,6 +94,8 @@ public class OverworldTests : GameTest
         Assert.False(cutscene.PC_Controls_Left.activeSelf);
         TextMesh instruction = cutscene.Instruction1;
         Assert.True(instruction.color.a * instruction.GetComponent<Renderer>().material.color.a > 0.9f);
+        Color second = cutscene.Instruction2.GetComponent<Renderer>().material.color;
+        Assert.Equal(Color.red, new Color(second.r, second.g, second.b)); // keeps its own colour
         Assert.True(Played(16) == 1 && Played(15) == 1 && Played(2) == 14);
         EngineLoop.Run(1f);
         Assert.False(GameObject.Find("CameraAnimationOverlay").transform.Find("TopBar").gameObject.activeSelf);
@@ -112,6 +114,11 @@ public class OverworldTests : GameTest
         World1Boundary world1 = null;
         World2Boundary world2 = null;
         OutOfBoundsReset water = null;
+        GameObject early = new GameObject("Early"); // a camera that starts before any player exists
+        early.AddComponent<Camera>();
+        early.AddComponent<CameraFollowIsometric>();
+        UnityEngine.Object.DontDestroyOnLoad(early);
+        EngineLoop.Step();
         GameObject car = Enter(() =>
         {
             world1 = OverworldScene.Zone<World1Boundary>("W1", Vector3.zero);
@@ -149,6 +156,7 @@ public class OverworldTests : GameTest
         EngineLoop.Run(6f);
         Vector3 camera = Camera.main.transform.position;
         Assert.True(Vector3.Distance(camera, car.transform.position + new Vector3(0f, 20f, 0f)) < 0.1f);
+        Assert.True(Vector3.Distance(early.transform.position, car.transform.position) < 0.1f);
         NoExceptions();
     }
 
@@ -315,8 +323,11 @@ public class OverworldTests : GameTest
         donut.textDisplay = GameObject.Find("Donut/Text").GetComponent<TextMesh>();
         car.GetComponentInChildren<Wheel>().slipVelo = 5f;
         WorldMissionManager world1 = WorldManager.missionManager.world_1_MissionManager;
+        Collider wall = OverworldScene.Child(car, "ColliderWall").AddComponent<SphereCollider>();
+        wall.tag = "Car"; // its leaving while the car stays in does not stop the count
 
         Hit(spin, car);
+        spin.SendMessage("OnTriggerExit", wall);
         Spin(spin, car, 91); // the first step counts 1 degree
         Assert.Equal("50%", spin.textDisplay.text);
         Spin(spin, car, 90);
@@ -325,6 +336,7 @@ public class OverworldTests : GameTest
         Assert.Equal(1, Played(10));
 
         Hit(donut, car);
+        donut.SendMessage("OnTriggerExit", wall);
         Spin(donut, car, 90);
         donut.SendMessage("OnCollisionEnter", new Collision { collider = car.GetComponent<Collider>(), relativeVelocity = new Vector3(8f, 0f, 0f) });
         Spin(donut, car, 1);
@@ -375,6 +387,14 @@ public class OverworldTests : GameTest
         Assert.False(canvas.gameObject.activeSelf);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(car.GetComponentInChildren<AudioSource>().mute);
+        Rewired.Joystick pad = Rewired.ReInput.AddJoystick("Pad", true);
+        Press(KeyCode.Escape);
+        EngineLoop.Run(0.5f);
+        Press(KeyCode.Escape); // closed by Escape, the pad rumbles again
+        EngineLoop.Run(0.5f);
+        VibrationSingleton.instance.VibrateLeftMotor(1f, 1f);
+        EngineLoop.Run(0.1f);
+        Assert.True(pad.vibrationLeftMotor > 0f);
 
         car.transform.position = new Vector3(3f, 3f, 3f);
         Press(KeyCode.Escape);
@@ -482,6 +502,21 @@ public class OverworldTests : GameTest
         Animation animation = gate.GetComponent<Animation>();
         Assert.True(animation.isPlaying);
         Assert.Equal(1f, animation["Default Take"].speed);
+        // A second car, a cone coming or going, or the car leaving the lowered gate replays nothing.
+        GameObject cone = new GameObject("Cone");
+        cone.AddComponent<SphereCollider>();
+        Hit(gate, car);
+        EngineLoop.Run(2.5f);
+        Assert.False(animation.isPlaying);
+        Hit(gate, car, "OnTriggerExit");
+        Assert.Equal(-1f, animation["Default Take"].speed);
+        Hit(gate, cone, "OnTriggerExit");
+        EngineLoop.Run(2.5f);
+        Hit(gate, cone);
+        Hit(gate, car, "OnTriggerExit");
+        EngineLoop.Step();
+        Assert.False(animation.isPlaying);
+        NoExceptions();
     }
 
     [Fact]
@@ -501,6 +536,8 @@ public class OverworldTests : GameTest
         };
         SaveGame.SetInt(Leaderboard.Drift_Tutorial_3 + "_CHALLENGE_2", 1);
         SaveGame.Save();
+        Enter(obstacles);
+        EngineLoop.Run(1f); // left before it opens: it opens on the next visit
         Enter(obstacles);
         EngineLoop.Run(3.1f);
         Assert.Contains("Go", GameObject.Find("TutorialObstacleDriftEvent3").GetComponentInChildren<Animator>().triggerLog);
