@@ -33,6 +33,7 @@ public class SpinMissionChecker : MissionChecker
 	/// </summary>
 	private Vector3 lastFwd;
 	private float curAngleY;
+	private bool waiting;
 	private Axles axles;
 
 	public TextMesh textDisplay;
@@ -128,6 +129,11 @@ public void UpdateActive (Collider other)
 	/// </summary>
 	public void UpdateComplete()
 	{
+		// Called on every stay while COMPLETE, so only the first call starts the wait.
+		if (waiting)
+		{
+			return;
+		}
 		StartCoroutine(Wait(3.0f));
 		Debug.Log("updating complete");
 	}
@@ -150,7 +156,9 @@ public void UpdateActive (Collider other)
 
 	IEnumerator Wait(float duration)
 	{
+		waiting = true;
 		yield return new WaitForSeconds(duration);
+		waiting = false;
 		// A car that entered again or left meanwhile keeps its new state.
 		if (currentState == CURRENT_STATE.COMPLETE)
 		{
