@@ -180,12 +180,12 @@ public abstract class GymkhanaObstacle : MonoBehaviour
             float elapsedTime = 0.0f;
             // Time-based: one second regardless of frame rate.
             while (elapsedTime < time){
+              elapsedTime += Time.deltaTime;
               foreach(MeshRenderer targetMesh in targetMeshes){
                 foreach (Material mat in targetMesh.materials){
                   mat.color = Color.Lerp(redMaterial.color, whiteMaterial.color, elapsedTime / time);
                 }
               }
-              elapsedTime += Time.deltaTime;
               yield return null;
             }
           }else{
@@ -198,12 +198,12 @@ public abstract class GymkhanaObstacle : MonoBehaviour
             float time = 1.0f;
             float elapsedTime = 0.0f;
             while (elapsedTime < time){
+              elapsedTime += Time.deltaTime;
               foreach(MeshRenderer targetMesh in targetMeshes){
                 foreach (Material mat in targetMesh.materials){
                   mat.color = Color.Lerp(whiteMaterial.color, redMaterial.color, elapsedTime / time);
                 }
               }
-              elapsedTime += Time.deltaTime;
               yield return null;
             }
           }else{

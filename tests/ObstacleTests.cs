@@ -90,6 +90,7 @@ public class ObstacleTests : GameTest
     public void ClippingPointPaysTheBestClosenessOnExitThenCoolsDown()
     {
         GameObject root;
+        Resources.Register("Materials/Red", new Material(Shader.Find("Diffuse")) { color = Color.red });
         LevelClippingPoint point = ObstacleScene.Obstacle<LevelClippingPoint>(out root);
         EngineLoop.Step();
         DirectionChecker.state = DirectionChecker.STATE.CORRECT_DIRECTION;
@@ -109,9 +110,12 @@ public class ObstacleTests : GameTest
         Enter(point, "OnTriggerStay");
         Enter(point, "OnTriggerExit");
         Assert.Equal(700, Points);
+        EngineLoop.Run(2f);
+        Assert.Equal(Color.white, root.transform.Find("Target").GetComponent<MeshRenderer>().material.color);
 
-        EngineLoop.Run(8f);
+        EngineLoop.Run(6f);
         Assert.Equal(GymkhanaObstacle.CURRENT_STATE.IDLE, point.currentState);
+        Assert.Equal(Color.red, root.transform.Find("Target").GetComponent<MeshRenderer>().material.color);
         NoExceptions();
     }
 
