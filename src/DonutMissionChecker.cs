@@ -66,6 +66,15 @@ public class DonutMissionChecker : MissionChecker
 		timeSinceLastProgressSound = 0.0f;
     }
 
+	void Update()
+	{
+		// Progress left behind drains while FADING.
+		if (currentState == CURRENT_STATE.FADING)
+		{
+			UpdateFading();
+		}
+	}
+
 
     public void SetState(CURRENT_STATE newState)
     {

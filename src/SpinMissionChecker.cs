@@ -45,6 +45,15 @@ public class SpinMissionChecker : MissionChecker
 		base.Start();
 	}
 
+	void Update()
+	{
+		// Progress left behind drains while FADING.
+		if (currentState == CURRENT_STATE.FADING)
+		{
+			UpdateFading();
+		}
+	}
+
 	public void UpdateIdle()
 	{
 	}

@@ -330,7 +330,11 @@ public class OverworldTests : GameTest
         spin.SendMessage("OnTriggerExit", wall);
         Spin(spin, car, 91); // the first step counts 1 degree
         Assert.Equal("50%", spin.textDisplay.text);
-        Spin(spin, car, 90);
+        Hit(spin, car, "OnTriggerExit");
+        EngineLoop.Run(6f);                   // 5 s, then 5 degrees a half second drain
+        Assert.Equal("47%", spin.textDisplay.text);
+        Hit(spin, car);
+        Spin(spin, car, 95);
         Assert.Equal("100%", spin.textDisplay.text);
         Assert.True(world1.isSpinMissionUnlocked("WORLD_1_SPIN"));
         Assert.Equal(1, Played(10));
@@ -338,6 +342,10 @@ public class OverworldTests : GameTest
         Hit(donut, car);
         donut.SendMessage("OnTriggerExit", wall);
         Spin(donut, car, 90);
+        Hit(donut, car, "OnTriggerExit");
+        EngineLoop.Run(6f);
+        Assert.Equal("46%", donut.textDisplay.text);
+        Hit(donut, car);
         donut.SendMessage("OnCollisionEnter", new Collision { collider = car.GetComponent<Collider>(), relativeVelocity = new Vector3(8f, 0f, 0f) });
         Spin(donut, car, 1);
         Assert.Equal("0%", donut.textDisplay.text);
