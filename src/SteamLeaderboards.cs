@@ -199,9 +199,10 @@ public class SteamLeaderboards : MonoBehaviour
 	{
 		for (int i = 0; i < k_nNumLeaderboards; i++)
 		{
-			// Only boards without a handle are requested, so calling this again re-requests just
-			// the missing ones. A missing board is created as descending, shown as seconds.
-			if (m_LeaderboardHandles[i] == (SteamLeaderboard_t)0)
+			// Only boards without a handle and no lookup in flight are requested, so calling this
+			// again re-requests just the missing ones. A missing board is created as descending,
+			// shown as seconds.
+			if (m_LeaderboardHandles[i] == (SteamLeaderboard_t)0 && !m_callResultFindLeaderboard[i].IsActive())
 			{
 				SteamAPICall_t handle = SteamAPICall_t.Invalid;
 				handle = SteamUserStats.FindOrCreateLeaderboard(LeaderboardTypes.k_LeaderboardNames[i], ELeaderboardSortMethod.k_ELeaderboardSortMethodDescending, ELeaderboardDisplayType.k_ELeaderboardDisplayTypeTimeSeconds);

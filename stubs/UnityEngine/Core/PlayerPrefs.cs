@@ -74,8 +74,7 @@ namespace UnityEngine
 
         public static void Save()
         {
-            Dictionary<string, object> values = Values;
-            Write(s_File, values);
+            Write(s_File, Values);
         }
 
         /// <summary>Writes values (int, float or string) in the form Read reads.</summary>
