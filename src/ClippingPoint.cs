@@ -98,12 +98,12 @@ public abstract class ClippingPoint : GymkhanaObstacle {
                     
                     // Sound tiers on the rounded value: 700 and up, 400-600, 100-300.
                     if (bestBonus > 600){
-						AudioSingleton.instance.PlaySoundEffect(6);
+						AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_BELL_HI);
 							
 					} else if (bestBonus > 350){
-						AudioSingleton.instance.PlaySoundEffect(5);
+						AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_BELL_MED);
 					} else {
-						AudioSingleton.instance.PlaySoundEffect(4);
+						AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_BELL_LOW);
 					}
 					if(GameEntryPoint.levelManager!=null){
                         BonusDisplay.AddBonus(Mathf.Abs(bestBonus * GameEntryPoint.levelManager.pointsManager.GetMultiplier()), 0.0f);

@@ -126,7 +126,7 @@ public abstract class Donut : GymkhanaObstacle {
                     timeSinceLastProgressSound += Time.deltaTime;
                     if(newAngle > 0.0f && timeSinceLastProgressSound > 0.1f){
                         timeSinceLastProgressSound = 0.0f;
-						AudioSingleton.instance.PlaySoundEffect(9);
+						AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_XP_METER);
                     }
     }
    
@@ -136,7 +136,7 @@ public abstract class Donut : GymkhanaObstacle {
 	void OnCollisionEnter(Collision collision){
 		if(collision.relativeVelocity.magnitude > 7.0f && collision.gameObject.CompareTag("Car")){
 			Reset();
-			AudioSingleton.instance.PlaySoundEffect(7);
+			AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_CLIPPINGPOINT);
 		}
 	}
 
@@ -193,7 +193,7 @@ public abstract class Donut : GymkhanaObstacle {
 		if(curAngleY >= ONE_SPIN) {
             OnDonutCompleted();
 	    
-	    	AudioSingleton.instance.PlaySoundEffect(4);
+	    	AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_BELL_LOW);
 	    
 	    
 	    	return true;

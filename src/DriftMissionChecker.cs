@@ -37,7 +37,7 @@ public class DriftMissionChecker : MissionChecker
     /// </summary>
     public override void UnlockingAction()
     {
-        AudioSingleton.instance.PlaySoundEffect(10);
+        AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_MISSION_COMPLETE);
         switch (WORLD_CONSTANT)
         {
             case 1:
