@@ -9,7 +9,7 @@ public class DriftLevelInitializer : LevelInitializer
   override public void Awake()
   {
     // Mode 0 is written after subclasses set the track position and leaderboard.
-    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Challenge.NORMAL_DRIFT);
     base.Awake();
   }
 }

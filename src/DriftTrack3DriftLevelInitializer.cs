@@ -10,7 +10,7 @@ public class DriftTrack3DriftLevelInitializer : DriftLevelInitializer
   {
     // Position 2 is zero-based. The leaderboard is 16, continuing the drift range.
     LevelData.DriftTracksPosition = 2;
-    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 16);
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_3);
     
     base.Awake();
   }

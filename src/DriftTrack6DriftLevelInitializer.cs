@@ -10,7 +10,7 @@ public class DriftTrack6DriftLevelInitializer : DriftLevelInitializer
   {
     // Position 5 is zero-based. The leaderboard is 19, inside drift range 14 to 23.
     LevelData.DriftTracksPosition = 5;
-    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 19);
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_6);
     
     base.Awake();
   }

@@ -10,7 +10,7 @@ public class DriftTrack9DriftLevelInitializer : DriftLevelInitializer
   {
     // Position 8 is zero-based. The leaderboard is 22, one before track 10's.
     LevelData.DriftTracksPosition = 8; 
-    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 22);
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_9);
     
     base.Awake();
   }
