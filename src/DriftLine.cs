@@ -78,7 +78,7 @@ public class DriftLine : MonoBehaviour {
 	{
         // Uses the count before this dot, so the first dot plays at pitch 1.0 and the last of 10
         // dots at 1.495.
-        float pitch = Mathf.Lerp(SOUND_PITCH_MIN, SOUND_PITCH_MAX, (float)childrenDriftedCount / (float)childrenDots.Count);
+        float pitch = Mathf.Lerp(SOUND_PITCH_MIN, SOUND_PITCH_MAX, (float)childrenDriftedCount / childrenDots.Count);
         AudioSingleton.instance.PlaySoundEffect(AUDIO_CLIP_ID.DRIFT_LINE, pitch);
 
         // Finishing the line scores at once; otherwise each dot restarts the 1 s window, and

@@ -101,13 +101,13 @@ public class EventChallengeDisplayer
                     }
                     else if (isBeingPlayed)
                     {
-                        ChallengeList[i].text = challengeLabel + " <color=#3B3B3B>| " + Localization.getString((string)statuses[i]) + "</color>";
-                        ChallengeListPause[i].text = challengeLabel + " <color=#808080>| " + Localization.getString((string)statuses[i]) + "</color>";
+                        ChallengeList[i].text = challengeLabel + " <color=#3B3B3B>| " + Localization.getString(statuses[i]) + "</color>";
+                        ChallengeListPause[i].text = challengeLabel + " <color=#808080>| " + Localization.getString(statuses[i]) + "</color>";
                     }
                     else
                     {
-                        ChallengeList[i].text = challengeLabel + " <color=#808080>| " + Localization.getString((string)statuses[i]) + "</color>";
-                        ChallengeListPause[i].text = challengeLabel + " <color=#808080>| " + Localization.getString((string)statuses[i]) + "</color>";
+                        ChallengeList[i].text = challengeLabel + " <color=#808080>| " + Localization.getString(statuses[i]) + "</color>";
+                        ChallengeListPause[i].text = challengeLabel + " <color=#808080>| " + Localization.getString(statuses[i]) + "</color>";
                     }
                 }
                 else
