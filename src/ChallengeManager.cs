@@ -111,8 +111,7 @@ public class ChallengeManager
 	public string GetChallengeString(Leaderboard leaderboardEntry)
     {
         // The enum member's name becomes the key prefix, so a member named X gives "X_IS_PASSED".
-        string str = leaderboardEntry.ToString();
-        return (str + "_IS_PASSED");
+        return leaderboardEntry.ToString() + "_IS_PASSED";
     }
 
 	// Returns key from ENUM "_IS_UNLOCKED"
@@ -120,7 +119,6 @@ public class ChallengeManager
     {
         // This is static, so callers can build the "_IS_UNLOCKED" key without a ChallengeManager
         // instance.
-        string str = leaderboardEntry.ToString();
-        return (str + "_IS_UNLOCKED");
+        return leaderboardEntry.ToString() + "_IS_UNLOCKED";
     }
 }

@@ -73,8 +73,7 @@ public abstract class Donut : GymkhanaObstacle {
         float velDist = Mathf.Abs(wheelX) + Mathf.Abs(wheelZ);
         if (isSlipping && velDist > 12.0f)
         {
-            float newAngle = 0.0f;
-            newAngle = ComputeRotation(other);
+            float newAngle = ComputeRotation(other);
             lastFwd = other.transform.forward;
             curAngleY += newAngle;
 

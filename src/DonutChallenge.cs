@@ -82,8 +82,7 @@ public class DonutChallenge : MonoBehaviour {
 
         if (SpeedForwardDirection > 16)
         {
-            float newAngle = 0;
-            newAngle = ComputeRotation(other);
+            float newAngle = ComputeRotation(other);
             // The angle is unsigned, so turning either way adds progress.
             curAngleY += newAngle;
 

@@ -114,11 +114,9 @@ public class DonutMissionChecker : MissionChecker
 
         if (isSliding && distanceCovered > 12f)
 		{
-            float deltaAngleY = 0;
-
 			// The angle has to be computed before lastFwd is overwritten, because ComputeRotation
 			// measures against the previous forward vector.
-			deltaAngleY = ComputeRotation(other);
+			float deltaAngleY = ComputeRotation(other);
 			lastFwd = other.transform.forward;
 
 			curAngleY += deltaAngleY;
@@ -140,8 +138,7 @@ public class DonutMissionChecker : MissionChecker
 
         // The percentage is truncated: 90 degrees shows 25% and 359 degrees shows 99%. It is
         // rewritten on every ACTIVE step but the finishing one, even when no degrees were added.
-        string textProgress = "" + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
-		textDisplay.text = textProgress;
+        textDisplay.text = "" + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
 	}
 	public void UpdateFading()
 	{
@@ -160,8 +157,7 @@ public class DonutMissionChecker : MissionChecker
 					Debug.Log("idle");
 				}
 				fadingDeltaTime = 0f;
-				string textProgress = "" + (int)(100 *  (curAngleY / ONE_SPIN)) + "%";
-				textDisplay.text = textProgress;
+				textDisplay.text = "" + (int)(100 *  (curAngleY / ONE_SPIN)) + "%";
 			}
 		}
 		else

@@ -186,8 +186,6 @@ public class DriftLine : MonoBehaviour {
 		
 		// Quadratic Bezier from this position through the control point to the end point; with the
 		// default points, t = 0.5 gives local (5, 0, 1).
-		Vector3 result = (1f-t)*(1f-t)*P0 + 2f*(1f-t)*t*P1 + t*t*P2;
-		
-		return result;
+		return (1f-t)*(1f-t)*P0 + 2f*(1f-t)*t*P1 + t*t*P2;
 	}
 }
