@@ -23,9 +23,9 @@ public class CameraFollowIsometric : MonoBehaviour {
 
     private void Start()
     {
-		int quality = SaveGame.GetInt (PlayerPrefsConstants.GAME_SETTINGS_CAMERA_FOV, 10);
+		int fovSetting = SaveGame.GetInt (PlayerPrefsConstants.GAME_SETTINGS_CAMERA_FOV, 10);
 		// A saved value of 10 (the default) gives a field of view of 70; each extra step adds 2.
-		GetComponent<Camera>().fieldOfView = 2* (25 + quality);
+		GetComponent<Camera>().fieldOfView = 2* (25 + fovSetting);
         defaultFOV = GetComponent<Camera>().fieldOfView;
         Initialize();
         if (currentTransform == null) return; // no player yet: LateUpdate keeps looking for one

@@ -99,11 +99,11 @@ public class ChallengeManager
 	public void Save()
 	{
 		// save every level using its playerpref key
-		foreach (Level obj in ChallengeTrackList)
+		foreach (Level level in ChallengeTrackList)
 		{
             // Writes each level's playerPrefsValue under its playerPrefsKey; this method does not
             // call SaveGame.Save.
-            SaveGame.SetInt(obj.playerPrefsKey, obj.playerPrefsValue);
+            SaveGame.SetInt(level.playerPrefsKey, level.playerPrefsValue);
 		}
 	}
 

@@ -105,23 +105,23 @@ public class ControlSchemeSelector : MonoBehaviour {
 		
 		if(!noResize) {
 			if (DeviceDiagonalSizeInInches() > 12) {
-				float xscale = 0.6f;
+				float scale = 0.6f;
 
 				foreach (GameObject go in controlButtons) {
 					go.transform.localPosition = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 40, go.transform.localPosition.z);
-					go.transform.localScale = new Vector3(xscale,xscale,xscale);
+					go.transform.localScale = new Vector3(scale,scale,scale);
 				}
 			} else if (DeviceDiagonalSizeInInches() > 9) {
-				float xscale = 0.8f;
+				float scale = 0.8f;
 
 				foreach (GameObject go in controlButtons) {
 					go.transform.localPosition = new Vector3(go.transform.localPosition.x, go.transform.localPosition.y + 40, go.transform.localPosition.z);
-					go.transform.localScale = new Vector3(xscale,xscale,xscale);
+					go.transform.localScale = new Vector3(scale,scale,scale);
 				}
 			} else if (DeviceDiagonalSizeInInches() < 5) {
 				foreach (GameObject go in controlButtons) {
-					float xscale = 1.5f;
-					go.transform.localScale = new Vector3(xscale,xscale,xscale);
+					float scale = 1.5f;
+					go.transform.localScale = new Vector3(scale,scale,scale);
 				}
 			}
 		}

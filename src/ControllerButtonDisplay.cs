@@ -27,7 +27,7 @@ public class ControllerButtonDisplay : MonoBehaviour
 	{
 	}
 
-	void SetupGlpyh(Player p, Controller controller, InputAction action)
+	void SetupGlyph(Player p, Controller controller, InputAction action)
 	{
         if (p == null || controller == null || action == null)
             return;

@@ -78,9 +78,9 @@ public class DonutChallenge : MonoBehaviour {
     {
         Vector3 localVelocity = GameEntryPoint.levelManager.playerManager.PlayerObject.transform.InverseTransformDirection(GameEntryPoint.levelManager.playerManager.PlayerObject.GetComponent<Rigidbody>().velocity);
         // Local x is the sideways speed; only a car sliding faster than 16 units/s adds rotation.
-        float SpeedForwardDirection = Mathf.Abs(localVelocity.x);
+        float sidewaysSpeed = Mathf.Abs(localVelocity.x);
 
-        if (SpeedForwardDirection > 16)
+        if (sidewaysSpeed > 16)
         {
             float newAngle = ComputeRotation(other);
             // The angle is unsigned, so turning either way adds progress.
@@ -238,14 +238,14 @@ public class DonutChallenge : MonoBehaviour {
 
     float ComputeRotation(Collider other)
     {
-        Vector3 currentVelocity = other.transform.forward;
+        Vector3 currentForward = other.transform.forward;
         // Vector3.Angle returns 0 to 180 degrees with no sign.
-        float angle = Vector3.Angle(currentVelocity, lastFwd);
+        float angle = Vector3.Angle(currentForward, lastFwd);
 
         if (angle > 0.001)
         {
             angle = Mathf.Abs(angle);
-            lastFwd = currentVelocity;
+            lastFwd = currentForward;
         }
 
         return angle;

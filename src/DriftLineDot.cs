@@ -48,10 +48,10 @@ public class DriftLineDot : MonoBehaviour {
 		            GameEntryPoint.levelManager.playerManager.PlayerObject.transform.InverseTransformDirection(
 		                GameEntryPoint.levelManager.playerManager.PlayerObject.GetComponent<Rigidbody>().velocity);
 
-		        float SpeedForwardDirection = Mathf.Abs(localVelocity.x);
-		        float SpeedLateralDirection = Mathf.Abs(localVelocity.z);
+		        float sidewaysSpeed = Mathf.Abs(localVelocity.x);
+		        float forwardSpeed = Mathf.Abs(localVelocity.z);
 		        // Absolute local x over 4.5 and absolute local z over 2 count as a drift.
-		        if (SpeedForwardDirection > 4.5f && SpeedLateralDirection > 2)
+		        if (sidewaysSpeed > 4.5f && forwardSpeed > 2)
 		        {
 		            SetDotState(DotState.Drifted);
 		            myOwner.ChildDrifted(this);

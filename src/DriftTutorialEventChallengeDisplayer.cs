@@ -98,13 +98,13 @@ public class DriftTutorialEventChallengeDisplayer : MonoBehaviour
         {
             yield break;
         }
-        float i = 1;
+        float alpha = 1;
         float rate = 1 / time;
 
-        while (i >= 0.01f)
+        while (alpha >= 0.01f)
         {
-            i -= rate;
-            textmesh.GetComponent<Renderer>().material.color = new Color(textmesh.GetComponent<Renderer>().material.color.r, textmesh.GetComponent<Renderer>().material.color.g, textmesh.GetComponent<Renderer>().material.color.b, i);
+            alpha -= rate;
+            textmesh.GetComponent<Renderer>().material.color = new Color(textmesh.GetComponent<Renderer>().material.color.r, textmesh.GetComponent<Renderer>().material.color.g, textmesh.GetComponent<Renderer>().material.color.b, alpha);
 
             yield return null;
         }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DriftkhanaUnlocker : MonoBehaviour {
 	private Animator animator;
-	GameObject Collider;
+	GameObject colliderObject;
     private const int LOCKED = 0;
     private const int UNLOCKED = 1;
 	 
@@ -16,8 +16,8 @@ public class DriftkhanaUnlocker : MonoBehaviour {
         {
 	 		PlayAnimation();
 	 		// Needs a child named "Collider"; if it is absent, .gameObject throws.
-	 		Collider = transform.Find("Collider").gameObject;
-			Collider.SetActive(false);
+	 		colliderObject = transform.Find("Collider").gameObject;
+			colliderObject.SetActive(false);
 	 	}
 	 }     
 	public void PlayAnimation() {

@@ -46,12 +46,12 @@ public class SplashScreen : MonoBehaviour {
 		yield return new WaitForSeconds (1.4f);
 
 		float time = 80f;
-		float index = 1f;
+		float alpha = 1f;
 		
 		float rate = 1.0f / time;
-		while (index >= 0) {
-			index -= rate;
-			fadeInHack.color = new Color (fadeInHack.color.r, fadeInHack.color.g, fadeInHack.color.b, index);
+		while (alpha >= 0) {
+			alpha -= rate;
+			fadeInHack.color = new Color (fadeInHack.color.r, fadeInHack.color.g, fadeInHack.color.b, alpha);
 			yield return null;
 		}
 	}
