@@ -10,7 +10,7 @@ public class Gymkhana1GymkhanaLevelInitializer : GymkhanaLevelInitializer
   {
     // Position 0 is the first driftkhana. Driftkhana leaderboards run from 5 to 13.
     LevelData.GymkhanaTracksPosition = 0;
-    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 5);
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Track_1);
     
     base.Awake();
   }

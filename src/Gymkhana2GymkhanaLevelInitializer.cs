@@ -10,7 +10,7 @@ public class Gymkhana2GymkhanaLevelInitializer : GymkhanaLevelInitializer
   {
     // Position 1 is zero-based. The leaderboard is 6, inside driftkhana range 5 to 13.
     LevelData.GymkhanaTracksPosition = 1;
-    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 6);
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Track_2);
     
     base.Awake();
   }

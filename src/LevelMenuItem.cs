@@ -34,7 +34,7 @@ public class MenuItemBonusBlockTutorial : LevelMenuItem
         {
 			LevelData.TutorialTracksPosition = 1;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_TUTORIALS);                      
-            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 1);
+            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Tutorial_2);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -60,7 +60,7 @@ public class MenuItemClippingPoints : LevelMenuItem
         {   
 			LevelData.TutorialTracksPosition = 2;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_TUTORIALS);           
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 2);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Tutorial_3);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -86,7 +86,7 @@ public class MenuItemDonutTutorial : LevelMenuItem
         {
 			LevelData.TutorialTracksPosition = 3;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_TUTORIALS);            
-            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 3);
+            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Tutorial_1);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -112,7 +112,7 @@ public class MenuItemDriftTrack1 : LevelMenuItem{
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);  		
 			
 			//keep track of leaderboard name (and hence tracktype)
-            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 14);
+            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_1);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -134,7 +134,7 @@ public class MenuItemDriftTrack10 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.DriftTracksPosition = 9;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);            
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 23);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_10);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -156,7 +156,7 @@ public class MenuItemDriftTrack2 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.DriftTracksPosition = 1;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);            
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 15);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_2);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -178,7 +178,7 @@ public class MenuItemDriftTrack3 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.DriftTracksPosition = 2;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);            
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 16);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_3);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -200,7 +200,7 @@ public class MenuItemDriftTrack4 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.DriftTracksPosition = 3;
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);            
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 17);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_4);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -222,7 +222,7 @@ public class MenuItemDriftTrack5 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.DriftTracksPosition = 4;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);                        
-            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 18);
+            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_5);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -244,7 +244,7 @@ public class MenuItemDriftTrack6 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.DriftTracksPosition = 5;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
-            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 19);
+            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_6);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -285,7 +285,7 @@ public class MenuItem_Gymkhana1 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.GymkhanaTracksPosition = 0;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_GYMKHANA);                     
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 5);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Track_1);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -307,7 +307,7 @@ public class MenuItem_Gymkhana2 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.GymkhanaTracksPosition = 1;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_GYMKHANA);                    
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 6);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Track_2);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -329,7 +329,7 @@ public class MenuItem_Gymkhana3 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.GymkhanaTracksPosition = 2;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_GYMKHANA);			
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 7);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Track_3);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -351,7 +351,7 @@ public class MenuItem_Gymkhana4 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.GymkhanaTracksPosition = 3;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_GYMKHANA);                       
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 8);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Track_4);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -373,7 +373,7 @@ public class MenuItem_Gymkhana5 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.GymkhanaTracksPosition = 4;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_GYMKHANA);                    
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 9);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Track_5);
             SaveGame.Save();
 
 			SavePlayerSpawn();
@@ -394,7 +394,7 @@ public class MenuItem_Gymkhana6 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.GymkhanaTracksPosition = 5;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_GYMKHANA);
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 10);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Track_6);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY
@@ -416,7 +416,7 @@ public class MenuItem_Gymkhana7 : LevelMenuItem{
 		if(hit.CompareTag("Car")){
 			LevelData.GymkhanaTracksPosition = 6;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_GYMKHANA);          
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 11);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Track_7);
             SaveGame.Save();
 
 			//CHALLENGES_DISPLAY

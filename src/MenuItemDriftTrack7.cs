@@ -16,7 +16,7 @@ public class MenuItemDriftTrack7 : LevelMenuItem
             // Zero-based slot: track 7 is stored as 6.
             LevelData.DriftTracksPosition = 6;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 20);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_7);
             SaveGame.Save();
             SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();

@@ -16,7 +16,7 @@ public class MenuItemDriftTutorial : LevelMenuItem
             LevelData.TutorialTracksPosition = 0;
             // Tutorial triggers save game mode 3; the track triggers here save 0.
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 3);
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 0);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Tutorial_1);
             SaveGame.Save();
             SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();

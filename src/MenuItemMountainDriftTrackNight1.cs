@@ -18,7 +18,7 @@ public class MenuItemMountainDriftTrackNight1 : NightLevelMenuItem
             // Zero-based: night track 1 is slot 0.
             LevelData.NightDriftTracksPosition = 0;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 28);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Night_Drift_Track_1);
             SaveGame.Save();
             SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();

@@ -16,7 +16,7 @@ public class MenuItemMountainDriftTrackNight2 : NightLevelMenuItem
 		{
             LevelData.NightDriftTracksPosition = 1;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 29);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Night_Drift_Track_2);
             SaveGame.Save();
             SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();

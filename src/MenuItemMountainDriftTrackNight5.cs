@@ -17,7 +17,7 @@ public class MenuItemMountainDriftTrackNight5 : NightLevelMenuItem
             // Same zero-based index as WorldNumber above.
             LevelData.NightDriftTracksPosition = 4;
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
-			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 32);
+			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Night_Drift_Track_5);
             SaveGame.Save();
             SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();

@@ -16,7 +16,7 @@ public class MenuItemSpinTutorial : LevelMenuItem
             LevelData.TutorialTracksPosition = 4;
             // Game mode 3, as in the other tutorial trigger.
             SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 3);
-            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 4);
+            SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Tutorial_2);
             SaveGame.Save();
             SavePlayerSpawn();
 			VibrationSingleton.instance.ClearVibration();
