@@ -15,7 +15,7 @@ public class MenuItemDriftTrack7 : LevelMenuItem
 		{
             // Zero-based slot: track 7 is stored as 6.
             LevelData.DriftTracksPosition = 6;
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_7);
             SaveGame.Save();
             SavePlayerSpawn();

@@ -15,7 +15,7 @@ public class MenuItemDriftTrack8 : LevelMenuItem
 		{
             // Zero-based: track 8 maps to slot 7.
             LevelData.DriftTracksPosition = 7;
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_8);
             SaveGame.Save();
             SavePlayerSpawn();

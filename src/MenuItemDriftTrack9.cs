@@ -15,7 +15,7 @@ public class MenuItemDriftTrack9 : LevelMenuItem
 		{
             // Zero-based: track 9 is slot 8.
             LevelData.DriftTracksPosition = 8;
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Track_9);
             SaveGame.Save();
             SavePlayerSpawn();

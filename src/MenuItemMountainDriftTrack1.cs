@@ -14,7 +14,7 @@ public class MenuItemMountainDriftTrack1 : LevelMenuItem
 		{
             // Zero-based: mountain track 1 is slot 0 in its own position counter.
             LevelData.MtnDriftTracksPosition = 0;
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Mountain_Drift_Track_1);
             // Persist before the fade loads level 31.
             SaveGame.Save();

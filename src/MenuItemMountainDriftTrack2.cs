@@ -15,7 +15,7 @@ public class MenuItemMountainDriftTrack2 : LevelMenuItem
             // Zero-based: mountain track 2 is slot 1.
             LevelData.MtnDriftTracksPosition = 1;
             // Game mode 0 is shared by every track trigger; only the tutorials use 3.
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Mountain_Drift_Track_2);
             SaveGame.Save();
             SavePlayerSpawn();

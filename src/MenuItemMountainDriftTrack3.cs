@@ -14,7 +14,7 @@ public class MenuItemMountainDriftTrack3 : LevelMenuItem
 		{
             // Zero-based, so mountain track 3 is slot 2.
             LevelData.MtnDriftTracksPosition = 2;
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Mountain_Drift_Track_3);
             SaveGame.Save();
             SavePlayerSpawn();

@@ -14,7 +14,7 @@ public class MenuItemMountainDriftTrack4 : LevelMenuItem
 		{
             // Zero-based: mountain track 4 is slot 3.
             LevelData.MtnDriftTracksPosition = 3;
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Mountain_Drift_Track_4);
             // Save() follows all the SetInt calls so the values are persisted together.
             SaveGame.Save();

@@ -17,7 +17,7 @@ public class MenuItemMountainDriftTrackNight1 : NightLevelMenuItem
 		{
             // Zero-based: night track 1 is slot 0.
             LevelData.NightDriftTracksPosition = 0;
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Night_Drift_Track_1);
             SaveGame.Save();
             SavePlayerSpawn();

@@ -15,7 +15,7 @@ public class MenuItemMountainDriftTrackNight2 : NightLevelMenuItem
 		if(hit.CompareTag("Car"))
 		{
             LevelData.NightDriftTracksPosition = 1;
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Night_Drift_Track_2);
             SaveGame.Save();
             SavePlayerSpawn();

@@ -16,7 +16,7 @@ public class MenuItemMountainDriftTrackNight4 : NightLevelMenuItem
 		{
             // Kept equal to WorldNumber.
             LevelData.NightDriftTracksPosition = 3;
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Night_Drift_Track_4);
             SaveGame.Save();
             SavePlayerSpawn();

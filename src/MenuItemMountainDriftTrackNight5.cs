@@ -16,7 +16,7 @@ public class MenuItemMountainDriftTrackNight5 : NightLevelMenuItem
 		{
             // Same zero-based index as WorldNumber above.
             LevelData.NightDriftTracksPosition = 4;
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 0);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_DRIFT);
 			SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Night_Drift_Track_5);
             SaveGame.Save();
             SavePlayerSpawn();

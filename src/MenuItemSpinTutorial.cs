@@ -15,7 +15,7 @@ public class MenuItemSpinTutorial : LevelMenuItem
             // Tutorial slot 4, while the drift tutorial uses 0.
             LevelData.TutorialTracksPosition = 4;
             // Game mode 3, as in the other tutorial trigger.
-            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 3);
+            SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_TUTORIALS);
             SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Driftkhana_Tutorial_2);
             SaveGame.Save();
             SavePlayerSpawn();
