@@ -14,7 +14,7 @@ public class GarageMenuNavigation : MonoBehaviour
     public void GoToFreeRoam()
     {
         Platform.Get().SetPresence("Free Roam");
-        AudioSingleton.instance.PlaySoundEffect(1);
+        AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_GUI_SELECT);
         AutoFade.LoadLevel(6, 0.9F, 1F, Color.white);
     }
 

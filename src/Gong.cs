@@ -45,13 +45,13 @@ public class Gong : MonoBehaviour {
 	/// </summary>
 	void PlaySound() {
 		if(songIndex == 1) {
-			AudioSingleton.instance.PlaySoundEffect(4);
+			AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_BELL_LOW);
 			
 		}else if(songIndex == 2) { 
-			AudioSingleton.instance.PlaySoundEffect(5);
+			AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_BELL_MED);
 			
 		}else if(songIndex == 3) {
-			AudioSingleton.instance.PlaySoundEffect(6);
+			AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_BELL_HI);
 		}
 	}
 

@@ -25,7 +25,7 @@ public class JumpMissionChecker : MissionChecker {
     /// </summary>
     public override void UnlockingAction()
     {
-            AudioSingleton.instance.PlaySoundEffect(10);
+            AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_MISSION_COMPLETE);
             switch (WORLD_CONSTANT)
             {
                 case 1:
