@@ -135,16 +135,16 @@ public abstract class GymkhanaObstacle : MonoBehaviour
                   // Alpha moves 1/20 per frame rather than per second, so the fade takes 21 frames
                   // and its length depends on frame rate.
                   float time = 20.0f;
-                  float index = 0.0f;
+                  float alpha = 0.0f;
                   float rate = 1.0f/time;
-                  while (index <= 1.0f){
-                    index += rate;
+                  while (alpha <= 1.0f){
+                    alpha += rate;
                     foreach (TextMesh textMesh in textMeshes){
                       textMesh.GetComponent<Renderer>().material.color = new Color(
                       textMesh.GetComponent<Renderer>().material.color.r, 
                       textMesh.GetComponent<Renderer>().material.color.g, 
                       textMesh.GetComponent<Renderer>().material.color.b, 
-                      index);
+                      alpha);
 					}
                     yield return null;
                   }
@@ -156,16 +156,16 @@ public abstract class GymkhanaObstacle : MonoBehaviour
 		if (textMeshes != null) {
             // Alpha moves 1/50 per frame and ends just below zero.
             float time = 50.0f;
-            float index = 1.0f;
+            float alpha = 1.0f;
             float rate = 1.0f/time;
-            while (index >= 0.0f){
-                index -= rate;
+            while (alpha >= 0.0f){
+                alpha -= rate;
                 foreach (TextMesh textMesh in textMeshes){
                     textMesh.GetComponent<Renderer>().material.color = new Color(
                     textMesh.GetComponent<Renderer>().material.color.r, 
                     textMesh.GetComponent<Renderer>().material.color.g, 
                     textMesh.GetComponent<Renderer>().material.color.b, 
-                    index);
+                    alpha);
 				}
                 yield return null;
 			}
