@@ -53,10 +53,10 @@ public class HintManager : MonoBehaviour {
 	private int RECENT_HINT_LIMIT = 3;
 
 	private void Init() {
-		int difficultyTypeNumber = Enum.GetValues(typeof(HintSpecialType)).Length;
+		int specialTypeCount = Enum.GetValues(typeof(HintSpecialType)).Length;
 		// One flag per enum value, indexed by its integer value, so the enum members must stay
 		// numbered from zero without gaps.
-		specialCircumstancesActive = new bool[difficultyTypeNumber];
+		specialCircumstancesActive = new bool[specialTypeCount];
 		ClearSpecialCircumstances();
 	}
 
@@ -95,11 +95,11 @@ public class HintManager : MonoBehaviour {
 		}
 
 		if (Debug.isDebugBuild) {
-			string myString = string.Empty;
+			string recentHintList = string.Empty;
 			foreach (int recentHint in recentHints) {
-				myString += recentHint + ",";
+				recentHintList += recentHint + ",";
 			}
-			Debug.Log("Recent hint indices: " + myString);
+			Debug.Log("Recent hint indices: " + recentHintList);
 		}
 
 		// from all valid hints (corresponding to special type), use the ones with the highest priority

@@ -95,13 +95,13 @@ public class Localization : MonoBehaviour {
 		string[][] grid = CSVReader.SplitCsvGrid(textCSV.text);
 
 		for (int i = 0; i < grid.Length; i++) {
-			var cell = new List<string>();
+			var row = new List<string>();
 			for (int j = 0; j < grid[i].Length; j++) {
 				if(grid[i][j] != null)
-					cell.Add(grid[i][j]);
+					row.Add(grid[i][j]);
 			}
-			if(cell.Count > 1) {
-				strings.Add(cell);
+			if(row.Count > 1) {
+				strings.Add(row);
 			}
 		}
 	}
@@ -120,8 +120,8 @@ public class Localization : MonoBehaviour {
 		return id;
 	}
 	
-	List<string> findId(string t) {
-		return strings.Find(x => x[idColumnIndex] == t);
+	List<string> findId(string id) {
+		return strings.Find(x => x[idColumnIndex] == id);
 	}
 
 	public static void UpdateLanguage(SystemLanguage sl)
