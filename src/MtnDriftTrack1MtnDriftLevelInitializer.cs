@@ -10,7 +10,7 @@ public class MtnDriftTrack1MtnDriftLevelInitializer : MtnDriftLevelInitializer
   {
     // Position 0 is the first mountain track. Mountain leaderboards run from 24 to 27.
     LevelData.MtnDriftTracksPosition = 0;
-    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 24);
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Mountain_Drift_Track_1);
 
     base.Awake();
   }

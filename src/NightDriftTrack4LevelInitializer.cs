@@ -10,7 +10,7 @@ public class NightDriftTrack4LevelInitializer : NightDriftLevelInitializer
   {
     // Position 3 is zero-based. The leaderboard is 31, one before the last night track.
     LevelData.NightDriftTracksPosition = 3;
-    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 31);
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Night_Drift_Track_4);
     
     base.Awake();
   }

@@ -10,7 +10,7 @@ public class NightDriftTrack5LevelInitializer : NightDriftLevelInitializer
   {
     // Position 4 is zero-based. Leaderboard 32 is the last night one.
     LevelData.NightDriftTracksPosition = 4;
-    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 32);
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Night_Drift_Track_5);
 
     base.Awake();
   }
