@@ -10,7 +10,7 @@ public class MtnDriftLevelInitializer : LevelInitializer
   override public void Awake()
   {
     // Mode 2 is written after subclasses set the track position and leaderboard.
-    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 2);
+    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Challenge.MOUNTAIN_DRIFT);
     base.Awake();
   }
 }

@@ -10,7 +10,7 @@ public class NightDriftLevelInitializer : LevelInitializer
   override public void Awake()
   {
     // Mode 5 is written after subclasses set the track position and leaderboard.
-    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 5);
+    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Challenge.MIDNIGHT_DRIFT);
     base.Awake();
   }
 }
