@@ -57,7 +57,7 @@ public class OutOfBoundsReset : MonoBehaviour
     {
         if (playSplashSound)
         {
-            AudioSingleton.instance.PlaySoundEffect(8);
+            AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_WATER_SPLASH);
             GameObject particle = Instantiate(Resources.Load("Prefabs/Particles/WaterSplash"), other.transform.position, Quaternion.identity) as GameObject;
         }
         AutoFade.FadeForFun(999, 1, 0, Color.white);

@@ -76,11 +76,11 @@ public class PlayerCollider : MonoBehaviour {
 		}
 		else if(other.relativeVelocity.magnitude > 10.0f && other.gameObject.CompareTag("TracksideTire"))
 		{
-			AudioSingleton.instance.PlaySoundEffect(7);
+			AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_CLIPPINGPOINT);
 		}
 		else if(!other.gameObject.CompareTag("ClippingPoint"))
 		{
-			AudioSingleton.instance.PlaySoundEffect(3);
+			AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_BOOM);
 			if(other.rigidbody.velocity.magnitude < 15.0f)
 			{
 				VibrationSingleton.instance.VibrateRightMotor(0.3f, .5f);

@@ -212,7 +212,7 @@ public class PreGameScreen : MonoBehaviour
 
         cameraBlur.enabled = true;
 
-        AudioSingleton.instance.PlaySoundEffectOverrideGameState( 14 );
+        AudioSingleton.instance.PlaySoundEffectOverrideGameState( AudioManagerIndices.AUDIO_SOURCE_GAME_OVER_BOOM );
         Time.timeScale = 0.2f;
         GameEntryPoint.levelManager.playerManager.DisableKinematic();
 
