@@ -275,13 +275,13 @@ public class PreGameScreen : MonoBehaviour
             isActive = true;
             if ( HasPlayedOneGame == true )
             {
-                EventSystem.current.SetSelectedGameObject( PostGameFirstSelectedObject, (BaseEventData)null );
+                EventSystem.current.SetSelectedGameObject( PostGameFirstSelectedObject, null );
                 PostGameNavigationGameObject.SetActive( state );
                 PreGameNavigationGameObject.SetActive( !state );
             }
             else
             {
-                EventSystem.current.SetSelectedGameObject( FirstSelectedObject, (BaseEventData)null );
+                EventSystem.current.SetSelectedGameObject( FirstSelectedObject, null );
                 PostGameNavigationGameObject.SetActive( !state );
                 PreGameNavigationGameObject.SetActive( state );
             }
