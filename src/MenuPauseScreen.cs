@@ -53,25 +53,25 @@ public class MenuPauseScreen : MonoBehaviour
         // TV check: the current UiModeManager mode type is compared with
         // Configuration.UI_MODE_TYPE_TELEVISION.
         bool isTV = false;
-        AndroidJavaClass  jc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject  obj_Activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        jc.Dispose();
-        if (obj_Activity == null) return; // not on Android: no activity, so no TV
+        AndroidJavaClass  unityPlayerClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject  activity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
+        unityPlayerClass.Dispose();
+        if (activity == null) return; // not on Android: no activity, so no TV
 
-        AndroidJavaClass  uIModeManagerClass = new AndroidJavaClass ("android.content.Context");
-        AndroidJavaObject currentActivity = uIModeManagerClass.GetStatic<AndroidJavaObject>("UI_MODE_SERVICE");
-        AndroidJavaObject uiModeManager = obj_Activity.Call<AndroidJavaObject>("getSystemService", currentActivity);
-        int car_mode = uiModeManager.Call<int>("getCurrentModeType");
+        AndroidJavaClass  contextClass = new AndroidJavaClass ("android.content.Context");
+        AndroidJavaObject uiModeService = contextClass.GetStatic<AndroidJavaObject>("UI_MODE_SERVICE");
+        AndroidJavaObject uiModeManager = activity.Call<AndroidJavaObject>("getSystemService", uiModeService);
+        int currentModeType = uiModeManager.Call<int>("getCurrentModeType");
         
         AndroidJavaClass  configurationClass = new AndroidJavaClass ("android.content.res.Configuration");
         int UI_MODE_TYPE_TELEVISION = configurationClass.GetStatic<int>("UI_MODE_TYPE_TELEVISION");
         configurationClass.Dispose();
         uiModeManager.Dispose();
-        currentActivity.Dispose();
-        uIModeManagerClass.Dispose();
-        obj_Activity.Dispose();
+        uiModeService.Dispose();
+        contextClass.Dispose();
+        activity.Dispose();
 
-        if(UI_MODE_TYPE_TELEVISION == car_mode)
+        if(UI_MODE_TYPE_TELEVISION == currentModeType)
         {
             isTV = true;
         }
@@ -168,8 +168,8 @@ public class MenuPauseScreen : MonoBehaviour
             // world is 1-based here, while the event-challenge calls take world - 1, for example 0
             // for World 1.
             int world = PlayerSpawnSingleton.instance.GetCurrentWorldNumber();
-            string str = string.Empty;
-            string str2 = string.Empty;
+            string missionsText = string.Empty;
+            string eventChallengesText = string.Empty;
 
             // Missions show as "done | total" plus a localized suffix, so 3 of 10 gives "3 | 10"
             // then txt_missions1. When done equals total, txt_all1 replaces the count.
@@ -182,26 +182,26 @@ public class MenuPauseScreen : MonoBehaviour
                     if(WorldManager.missionManager.world_1_MissionManager.completedMissions
                         == WorldManager.missionManager.world_1_MissionManager.TOTAL_NUMBER_OF_MISSIONS)
                     {
-                        str = Localization.getString("txt_all1");
+                        missionsText = Localization.getString("txt_all1");
                     }
                     else
                     {
-                        str += WorldManager.missionManager.world_1_MissionManager.completedMissions;
-                        str += " | ";
-                        str += WorldManager.missionManager.world_1_MissionManager.TOTAL_NUMBER_OF_MISSIONS;
-                        str += Localization.getString("txt_missions1");
+                        missionsText += WorldManager.missionManager.world_1_MissionManager.completedMissions;
+                        missionsText += " | ";
+                        missionsText += WorldManager.missionManager.world_1_MissionManager.TOTAL_NUMBER_OF_MISSIONS;
+                        missionsText += Localization.getString("txt_missions1");
                     }
 
                     if(EventChallengeProgress.isAllEventChallengesComplete(0))
                     {
-                        str2 = Localization.getString("txt_all2");
+                        eventChallengesText = Localization.getString("txt_all2");
                     }
                     else
                     {
-                        str2 += "" + EventChallengeProgress.GetNumberEventChallengesCompleteInCurrentWorld(0);
-                        str2 += " | ";
-                        str2 += EventChallengeProgress.World_1_Num_Event_Challenges;
-                        str2 += Localization.getString("txt_event2");
+                        eventChallengesText += "" + EventChallengeProgress.GetNumberEventChallengesCompleteInCurrentWorld(0);
+                        eventChallengesText += " | ";
+                        eventChallengesText += EventChallengeProgress.World_1_Num_Event_Challenges;
+                        eventChallengesText += Localization.getString("txt_event2");
                     }
                     break;
                 }
@@ -212,26 +212,26 @@ public class MenuPauseScreen : MonoBehaviour
                     if(WorldManager.missionManager.world_2_MissionManager.completedMissions
                         == WorldManager.missionManager.world_2_MissionManager.TOTAL_NUMBER_OF_MISSIONS)
                     {
-                        str = Localization.getString("txt_all1");
+                        missionsText = Localization.getString("txt_all1");
                     }
                     else
                     {
-                        str += WorldManager.missionManager.world_2_MissionManager.completedMissions;
-                        str += " | ";
-                        str += WorldManager.missionManager.world_2_MissionManager.TOTAL_NUMBER_OF_MISSIONS;
-                        str += Localization.getString("txt_missions1");
+                        missionsText += WorldManager.missionManager.world_2_MissionManager.completedMissions;
+                        missionsText += " | ";
+                        missionsText += WorldManager.missionManager.world_2_MissionManager.TOTAL_NUMBER_OF_MISSIONS;
+                        missionsText += Localization.getString("txt_missions1");
                     }
 
                     if(EventChallengeProgress.isAllEventChallengesComplete(1))
                     {
-                        str2 = Localization.getString("txt_all2");
+                        eventChallengesText = Localization.getString("txt_all2");
                     }
                     else
                     {
-                        str2 += "" + EventChallengeProgress.GetNumberEventChallengesCompleteInCurrentWorld(1);
-                        str2 += " | ";
-                        str2 += EventChallengeProgress.World_2_Num_Event_Challenges;
-                        str2 += Localization.getString("txt_event2");
+                        eventChallengesText += "" + EventChallengeProgress.GetNumberEventChallengesCompleteInCurrentWorld(1);
+                        eventChallengesText += " | ";
+                        eventChallengesText += EventChallengeProgress.World_2_Num_Event_Challenges;
+                        eventChallengesText += Localization.getString("txt_event2");
                     }
                     break;
                 }
@@ -242,26 +242,26 @@ public class MenuPauseScreen : MonoBehaviour
                     if(WorldManager.missionManager.world_3_MissionManager.completedMissions
                         == WorldManager.missionManager.world_3_MissionManager.TOTAL_NUMBER_OF_MISSIONS)
                     {
-                        str = Localization.getString("txt_all1");
+                        missionsText = Localization.getString("txt_all1");
                     }
                     else
                     {
-                        str += WorldManager.missionManager.world_3_MissionManager.completedMissions;
-                        str += " | ";
-                        str += WorldManager.missionManager.world_3_MissionManager.TOTAL_NUMBER_OF_MISSIONS;
-                        str += Localization.getString("txt_missions1");
+                        missionsText += WorldManager.missionManager.world_3_MissionManager.completedMissions;
+                        missionsText += " | ";
+                        missionsText += WorldManager.missionManager.world_3_MissionManager.TOTAL_NUMBER_OF_MISSIONS;
+                        missionsText += Localization.getString("txt_missions1");
                     }
 
                     if(EventChallengeProgress.isAllEventChallengesComplete(2))
                     {
-                        str2 = Localization.getString("txt_all2");
+                        eventChallengesText = Localization.getString("txt_all2");
                     }
                     else
                     {
-                        str2 += "" + EventChallengeProgress.GetNumberEventChallengesCompleteInCurrentWorld(2);
-                        str2 += " | ";
-                        str2 += EventChallengeProgress.World_3_Num_Event_Challenges;
-                        str2 += Localization.getString("txt_event2");
+                        eventChallengesText += "" + EventChallengeProgress.GetNumberEventChallengesCompleteInCurrentWorld(2);
+                        eventChallengesText += " | ";
+                        eventChallengesText += EventChallengeProgress.World_3_Num_Event_Challenges;
+                        eventChallengesText += Localization.getString("txt_event2");
                     }
                     break;
                 }
@@ -272,26 +272,26 @@ public class MenuPauseScreen : MonoBehaviour
                     if(WorldManager.missionManager.world_4_MissionManager.completedMissions
                         == WorldManager.missionManager.world_4_MissionManager.TOTAL_NUMBER_OF_MISSIONS)
                     {
-                        str = Localization.getString("txt_all1");
+                        missionsText = Localization.getString("txt_all1");
                     }
                     else
                     {
-                        str += WorldManager.missionManager.world_4_MissionManager.completedMissions;
-                        str += " | ";
-                        str += WorldManager.missionManager.world_4_MissionManager.TOTAL_NUMBER_OF_MISSIONS;
-                        str += Localization.getString("txt_missions1");
+                        missionsText += WorldManager.missionManager.world_4_MissionManager.completedMissions;
+                        missionsText += " | ";
+                        missionsText += WorldManager.missionManager.world_4_MissionManager.TOTAL_NUMBER_OF_MISSIONS;
+                        missionsText += Localization.getString("txt_missions1");
                     }
 
                     if(EventChallengeProgress.isAllEventChallengesComplete(3))
                     {
-                        str2 = Localization.getString("txt_all2");
+                        eventChallengesText = Localization.getString("txt_all2");
                     }
                     else
                     {
-                        str2 += "" + EventChallengeProgress.GetNumberEventChallengesCompleteInCurrentWorld(3);
-                        str2 += " | ";
-                        str2 += EventChallengeProgress.World_4_Num_Event_Challenges;
-                        str2 += Localization.getString("txt_event2");
+                        eventChallengesText += "" + EventChallengeProgress.GetNumberEventChallengesCompleteInCurrentWorld(3);
+                        eventChallengesText += " | ";
+                        eventChallengesText += EventChallengeProgress.World_4_Num_Event_Challenges;
+                        eventChallengesText += Localization.getString("txt_event2");
                     }
                     break;
                 }
@@ -302,31 +302,31 @@ public class MenuPauseScreen : MonoBehaviour
                     if(WorldManager.missionManager.world_5_MissionManager.completedMissions
                         == WorldManager.missionManager.world_5_MissionManager.TOTAL_NUMBER_OF_MISSIONS)
                     {
-                        str = Localization.getString("txt_all1");
+                        missionsText = Localization.getString("txt_all1");
                     }
                     else
                     {
-                        str += WorldManager.missionManager.world_5_MissionManager.completedMissions;
-                        str += " | ";
-                        str += WorldManager.missionManager.world_5_MissionManager.TOTAL_NUMBER_OF_MISSIONS;
-                        str += Localization.getString("txt_missions1");
+                        missionsText += WorldManager.missionManager.world_5_MissionManager.completedMissions;
+                        missionsText += " | ";
+                        missionsText += WorldManager.missionManager.world_5_MissionManager.TOTAL_NUMBER_OF_MISSIONS;
+                        missionsText += Localization.getString("txt_missions1");
                     }
 
                     if(EventChallengeProgress.isAllEventChallengesComplete(4))
                     {
-                        str2 = Localization.getString("txt_all2");
+                        eventChallengesText = Localization.getString("txt_all2");
                     }
                     else
                     {
-                        str2 += "" + EventChallengeProgress.GetNumberEventChallengesCompleteInCurrentWorld(4);
-                        str2 += " | ";
-                        str2 += EventChallengeProgress.World_5_Num_Event_Challenges;
-                        str2 += Localization.getString("txt_event2");
+                        eventChallengesText += "" + EventChallengeProgress.GetNumberEventChallengesCompleteInCurrentWorld(4);
+                        eventChallengesText += " | ";
+                        eventChallengesText += EventChallengeProgress.World_5_Num_Event_Challenges;
+                        eventChallengesText += Localization.getString("txt_event2");
                     }
                     break;
                 }
-                // Worlds 6 to 8 set only the label. str and str2 stay empty, so the mission and
-                // event lines are cleared.
+                // Worlds 6 to 8 set only the label. missionsText and eventChallengesText stay empty, so
+                // the mission and event lines are cleared.
                 case 6://World_6
                 {
                     WorldNumberText.text = Localization.getString("txt_World") + " " + world;
@@ -349,8 +349,8 @@ public class MenuPauseScreen : MonoBehaviour
                     break;
                 }
             }
-            MissionsCompleteText.text = str;
-            EventChallengesCompleteText.text = str2;
+            MissionsCompleteText.text = missionsText;
+            EventChallengesCompleteText.text = eventChallengesText;
         }
         else
         {
@@ -400,8 +400,8 @@ public class MenuPauseScreen : MonoBehaviour
         Time.timeScale = 1f;
 
         // Audio is unmuted before the hide animation rather than after it.
-        AudioSource[] playerAudiod = WorldManager.playerManager.PlayerObject.GetComponentsInChildren<AudioSource>();
-        foreach (AudioSource audio in playerAudiod) 
+        AudioSource[] playerAudio = WorldManager.playerManager.PlayerObject.GetComponentsInChildren<AudioSource>();
+        foreach (AudioSource audio in playerAudio) 
             audio.mute = false;
 
         ResetSelectedObject();
