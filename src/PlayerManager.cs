@@ -43,9 +43,9 @@ public class PlayerManager : Manager
 
         SetTransmission();
 
-        GameObject[] array = GameObject.FindGameObjectsWithTag("CarAudio");
-        foreach (var o in array)
-            carAudioSources.Add(o.GetComponent<AudioSource>());
+        GameObject[] carAudioObjects = GameObject.FindGameObjectsWithTag("CarAudio");
+        foreach (var carAudioObject in carAudioObjects)
+            carAudioSources.Add(carAudioObject.GetComponent<AudioSource>());
 
         LoadDifficulty();
     }
@@ -169,21 +169,21 @@ public class PlayerManager : Manager
             spawnRotation = PlayerSpawnSingleton.instance.GetOverworldSpawnRotation();
         }
 
-        GameObject tmp = GameObject.Instantiate(Resources.Load("Prefabs/Cars/" + car_prefab_names[carConstant]), spawnPosition, spawnRotation) as GameObject;
+        GameObject car = GameObject.Instantiate(Resources.Load("Prefabs/Cars/" + car_prefab_names[carConstant]), spawnPosition, spawnRotation) as GameObject;
 
         var defaultMaterial = (Material)Resources.Load("Materials/whiteLegacy", typeof(Material));
 
-        MeshRenderer playerMeshRenderer = tmp.transform.Find("Body/Mesh/Body").GetComponent<MeshRenderer>();
+        MeshRenderer playerMeshRenderer = car.transform.Find("Body/Mesh/Body").GetComponent<MeshRenderer>();
         playerMeshRenderer.material = defaultMaterial;
-        MeshRenderer bodyTintMeshRenderer = tmp.transform.Find("Body/Mesh/Misc").GetComponent<MeshRenderer>();
+        MeshRenderer bodyTintMeshRenderer = car.transform.Find("Body/Mesh/Misc").GetComponent<MeshRenderer>();
         bodyTintMeshRenderer.material = (Material)Resources.Load("Materials/NoirLegacy", typeof(Material));
 
-        Transform liveryMesh = tmp.transform.Find("Body/Liveries");
+        Transform liveryMesh = car.transform.Find("Body/Liveries");
         for (int i = 0; i < liveryMesh.childCount; ++i)
         {
             Transform livery = liveryMesh.GetChild(i);
-            MeshRenderer[] arr = livery.GetComponentsInChildren<MeshRenderer>();
-            foreach (var meshRenderer in arr)
+            MeshRenderer[] liveryRenderers = livery.GetComponentsInChildren<MeshRenderer>();
+            foreach (var meshRenderer in liveryRenderers)
             {
                 for (int j = 0; j < meshRenderer.materials.Length; ++j)
                 {
@@ -213,9 +213,9 @@ public class PlayerManager : Manager
         }
         if (isCreatingAGhost)
         {
-            SetupGhostCar(tmp, ghostReplayData);
+            SetupGhostCar(car, ghostReplayData);
         }
-        return tmp;
+        return car;
     }
 
     private void SetupGhostCar(GameObject carObject, ReplayManager.ReplayData ghostReplayData)
@@ -368,31 +368,31 @@ public class PlayerManager : Manager
     {
         StartInFirstGear();
 
-        float deltaTime = 0;
-        while (deltaTime < 0.5f)
+        float elapsedTime = 0;
+        while (elapsedTime < 0.5f)
         {
             drivetrain.gear = 2;
-            deltaTime += Time.deltaTime;
+            elapsedTime += Time.deltaTime;
             yield return null;
         }
     }
 
     public void MuteAllAudioSources()
     {
-        GameObject[] array = GameObject.FindGameObjectsWithTag("CarAudio");
-        foreach (var o in array)
+        GameObject[] carAudioObjects = GameObject.FindGameObjectsWithTag("CarAudio");
+        foreach (var carAudioObject in carAudioObjects)
         {
-            AudioSource source = o.GetComponent<AudioSource>();
+            AudioSource source = carAudioObject.GetComponent<AudioSource>();
             source.mute = true;
         }
     }
 
     public void UnMuteAllAudioSources()
     {
-        GameObject[] array = GameObject.FindGameObjectsWithTag("CarAudio");
-        foreach (var o in array)
+        GameObject[] carAudioObjects = GameObject.FindGameObjectsWithTag("CarAudio");
+        foreach (var carAudioObject in carAudioObjects)
         {
-            AudioSource source = o.GetComponent<AudioSource>();
+            AudioSource source = carAudioObject.GetComponent<AudioSource>();
             source.mute = false;
         }
     }
