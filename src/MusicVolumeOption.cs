@@ -59,8 +59,7 @@ public class MusicVolumeOption: Option
 			
 		if( audioSources != null )
 		{
-			AudioSource audioSource = audioSources[0];
-			audioSource.volume = masterVolume;	
+			audioSources[0].volume = masterVolume;	
 		}
 	}
 }

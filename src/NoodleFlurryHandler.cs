@@ -16,9 +16,7 @@ public static class NoodleFlurryHandler {
     }
     public static bool SupportsNativeReviews()
     {
-        bool ret = false;
-        
-        return ret;
+        return false;
     }
     #endregion
 }

@@ -302,8 +302,7 @@ public class PlayerManager : Manager
 
     public static int GetCarConstant()
     {
-        int temp = SaveGame.GetInt(PlayerPrefsConstants.SELECTED_CAR, AE_86);
-        return temp;
+        return SaveGame.GetInt(PlayerPrefsConstants.SELECTED_CAR, AE_86);
     }
 
     public static string GetCurrentCarString(int index)
@@ -382,8 +381,7 @@ public class PlayerManager : Manager
         GameObject[] carAudioObjects = GameObject.FindGameObjectsWithTag("CarAudio");
         foreach (var carAudioObject in carAudioObjects)
         {
-            AudioSource source = carAudioObject.GetComponent<AudioSource>();
-            source.mute = true;
+            carAudioObject.GetComponent<AudioSource>().mute = true;
         }
     }
 
@@ -392,8 +390,7 @@ public class PlayerManager : Manager
         GameObject[] carAudioObjects = GameObject.FindGameObjectsWithTag("CarAudio");
         foreach (var carAudioObject in carAudioObjects)
         {
-            AudioSource source = carAudioObject.GetComponent<AudioSource>();
-            source.mute = false;
+            carAudioObject.GetComponent<AudioSource>().mute = false;
         }
     }
 }

@@ -32,9 +32,7 @@ public class PlayerVibration : MonoBehaviour {
 			Debug.Log("player is null");
 		}
 
-		float x = Mathf.Abs(localVelocity.x);
-
-		if(x > 4.0f)
+		if(Mathf.Abs(localVelocity.x) > 4.0f)
 		{
 			VibrationSingleton.instance.SetRightMotorStrength(0.1f);
 		}
