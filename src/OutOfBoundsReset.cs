@@ -58,7 +58,7 @@ public class OutOfBoundsReset : MonoBehaviour
         if (playSplashSound)
         {
             AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_WATER_SPLASH);
-            GameObject particle = Instantiate(Resources.Load("Prefabs/Particles/WaterSplash"), other.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(Resources.Load("Prefabs/Particles/WaterSplash"), other.transform.position, Quaternion.identity);
         }
         AutoFade.FadeForFun(999, 1, 0, Color.white);
         yield return new WaitForSeconds(1);

@@ -55,8 +55,6 @@ public class PlayerCollider : MonoBehaviour {
 			}
 			if(other.relativeVelocity.magnitude > 17.0f && !other.gameObject.CompareTag("BonusBlock") )
 			{
-				ContactPoint sparkContact = other.contacts[0];
-						
 				if(GameEntryPoint.levelManager != null && other.collider.gameObject.layer != LayerMask.NameToLayer("IgnoreCollisions"))
 				for(int i = 0; i < other.contacts.Length; i++){	
 					
