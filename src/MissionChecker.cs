@@ -41,11 +41,11 @@ public abstract class MissionChecker : MonoBehaviour
         textMeshPros = transform.parent.gameObject.GetComponentsInChildren<TMPro.TextMeshPro>();
 
         containerMeshes = new List<MeshRenderer>();
-        MeshRenderer[] GetModelMeshes = transform.parent.gameObject.GetComponentsInChildren<MeshRenderer>();
+        MeshRenderer[] modelMeshes = transform.parent.gameObject.GetComponentsInChildren<MeshRenderer>();
 
         redMaterial = (Material)Resources.Load("Materials/Red", typeof(Material));
 
-        foreach (var mesh in GetModelMeshes)
+        foreach (var mesh in modelMeshes)
         {
             // Reading .material gives a per-renderer instance, which Unity names with an "
             // (Instance)" suffix; that suffix is why the name matches.
@@ -95,34 +95,34 @@ public abstract class MissionChecker : MonoBehaviour
         if (textMeshes != null || textMeshPros != null)
         {
             float time = 50.0f;
-            float index = 1f;
+            float alpha = 1f;
 
             float rate = 1.0f / time;
 
-            while (index >= 0)
+            while (alpha >= 0)
             {
-                index -= rate;
+                alpha -= rate;
 
                 foreach (TextMesh textMesh in textMeshes)
                     textMesh.GetComponent<Renderer>().material.color = new Color(textMesh.GetComponent<Renderer>().material.color.r,
                                                                                   textMesh.GetComponent<Renderer>().material.color.g,
                                                                                   textMesh.GetComponent<Renderer>().material.color.b,
-                                                                                  index);
+                                                                                  alpha);
 
                 foreach (TMPro.TextMeshPro textMesh in textMeshPros)
                     textMesh.GetComponent<TMPro.TextMeshPro>().color = new Color(textMesh.GetComponent<TMPro.TextMeshPro>().color.r,
                                                                                   textMesh.GetComponent<TMPro.TextMeshPro>().color.g,
                                                                                   textMesh.GetComponent<TMPro.TextMeshPro>().color.b,
-                                                                                  index);
+                                                                                  alpha);
 
                 foreach (var mesh in containerMeshes)
                 {
                     foreach (Material material in mesh.materials)
                     {
-                        // At a given index, each red material is blended toward white by 1 −
-                        // index, so the meshes reach white as the text becomes transparent.
+                        // At a given alpha, each red material is blended toward white by 1 −
+                        // alpha, so the meshes reach white as the text becomes transparent.
                         if (material.name == "Red (Instance)")
-                            material.color = Color.Lerp(redMaterial.color, Color.white, 1f - index);
+                            material.color = Color.Lerp(redMaterial.color, Color.white, 1f - alpha);
                     }
                 }
 

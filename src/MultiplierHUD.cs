@@ -166,8 +166,8 @@ public class MultiplierHUD
 
     private void DrawMultiplierLabel()
     {
-        var unaryPlus = String.Empty + currentMultiplier + 1;
-        Vector2 textDimensions = guiStyleMultiplier.CalcSize(new GUIContent(unaryPlus));
+        var measuredText = String.Empty + currentMultiplier + 1;
+        Vector2 textDimensions = guiStyleMultiplier.CalcSize(new GUIContent(measuredText));
         // Shows the 1-based level, so index 0 reads x1, centred on the outline circle.
         GUI.Label(new Rect(pointsOutlineCircle.x - textDimensions.x / 2, 
             pointsOutlineCircle.y - textDimensions.y / 2, textDimensions.x, textDimensions.y),

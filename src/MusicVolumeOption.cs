@@ -54,12 +54,12 @@ public class MusicVolumeOption: Option
 		SaveGame.SetInt( PlayerPrefsConstants.GAME_SETTINGS_MUSIC_VOLUME, index );
 		AudioSingleton.instance.gameObject.GetComponent<SettingsManager>().UpdateSettings();
 		
-		float masterVolume = SettingsManager.GetMusicVolume();
+		float musicVolume = SettingsManager.GetMusicVolume();
 		AudioSource[] audioSources = AudioSingleton.instance.GetComponentsInChildren<AudioSource>();
 			
 		if( audioSources != null )
 		{
-			audioSources[0].volume = masterVolume;	
+			audioSources[0].volume = musicVolume;	
 		}
 	}
 }
