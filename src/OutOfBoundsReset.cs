@@ -57,8 +57,8 @@ public class OutOfBoundsReset : MonoBehaviour
     {
         if (playSplashSound)
         {
-            AudioSingleton.instance.PlaySoundEffect(8);
-            GameObject particle = Instantiate(Resources.Load("Prefabs/Particles/WaterSplash"), other.transform.position, Quaternion.identity) as GameObject;
+            AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_WATER_SPLASH);
+            Instantiate(Resources.Load("Prefabs/Particles/WaterSplash"), other.transform.position, Quaternion.identity);
         }
         AutoFade.FadeForFun(999, 1, 0, Color.white);
         yield return new WaitForSeconds(1);

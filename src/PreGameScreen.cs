@@ -212,7 +212,7 @@ public class PreGameScreen : MonoBehaviour
 
         cameraBlur.enabled = true;
 
-        AudioSingleton.instance.PlaySoundEffectOverrideGameState( 14 );
+        AudioSingleton.instance.PlaySoundEffectOverrideGameState( AudioManagerIndices.AUDIO_SOURCE_GAME_OVER_BOOM );
         Time.timeScale = 0.2f;
         GameEntryPoint.levelManager.playerManager.DisableKinematic();
 
@@ -275,13 +275,13 @@ public class PreGameScreen : MonoBehaviour
             isActive = true;
             if ( HasPlayedOneGame == true )
             {
-                EventSystem.current.SetSelectedGameObject( PostGameFirstSelectedObject, (BaseEventData)null );
+                EventSystem.current.SetSelectedGameObject( PostGameFirstSelectedObject, null );
                 PostGameNavigationGameObject.SetActive( state );
                 PreGameNavigationGameObject.SetActive( !state );
             }
             else
             {
-                EventSystem.current.SetSelectedGameObject( FirstSelectedObject, (BaseEventData)null );
+                EventSystem.current.SetSelectedGameObject( FirstSelectedObject, null );
                 PostGameNavigationGameObject.SetActive( !state );
                 PreGameNavigationGameObject.SetActive( state );
             }
