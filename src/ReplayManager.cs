@@ -750,9 +750,9 @@ public class ReplayManager : MonoBehaviour
             else
             {
                 bool hasPendingGhostReplayData = pendingGhostReplayData != null;
-                bool isReplayNull = currentReplay != null;
+                bool hasCurrentReplay = currentReplay != null;
 
-                Debug.Log(string.Format("Not playing ghost. pendingGhostReplayData:{0}. currentReplay != null: {1}. startedGhost: {2} ",hasPendingGhostReplayData, isReplayNull, startedGhost));
+                Debug.Log(string.Format("Not playing ghost. pendingGhostReplayData:{0}. currentReplay != null: {1}. startedGhost: {2} ",hasPendingGhostReplayData, hasCurrentReplay, startedGhost));
             }
 
 

@@ -109,15 +109,15 @@ public class SaveGame : MonoBehaviour
 	public static byte[] ConvertDictionaryToByteArray(Dictionary<string, object> saveKeys)
 	{
 		KeyValuePairSerializeable[] serializedDict = new KeyValuePairSerializeable[saveKeys.Count];
-		int key = 0;
+		int index = 0;
 		foreach (KeyValuePair<string, object> keyValue in saveKeys)
 		{
-			serializedDict[key] = new KeyValuePairSerializeable()
+			serializedDict[index] = new KeyValuePairSerializeable()
 			{
 				key = keyValue.Key,
 				value = keyValue.Value
 			};
-			key++;
+			index++;
 		}
 
 		MemoryStream mem = new MemoryStream();

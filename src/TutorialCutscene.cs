@@ -148,11 +148,11 @@ public class TutorialCutscene : MonoBehaviour {
     }
 
     IEnumerator FadeTextIn(TextMesh textmesh, float time)  {
-		float index = 0.0f;
+		float alpha = 0.0f;
 		float rate = 1.0f / time;
-		while (index <= 1.0f) {
-			index += rate;
-			textmesh.GetComponent<Renderer> ().material.color = new Color(textmesh.GetComponent<Renderer> ().material.color.r, textmesh.GetComponent<Renderer> ().material.color.g, textmesh.GetComponent<Renderer> ().material.color.b, index);
+		while (alpha <= 1.0f) {
+			alpha += rate;
+			textmesh.GetComponent<Renderer> ().material.color = new Color(textmesh.GetComponent<Renderer> ().material.color.r, textmesh.GetComponent<Renderer> ().material.color.g, textmesh.GetComponent<Renderer> ().material.color.b, alpha);
 			yield return null;
 		}
 	}
