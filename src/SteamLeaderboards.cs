@@ -115,19 +115,19 @@ public class SteamLeaderboards : MonoBehaviour
 			rangeStart = -3;
 		}
 
-		SteamAPICall_t m_SteamAPICall;
+		SteamAPICall_t apiCall;
 		if (requesttype == ELeaderboardDataRequest.k_ELeaderboardDataRequestUsers)
 		{
 			// This request fetches only the local user's own entry.
 			CSteamID[] rgpSteamIDs = {SteamUser.GetSteamID()};
-			m_SteamAPICall = SteamUserStats.DownloadLeaderboardEntriesForUsers(m_LeaderboardHandles[index], rgpSteamIDs, 1);
+			apiCall = SteamUserStats.DownloadLeaderboardEntriesForUsers(m_LeaderboardHandles[index], rgpSteamIDs, 1);
 		}
 		else
 		{
-			m_SteamAPICall = SteamUserStats.DownloadLeaderboardEntries(m_LeaderboardHandles[index], requesttype, rangeStart, rangeStart + k_nMaxLeaderboardEntries);
+			apiCall = SteamUserStats.DownloadLeaderboardEntries(m_LeaderboardHandles[index], requesttype, rangeStart, rangeStart + k_nMaxLeaderboardEntries);
 		}
 		
-		m_callResultDownloadedEntries.Set(m_SteamAPICall);
+		m_callResultDownloadedEntries.Set(apiCall);
 		// Cleared again in OnLeaderboardDownloadedEntries.
 		m_bDownloading = true;
 		return true;
@@ -165,8 +165,8 @@ public class SteamLeaderboards : MonoBehaviour
 			}
 
 			// KeepBest makes Steam keep only the better score.
-			SteamAPICall_t m_SteamAPICall = SteamUserStats.UploadLeaderboardScore(m_LeaderboardHandles[(int)leaderboard], ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, score, details, details.Length);
-			m_callResultUploadScore.Set(m_SteamAPICall);
+			SteamAPICall_t apiCall = SteamUserStats.UploadLeaderboardScore(m_LeaderboardHandles[(int)leaderboard], ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, score, details, details.Length);
+			m_callResultUploadScore.Set(apiCall);
 			return true;
 		}
 		else
@@ -321,9 +321,9 @@ public class SteamLeaderboards : MonoBehaviour
 					}
 					else
 					{
-						SteamAPICall_t m_SteamAPICall = SteamRemoteStorage.FileShare(filename);
+						SteamAPICall_t apiCall = SteamRemoteStorage.FileShare(filename);
 						replayFileShareResult = CallResult<RemoteStorageFileShareResult_t>.Create(OnLeaderboardUGCUploaded);
-						replayFileShareResult.Set(m_SteamAPICall);
+						replayFileShareResult.Set(apiCall);
 					}
 				}
 				else
@@ -358,9 +358,9 @@ public class SteamLeaderboards : MonoBehaviour
 				Debug.Log("Leaderboard data uploaded. Attaching to leaderboard for player...");
 			}
 			// Attaches to the board recorded when the score was uploaded.
-			SteamAPICall_t m_SteamAPICall = SteamUserStats.AttachLeaderboardUGC(m_LeaderboardHandles[pendingReplayDataLeaderboard], pCallback.m_hFile);
+			SteamAPICall_t apiCall = SteamUserStats.AttachLeaderboardUGC(m_LeaderboardHandles[pendingReplayDataLeaderboard], pCallback.m_hFile);
 			shareUGCToLeaderboardResult = CallResult<LeaderboardUGCSet_t>.Create(UGCSharedToLeaderboard);
-			shareUGCToLeaderboardResult.Set(m_SteamAPICall);
+			shareUGCToLeaderboardResult.Set(apiCall);
 		}
 		else
 		{
