@@ -115,8 +115,7 @@ public class ReplayManager : MonoBehaviour
         if (currentRecording != null && currentRecording.data != null)
         {
             MemoryStream memoryStream = WriteToStream(currentRecording);
-            byte[] compressed = GZipStream.CompressBuffer(memoryStream.ToArray());
-            return compressed;
+            return GZipStream.CompressBuffer(memoryStream.ToArray());
         }
         return null;
     }
@@ -1039,8 +1038,7 @@ public class ReplayManager : MonoBehaviour
     {
         // This is a Replays folder beside the data folder. In the editor, dataPath is the Assets
         // folder, so this is the project root.
-        string path = (System.IO.Path.Combine(Application.dataPath, "../Replays"));
-        return path;
+        return System.IO.Path.Combine(Application.dataPath, "../Replays");
     }
 
     //Writes a file to specified directory
