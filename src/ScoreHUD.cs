@@ -108,7 +108,7 @@ public class ScoreHUD {
         // Throttles the tick to one per 0.05 s, and never more than one per frame.
         if (timeSinceLastProgressSound > 0.05f) {
             timeSinceLastProgressSound = 0f;
-            AudioSingleton.instance.PlaySoundEffect(9);
+            AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_XP_METER);
         }
     }
 }

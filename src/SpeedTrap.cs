@@ -20,7 +20,7 @@ public class SpeedTrap : MonoBehaviour
 			recordedSpeed = (int) Mathf.Abs(GameEntryPoint.levelManager.playerManager.playerRigidBody.velocity.x);
 			GameEntryPoint.levelManager.pointsManager.AddPoints(GetPointsForSpeed(recordedSpeed));
 			BonusDisplay.AddBonus(GetPointsForSpeed(recordedSpeed), 0f);
-            AudioSingleton.instance.PlaySoundEffect(6);
+            AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_BELL_HI);
 		}
 	}
 

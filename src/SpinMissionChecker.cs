@@ -258,12 +258,12 @@ public void UpdateActive (Collider other)
 	}
 
     /// <summary>
-    /// Plays sound effect 10 and records the spin with the manager for WORLD_CONSTANT 1–5; other
-    /// values are only logged.
+    /// Plays the mission-complete sound and records the spin with the manager for WORLD_CONSTANT
+    /// 1–5; other values are only logged.
     /// </summary>
     public override void UnlockingAction()
     {
-        AudioSingleton.instance.PlaySoundEffect(10);
+        AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_MISSION_COMPLETE);
         switch (WORLD_CONSTANT)
         {
             case 1:

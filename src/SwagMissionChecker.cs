@@ -39,12 +39,12 @@ public class SwagMissionChecker : MissionChecker
 	}
 
 	/// <summary>
-	/// Sound effect 11 and a vibration run first, even when the world number is unknown and nothing
-	/// gets recorded.
+	/// The swag-found sound and a vibration run first, even when the world number is unknown and
+	/// nothing gets recorded.
 	/// </summary>
 	public override void UnlockingAction()
 	{
-		AudioSingleton.instance.PlaySoundEffect(11);
+		AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_MISSION_SWAG_FOUND);
 		VibrationSingleton.instance.VibrateRightMotor(0.15f, 2.0f);
 
         WorldMissionManager manager = null;

@@ -97,13 +97,13 @@ public class TutorialCutscene : MonoBehaviour {
     	WorldManager.playerManager.MuteAllAudioSources();
     	smoke.Play();
     	yield return new WaitForSeconds (0.3f);
-    	AudioSingleton.instance.PlaySoundEffect(16);
+    	AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_TUTORIAL_STONE_GRIND);
     	yield return new WaitForSeconds (0.2f);
     	yield return StartCoroutine(Move(Buddah.transform, BuddahTargetPosition, 5.0f));
         cutsceneText.text = Localization.getString (textList [textIndex]);
     	WorldManager.playerManager.MuteAllAudioSources();
         yield return StartCoroutine(GoThroughText());
-        AudioSingleton.instance.PlaySoundEffect(15);
+        AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_TUTORIAL_OVER_STINGER);
     	smoke.Play();
         yield return StartCoroutine(Move(Buddah.transform, BuddahInitialPosition, 2.5f));
         yield return new WaitForSeconds (2.7f);
@@ -114,9 +114,9 @@ public class TutorialCutscene : MonoBehaviour {
 			LeftControls.gameObject.SetActive(true);
 			RightControls.gameObject.SetActive(true);
 	    	yield return StartCoroutine(Move(LeftControls, LeftControlsTargetPosition));
-	    	AudioSingleton.instance.PlaySoundEffect(3);
+	    	AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_BOOM);
 	    	yield return StartCoroutine(Move(RightControls, RightControlsTargetPosition));
-	    	AudioSingleton.instance.PlaySoundEffect(3);
+	    	AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_BOOM);
 		}
 
     	yield return new WaitForSeconds(1.0f);
@@ -135,7 +135,7 @@ public class TutorialCutscene : MonoBehaviour {
         while (true) {
             if (Input.anyKeyDown || ReInput.players.GetPlayer(0).GetAnyButtonDown()) {
                 textIndex++;
-                AudioSingleton.instance.PlaySoundEffect(2);
+                AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_GUI_TAP);
                 if (textIndex == textList.Count) {
                     print ("finished");
                     cutsceneText.text = string.Empty;

@@ -30,7 +30,7 @@ public class TutorialDifficultyChooser : MonoBehaviour
 			// change poweredge difficulty (game settings difficulty)
 			SaveGame.SetInt(PlayerPrefsConstants.GAME_SETTINGS_DIFFICULTY, difficulty);
 			WorldManager.playerManager.LoadDifficulty ();
-			AudioSingleton.instance.PlaySoundEffect(23);
+			AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_CAR_SELECTION_1);
 
 			// change stability assist to match new difficulty
 			SetStabilityAssistFromDifficulty(difficulty);

@@ -66,7 +66,7 @@ public abstract class TutorialObstacle : MonoBehaviour
 		animator.SetTrigger("Go");
 		if (playSoundEffect)
 		{
-			AudioSingleton.instance.PlaySoundEffect(10);
+			AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_MISSION_COMPLETE);
 		}
 
 		UnlockThingsHere();

@@ -20,12 +20,12 @@ public class WatchReplayFromLeaderboard : MonoBehaviour
         if (LeaderboardScreenUpdater.Instance(true).TryDownloadAndPlayReplay(index))
         {
             print("replay exists");
-            AudioSingleton.instance.PlaySoundEffect(1);
+            AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_GUI_SELECT);
         }
         else
         {
             print("replay does NOT exist");
-            AudioSingleton.instance.PlaySoundEffect(7);
+            AudioSingleton.instance.PlaySoundEffect(AudioManagerIndices.AUDIO_SOURCE_CLIPPINGPOINT);
         }
     }
 }
