@@ -18,7 +18,7 @@ public class SettingsManager : MonoBehaviour
                                PlayerPrefsConstants.GAME_SETTINGS_QUALITY_LEVEL,
                                NoodleDefaultQualitySetting.getDefaultQualitySetting())], true);
 
-		isSplashScreenOn = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_SPLASH_SCREEN, 1) == 1 ? true : false;
+		isSplashScreenOn = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_SPLASH_SCREEN, ON) == ON ? true : false;
 		
 		UpdateSettings();
 		
@@ -30,7 +30,7 @@ public class SettingsManager : MonoBehaviour
 	{
 		SetVsync();
 		
-		isSplashScreenOn = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_SPLASH_SCREEN, 1) == 1 ? true : false;
+		isSplashScreenOn = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_SPLASH_SCREEN, ON) == ON ? true : false;
 		
 		bool music = SaveGame.GetInt( PlayerPrefsConstants.GAME_SETTINGS_MUSIC_VOLUME, 10 ) != 0 ? true : false;
 		MusicObject = transform.GetComponent<MusicAudioManager>();

@@ -10,7 +10,7 @@ public class TransmissionOption : Option {
 	
 	// Use this for initialization
 	public override void Start (){
-		index = SaveGame.GetInt(PlayerPrefsConstants.GAME_SETTINGS_AUTOMATIC_TRANSMISSION, 1);
+		index = SaveGame.GetInt(PlayerPrefsConstants.GAME_SETTINGS_AUTOMATIC_TRANSMISSION, ON);
 		
 		// Manual/Auto
 		optionListLength = 1;

@@ -10,7 +10,7 @@ public class VsyncOption : Option {
 	
 	// Use this for initialization
 	public override void Start (){
-		index = SaveGame.GetInt(PlayerPrefsConstants.GAME_SETTINGS_VSYNC, 0);
+		index = SaveGame.GetInt(PlayerPrefsConstants.GAME_SETTINGS_VSYNC, OFF);
 		
 		// ON/OFF
 		optionListLength = 1;
