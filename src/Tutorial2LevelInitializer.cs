@@ -10,7 +10,7 @@ public class Tutorial2LevelInitializer : TutorialLevelInitializer
   {
     // Position and leaderboard are both 1, inside tutorial range 0 to 4.
     LevelData.TutorialTracksPosition = 1;
-    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 1);
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Tutorial_2);
     
     base.Awake();
     

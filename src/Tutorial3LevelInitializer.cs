@@ -10,7 +10,7 @@ public class Tutorial3LevelInitializer : TutorialLevelInitializer
   {
     // Position and leaderboard are both 2, inside tutorial range 0 to 4.
     LevelData.TutorialTracksPosition = 2;
-    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, 2);
+    SaveGame.SetInt(PlayerPrefsConstants.PLAYER_PREFS_CURRENT_LEADERBOARD_ENUM, (int)Leaderboard.Drift_Tutorial_3);
     
     base.Awake();
     
