@@ -9,7 +9,7 @@ public class GymkhanaLevelInitializer : LevelInitializer
   override public void Awake()
   {
     // Mode 1 is written after subclasses set the track position and leaderboard.
-    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_GYMKHANA);
+    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Challenge.GYMKHANA);
     base.Awake();
   }
 }

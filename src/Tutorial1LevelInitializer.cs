@@ -16,6 +16,6 @@ public class Tutorial1LevelInitializer : TutorialLevelInitializer
     
     // Written after base.Awake, so it wins over the base. Tutorial 1 uses mode 3, unlike tutorials
     // 2 and 3.
-    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Event_Mode.EVENT_TUTORIALS);
+    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Challenge.TUTORIAL);
   }
 }

@@ -15,6 +15,6 @@ public class Tutorial2LevelInitializer : TutorialLevelInitializer
     base.Awake();
     
     // Written after base.Awake, so it wins over the base. This uses mode 4, like tutorial 3.
-    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, 4);
+    SaveGame.SetInt(PlayerPrefsConstants.GAME_MODE, (int)Challenge.TIMED_TUTORIAL);
   }
 }
