@@ -141,8 +141,8 @@ public class ReplayManager : MonoBehaviour
         playbackStartTime = Time.time;
 
         currentRecording.data.carIndex = PlayerManager.GetCarConstant();
-        currentRecording.data.carLivery = SaveGame.GetInt(PlayerPrefsConstants.SELECTED_LIVERY, 0); ;
-        currentRecording.data.carColor = SaveGame.GetInt(PlayerPrefsConstants.SELECTED_COLOR, 0); ;
+        currentRecording.data.carLivery = SaveGame.GetInt(PlayerPrefsConstants.SELECTED_LIVERY, 0);
+        currentRecording.data.carColor = SaveGame.GetInt(PlayerPrefsConstants.SELECTED_COLOR, 0);
         currentRecording.data.replayVersion = REPLAY_VERSION_CURRENT;
         // At 10 keys per second, 18000 keys cover 30 minutes before the list has to grow.
         currentRecording.data.keys = new List<ReplayKey_Car>(18000);
