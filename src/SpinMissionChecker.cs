@@ -101,8 +101,7 @@ public void UpdateActive (Collider other)
         }
 
         // The truncated percentage is rewritten every ACTIVE step but the finishing one: 180 degrees shows 50%.
-        string textProgress = "" + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
-        textDisplay.text = textProgress;
+        textDisplay.text = "" + (int)(100 * (curAngleY / ONE_SPIN)) + "%";
     }
 
 	public void UpdateFading()
@@ -122,8 +121,7 @@ public void UpdateActive (Collider other)
 					Debug.Log("idle");
 				}
 				fadingDeltaTime = 0f;
-				string textProgress = "" + (int)(100 *  (curAngleY / ONE_SPIN)) + "%";
-				textDisplay.text = textProgress;
+				textDisplay.text = "" + (int)(100 *  (curAngleY / ONE_SPIN)) + "%";
 			}
 		}
 		else
@@ -244,8 +242,7 @@ public void UpdateActive (Collider other)
 
             UnlockingAction();
 
-            string textProgress = "100%";
-            textDisplay.text = textProgress;
+            textDisplay.text = "100%";
             StartCoroutine(FadeOutText());
             return true;
         }
